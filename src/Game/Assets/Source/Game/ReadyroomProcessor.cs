@@ -1,0 +1,153 @@
+using UnityEngine;
+
+namespace Game
+{
+    class ReadyroomProcessor
+    {
+        private Beeper beeper;
+        private Input input;
+
+        public ReadyroomProcessor(Input input, Beeper beeper)
+        {
+            this.input  = input;
+            this.beeper = beeper;
+        }
+
+        public void Process()
+        {
+            ProcessGeneralControls();
+            ProcessCursorControls();
+            ProcessContextControls();
+        }
+
+        private void ProcessGeneralControls()
+        {
+            if (!ProgramState.typing && !ProgramState.keyLock)
+            {
+                Sdars.availableActions[Constant.READYROOM_GO_BRIDGE] = !GameState.destructionSystemOn;
+
+                switch (Sdars.GetAction(Sdars.ROOM_GENERAL_MENU))
+                {
+                    case Constant.EXIT:
+                        Leave();
+                        break;
+                    case Constant.READYROOM_GO_BRIDGE:
+                        GameUtil.Transition(GameState.zoom, Constant.ROOM_BRIDGE);
+                        break;
+                }
+                if (input.vKey && GameState.destructionSystemOn)
+                {
+                    ProgramUtil.Message(ProgramState.language.GetText("cannotLeaveDestructOn")); 
+                }
+                if (input.mKey)
+                {
+                    if (GameState.destructionSystemOn)
+                    {
+                        ProgramUtil.Message(ProgramState.language.GetText("cannotLeaveDestructOn"));
+                    }
+                    else
+                    {
+                        GameUtil.Transition(GameState.zoom, Constant.ROOM_BRIDGE);
+                    }
+                }
+            }
+        }
+
+        private void ProcessCursorControls()
+        {
+            if (input.upKey || input.wKey)
+            {
+                MoveSelectorUp();
+            }
+            else if (input.downKey || input.sKey)
+            {
+                MoveSelectorDown();
+            }
+            else if (input.leftKey || input.aKey)
+            {
+                MoveSelectorLeft();
+            }
+            else if (input.rightKey || input.dKey)
+            {
+                MoveSelectorRight();
+            }
+        }
+
+        private void MoveSelectorUp()
+        {
+            beeper.BeepAcknowledge();
+            if (GameState.lookingAtCollectible < 8)
+            {
+                GameState.lookingAtCollectible += 8;
+            }
+            else
+            {
+                GameState.lookingAtCollectible -= 8;
+            }
+        }
+
+        private void MoveSelectorDown()
+        {
+            beeper.BeepAcknowledge();
+            if (GameState.lookingAtCollectible >= 8)
+            {
+                GameState.lookingAtCollectible -= 8;
+            }
+            else
+            {
+                GameState.lookingAtCollectible += 8;
+            }
+        }
+
+        private void MoveSelectorLeft()
+        {
+            beeper.BeepAcknowledge();
+            if (GameState.lookingAtCollectible % 8 == 0)
+            {
+                GameState.lookingAtCollectible += 7;
+            }
+            else
+            {
+                GameState.lookingAtCollectible--;
+            }
+        }
+
+        private void MoveSelectorRight()
+        {
+            beeper.BeepAcknowledge();
+            if (GameState.lookingAtCollectible % 8 == 7)
+            {
+                GameState.lookingAtCollectible -= 7;
+            }
+            else
+            {
+                GameState.lookingAtCollectible++;
+            }
+        }
+
+        private void ProcessContextControls()
+        {
+            if (!ProgramState.typing && !ProgramState.keyLock)
+            {
+                if (input.GetAnyKey())
+                {
+                    GameState.showInfoForTile = -1;
+                }
+                Sdars.availableActions[Constant.READYROOM_DETAILS] = AttributeUtil.Contains(GameState.collectibles, (byte)(Constant.COLLECTIBLE_CYBEROYSTER + GameState.lookingAtCollectible));
+                switch(Sdars.GetAction(Sdars.READYROOM_CONTEXT_MENU)) {
+                    case Constant.READYROOM_DETAILS:
+                        beeper.BeepAcknowledge();
+                        GameState.showInfoForTile = (short)(Constant.COLLECTIBLE_CYBEROYSTER + GameState.lookingAtCollectible);
+                        break;
+                }
+            }
+        }
+
+        private void Leave()
+        {
+            beeper.BeepAcknowledge();
+            GameState.menuChoice = 0;
+            GameState.room = Constant.ROOM_NONE;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Game
+{
+    internal class ConsoleUtil
+    {
+        public static ColouredChar[,] GetScreen()
+        {
+            return new ColouredChar[ProgramState.screenWidth, ProgramState.screenHeight];
+        }
+    }
+}

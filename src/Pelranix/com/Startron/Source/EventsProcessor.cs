@@ -1,0 +1,177 @@
+using System;
+
+namespace Game
+{
+    class EventsProcessor
+    {
+        // Handles ticking events and minor additions relating to events
+
+        private long lastCosmosClock;
+        private Random random;
+        private Beeper beeper;
+
+        public EventsProcessor(Beeper beeper)
+        {
+            this.beeper = beeper;
+            random = new Random();
+        }
+
+        public void Process()
+        {
+            if (GameState.cosmosClock > 0 && GameState.cosmosClock != lastCosmosClock)
+            {
+                // Damage
+                ProcessDamage();
+
+                // Radiation damage
+                if (!AttributeUtil.Contains(GameState.addons, 162))
+                {
+                    ProcessRadiationDamage();
+                }
+
+                // Spawn a meteor
+                if (GameState.cosmosClock % 1000 == 0)
+                {
+                    GenerateMeteor();
+                }
+
+                // Convert fuel to petroop
+                if (GameState.convertFuelToPetroop)
+                {
+                    ProcessFuelConversion();
+                }
+
+                // Cook Cosmos food
+                if (ActionUtil.CanPerform(ACTIONID.COOK) && GameState.cosmosClock % 100 == 0)
+                {
+                    ProcessCooking();
+                }
+
+                lastCosmosClock = GameState.cosmosClock;
+            }
+        }
+
+        private void ProcessDamage()
+        {
+            if (GameState.cosmosClock % (AttributeUtil.Contains(GameState.addons, 162) ? 10000 : 5000) == 0)
+            {
+                beeper.BeepError();
+                ShipUtil.AddRandomDamage(0);
+            }
+        }
+
+        private void ProcessRadiationDamage()
+        {
+            int radShielding = InventoryUtil.GetAmount(TILE.RADIATION_SHIELDING);
+
+            if (radShielding > 0)
+            {
+                // Caps at 750 rad
+                if (radShielding > 750)
+                {
+                    radShielding = 750;
+                }
+
+                if (GameState.cosmosClock % (1000 - radShielding) == 0)
+                {
+                    beeper.BeepError();
+                    ShipUtil.AddRandomDamage(2);
+                }
+            }
+        }
+
+        private void GenerateMeteor()
+        {
+            for (int i = 128; i > 0; i--) // Try spawn meteor up to 128 times
+            {
+                int selectedSystem = random.Next(GameState.systemCount);
+                System system = GameState.systems[selectedSystem];
+                int selectedEntity = -1;
+
+                if (system.entities.Length > 0)
+                {
+                    selectedEntity = random.Next(system.entities.Length);
+                    Entity target = system.entities[selectedEntity];
+
+                    if (target.type == 1 || target.type == 2 || target.type == 3 || target.type == 4 || target.type == 12)
+                    {
+                        for (int j = 128; j > 0; j--) // Try up to 128 times to select an appropriate valid location to impact
+                        {
+                            if (EntityUtil.SmashMeteorInto(target))
+                            {
+                                if (GameState.inSystem == selectedSystem && GameState.inEntity == selectedEntity)
+                                {
+                                    ProgramUtil.Message(ProgramState.language.GetText("meteorLanded"));
+                                }
+                                if (System.DistanceBetween(system, PlayerUtil.GetCurrentSystem()) < 32)
+                                {
+                                    GameState.headline = ProgramState.language.GetText("eventMeteor") + target.name + ProgramState.language.GetText("eventIn") + system.name + ProgramState.language.GetText("eventSystem");
+                                }
+                                return;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        private void ProcessFuelConversion()
+        {
+            GameState.fuelConversionTicks++;
+
+            // 50% faster if using a fuel transducer
+            int ticksNeeded = AttributeUtil.Contains(GameState.addons, AttributeUtil.VUMASTER_FTAR) ? 50 : 100;
+
+            if (GameState.fuelConversionTicks >= ticksNeeded || GameState.unlimitedMode)
+            {
+                GeneratePetroop();
+                GameState.fuelConversionTicks = 0;
+            }
+        }
+
+        private void ProcessCooking()
+        {
+            if (InventoryUtil.Contains(TILE.MOTHERLODE_RAW) && InventoryUtil.Contains(TILE.TREECETERIA_SHROOM))
+            {
+                InventoryUtil.Take(TILE.MOTHERLODE_RAW);
+                InventoryUtil.Take(TILE.TREECETERIA_SHROOM);
+                InventoryUtil.Give(TILE.COSMOS_MELASTIC);
+
+                beeper.BeepMessage();
+                ProgramUtil.Message(ProgramState.language.GetText("cooked"));
+            }
+            else if (InventoryUtil.Contains(TILE.MOTHERSHIP_RAW) && InventoryUtil.Contains(TILE.TREECETERIA_SHROOM))
+            {
+                InventoryUtil.Take(TILE.MOTHERSHIP_RAW);
+                InventoryUtil.Take(TILE.TREECETERIA_SHROOM);
+                InventoryUtil.Give(TILE.COSMOS_MELASTIC);
+
+                beeper.BeepMessage();
+                ProgramUtil.Message(ProgramState.language.GetText("cooked"));
+            }
+            else if (InventoryUtil.Contains(TILE.MOTHERLODE_RAW))
+            {
+                InventoryUtil.Take(TILE.MOTHERLODE_RAW);
+                InventoryUtil.Give(128);
+
+                beeper.BeepMessage();
+                ProgramUtil.Message(ProgramState.language.GetText("cooked"));
+            }
+        }
+
+        private void GeneratePetroop()
+        {
+            if (GameState.petroop < GameState.maxPetroop && (InventoryUtil.GetAmount(TILE.PETROIDE) >= 5 || GameState.unlimitedMode))
+            {
+                if (!GameState.unlimitedMode)
+                {
+                    InventoryUtil.Take(TILE.PETROIDE, 5);
+                }
+
+                GameState.petroop++;
+                beeper.BeepMessage();
+                ProgramUtil.Message(ProgramState.language.GetText("fuelConvertSuccess", 5, ProgramState.language.GetTileName(TILE.PETROIDE)));
+            }
+        }
+    }
+}

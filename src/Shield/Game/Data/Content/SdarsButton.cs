@@ -1,0 +1,44 @@
+using System;
+
+namespace Game {
+	public struct SdarsButton {
+		public int Id { get; }
+		public string Label { get; }
+		public char Key { get; }
+		public byte Mode { get; }
+
+		public SdarsButton(int id) {
+			this.Id = id;
+			this.Label = "n/a";
+			this.Key = ' ';
+			this.Mode = 0;
+		}
+		public SdarsButton(int id, string label, char key) {
+			this.Id = id;
+			this.Label = label;
+			this.Key = key;
+			this.Mode = 0;
+		}
+		public SdarsButton(int id, string label, char key, byte mode) {
+			this.Id = id;
+			this.Label = label;
+			this.Key = key;
+			this.Mode = mode;
+		}
+
+		public override string ToString() {
+			return "SdarsConfig(" + Id + ": " + Label + " '" + Key + "' " + (Mode == Sdars.MODE_DYNAMIC ? "dynamic on" : Mode == Sdars.MODE_ALWAYS_ON ? "always on" : "hidden") + ")";
+		}
+		public static bool ButtonAvailable(SdarsButton button) {
+			return button.Id != Action.NOTHING &&
+						(button.Mode == Sdars.MODE_ALWAYS_ON || button.Mode == 2 || (button.Mode == Sdars.MODE_DYNAMIC && Sdars.availableActions[button.Id]) || (button.Mode == Sdars.MODE_DYNAMIC_INFO && Sdars.availableActions[button.Id]));
+		}
+		public static bool ButtonVisible(SdarsButton button) {
+			return button.Id != Action.NOTHING && button.Mode != 2 && button.Mode != Sdars.MODE_DYNAMIC_INFO &&
+						((button.Mode == Sdars.MODE_DYNAMIC && Sdars.availableActions[button.Id]) || button.Mode == Sdars.MODE_ALWAYS_ON);
+		}
+		public static int GetWidth(SdarsButton button) {
+			return ProgramState.language.GetText(button.Label).Length + 2;
+		}
+	}
+}
