@@ -331,5 +331,9 @@ namespace Game
 
 		public static CosmosInfo[] cosmosInfos;
 
+		public const byte ENERGY_FUNNEL_FIRED_MAX = 101; // GAP
+		public const byte ROOM_GAME = 102; // GAP
+		public const int ZOOM_MIN = 101; // GAP
+		public const int ZOOM_PLANET = 102; // GAP
 	}
 }

@@ -83,5 +83,28 @@ namespace Game.MazeBase
 			5,
 			6
 		};
+		public const byte ENTITY_COLLECTIBLE_POINT = 101; // GAP
+		public const byte ENTITY_ENEMY_LEMON = 102; // GAP
+		public const byte ENTITY_HAPPY_FLOWER = 103; // GAP
+		public const byte ENTITY_KEY = 104; // GAP
+		public const int MAX_COORDINATE = 101; // GAP
+		public const int MAX_VERTEX_COORDINATES = 102; // GAP
+		public const byte STATE_PORTAL = 105; // GAP
+		public const byte TEXTURE_GOAL = 106; // GAP
+		public const byte TEXTURE_JEFFERIES_TUBE1 = 107; // GAP
+		public const byte TEXTURE_LOCKED_DOOR = 108; // GAP
+		public const byte TEXTURE_MAZE_WALL = 109; // GAP
+		public const byte TEXTURE_MAZE_WALL_FANCY = 110; // GAP
+		public const byte TEXTURE_MAZE_WALL_WALL = 111; // GAP
+		public const byte TEXTURE_UNLOCKED_DOOR = 112; // GAP
+		public const byte TEXTURE_WARP_CORE = 113; // GAP
+		public const byte TEXTURE_WARP_CORE_BASE = 114; // GAP
+		public const short TILE_GOAL = 101; // GAP
+		public const short TILE_JEFFERIES_TUBE1 = 102; // GAP
+		public const short TILE_LOCKED_DOOR = 103; // GAP
+		public const short TILE_UNLOCKED_DOOR = 104; // GAP
+		public const short TILE_WALL_MAZE = 105; // GAP
+		public const short TILE_WALL_MAZE_WALL = 106; // GAP
+		public const short TILE_WARP_CORE = 107; // GAP
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using static Logic.Logic;
 
 namespace Game {
 	internal class MiniGameDrawUtil {

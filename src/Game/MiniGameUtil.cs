@@ -1,6 +1,5 @@
 using Game.MazeBase;
 using Game.Spacejack;
-using static Logic.Logic;
 using Math = System.Math;
 
 namespace Game {

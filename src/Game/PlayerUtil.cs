@@ -86,6 +86,7 @@ namespace Game
             return null;
         }
 
+        public const byte VIEW_PERSPECTIVE = 101; // GAP
     }
 
 }

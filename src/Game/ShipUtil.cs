@@ -67,7 +67,8 @@ namespace Game {
       GameState.engineColour = 9;
       GameState.inventory = new short[30, 4];
       GameState.cosmosPosX = GameState.cosmosPosZ = 0;
-      GameState.systemPosX = GameState.systemPosZ = GameState.systemRealX = GameState.systemRealZ = 0;
+      GameState.systemPosX = GameState.systemPosZ = 0;
+      GameState.systemRealX = GameState.systemRealZ = 0;
       GameState.systemVelocityX = random.Next(-10, 10) * .05f;
       GameState.systemVelocityZ = random.Next(-10, 10) * .05f;
       GameState.bodyPosX = GameState.bodyPosZ = 0;
@@ -382,5 +383,6 @@ namespace Game {
           break;
       }
     }
+      public const int TELEPOPPER = 101; // GAP
   }
 }

@@ -33,7 +33,7 @@ namespace Game
             //Output Buffers
             bufferedChars = new Kernel32.BufferedChar[ProgramState.screenWidth * ProgramState.screenHeight];
             lastBufferedChars = new Kernel32.BufferedChar[ProgramState.screenWidth * ProgramState.screenHeight];
-            displayFileBuffer = Kernel32.CreateFile("CONOUT$", Kernel32.FILE_ACCESS, 2, IntPtr.Zero, System.IO.FileMode.Open, 0, IntPtr.Zero);
+            displayFileBuffer = Kernel32.CreateFile("CONOUT$", Kernel32.FILE_ACCESS, 2, IntPtr.Zero, global::System.IO.FileMode.Open, 0, IntPtr.Zero);
             writeRegion = new Kernel32.WriteRegion () { Left = 0, Top = 0, Right = ProgramState.screenWidth, Bottom = ProgramState.screenHeight };
             screenMax = new Kernel32.Coord () { X = ProgramState.screenWidth, Y = ProgramState.screenHeight };
             screenMin = new Kernel32.Coord () { X = 0, Y = 0 };

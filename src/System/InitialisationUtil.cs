@@ -1,6 +1,6 @@
-namespace Game;
-
 using System;
+
+namespace Game;
 
 internal class InitialisationUtil
 {

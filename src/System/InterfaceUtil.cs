@@ -1,7 +1,7 @@
-namespace Game;
-
 using System;
 using System.Collections.Generic;
+
+namespace Game;
 
 internal class InterfaceUtil
 {

@@ -19,5 +19,6 @@ namespace Game {
 				this.lowColour = this.colour;
 			}
 		}
+		public const byte FALLOFF = 101; // GAP
 	}
 }

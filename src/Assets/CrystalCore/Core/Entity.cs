@@ -502,6 +502,36 @@ namespace Game {
 			return (int)(angle * 0.1f);
 		}
 
+		public const byte COMET = 101; // GAP
+		public const byte DRENGELUS = 102; // GAP
+		public const int FACTION_PIRATE = 101; // GAP
+		public const int FACTION_PRODUCTION = 102; // GAP
+		public const int FACTION_SCIENCE = 103; // GAP
+		public const int FACTION_TOURISM = 104; // GAP
+		public const byte GAS_GIANT = 103; // GAP
+		public const byte GUTTELUS = 104; // GAP
+		public const byte MOON = 105; // GAP
+		public const byte NEBULA = 106; // GAP
+		public const byte PLANET = 107; // GAP
+		public const byte SPORES = 108; // GAP
+		public const byte TYPE_ARGUS_ARRAY = 109; // GAP
+		public const byte TYPE_CAPSULE = 110; // GAP
+		public const byte TYPE_COMET = 111; // GAP
+		public const byte TYPE_EXPLORER = 112; // GAP
+		public const byte TYPE_GAS_GIANT = 113; // GAP
+		public const byte TYPE_LANDER = 114; // GAP
+		public const byte TYPE_LIFEFORM = 115; // GAP
+		public const byte TYPE_MATERIALS = 116; // GAP
+		public const byte TYPE_MINOR_PLANET = 117; // GAP
+		public const byte TYPE_NIFRED_NOTE = 118; // GAP
+		public const byte TYPE_PLANET = 119; // GAP
+		public const byte TYPE_PROBE = 120; // GAP
+		public const byte TYPE_ROCKS = 121; // GAP
+		public const byte TYPE_SHIP = 122; // GAP
+		public const byte TYPE_SPACE_STATION = 123; // GAP
+		public const byte TYPE_SPORE = 124; // GAP
+		public const byte TYPE_WRECK = 125; // GAP
+		public const byte WORMHOLE = 126; // GAP
 	}
 
 }

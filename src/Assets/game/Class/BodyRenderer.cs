@@ -825,7 +825,7 @@ namespace Game
         BuildTemplate template = Constant.BUILD_MENU[GameState.buildChoice];
 
         bool hasAvailableResources = true;
-        short[,] resources = template.resources;
+        byte[,] resources = template.resources;
         for (int r = 0; r < resources.GetLength(0); r++) {
           if (InventoryUtil.GetAmount(resources[r, 0]) < resources[r, 1]) {
             hasAvailableResources = false;
@@ -1785,7 +1785,7 @@ namespace Game
       Graphics2D.DrawText(text, 1, 4);
       TileDrawUtil.DrawNormalAirTile(template.tile, x + text.Length + 2, y + 1, 0, 0, true);
 
-      short[,] resources = template.resources;
+      byte[,] resources = template.resources;
       for (int r = 0; r < resources.GetLength(0); r++)
       {
         byte resource = (byte) resources[r, 0];

@@ -1,5 +1,4 @@
 using System;
-using Program.Patch;
 
 namespace Game.MazeBase
 {

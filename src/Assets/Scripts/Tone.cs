@@ -1,0 +1,13 @@
+// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Game
+{
+    internal enum Tone
+    {
+        F,
+        G,
+        MIDDLE_C,
+    }
+}

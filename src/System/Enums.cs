@@ -1,0 +1,14 @@
+// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Game
+{
+    internal static class Enums
+    {
+        public enum Factions
+        {
+            Player,
+        }
+    }
+}
