@@ -1513,6 +1513,7 @@ namespace Game
         text.Add("sdarsCredits", "Credits");
         text.Add("sdarsQuit", "Quit");
         text.Add("sdarsDiscord", "Discord");
+        text.Add("sdarsWebsite", "Website");
         text.Add("sdarsBack", "Back");
         text.Add("sdarsLeave", "Leave");
         text.Add("sdarsDelete", "Delete");

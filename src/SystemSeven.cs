@@ -313,7 +313,7 @@ namespace Game
 
 		public static bool[,] fogMap3d;
 		public static bool[,] floodFillMap;
-		public static bool[,] databaseFadeImage;
+		public static bool[,] databaseFadeImage = new bool[ Graphics2D.CHARACTERS_WIDE, Graphics2D.CHARACTERS_HIGH ];
 
 
 		public static byte tileFrame = 0;
@@ -321,8 +321,8 @@ namespace Game
 		public static byte transitioningToRoom;
 		public static byte energyFunnelFired;
 		
-		public static short[,] bufferedIntroImage;
-		public static short[,] screenFadeImage;
+		public static short[,] bufferedIntroImage = new short[ Graphics2D.CHARACTERS_WIDE, Graphics2D.CHARACTERS_HIGH * 2 ];
+		public static short[,] screenFadeImage = new short[ Graphics2D.CHARACTERS_WIDE / 2, Graphics2D.CHARACTERS_HIGH ];
 
 		public static byte[,] waveMap = new byte[ 256, 64 ];
 
@@ -331,9 +331,8 @@ namespace Game
 
 		public static CosmosInfo[] cosmosInfos;
 
-		public const byte ENERGY_FUNNEL_FIRED_MAX = 101; // GAP
-		public const byte ROOM_GAME = 102; // GAP
-		public const int ZOOM_MIN = 101; // GAP
-		public const int ZOOM_PLANET = 102; // GAP
+		public const byte ENERGY_FUNNEL_FIRED_MAX = 16;
+		public const int ZOOM_MIN = 100;
+		public const int ZOOM_PLANET = 500;
 	}
 }

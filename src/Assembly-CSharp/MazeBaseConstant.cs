@@ -83,28 +83,29 @@ namespace Game.MazeBase
 			5,
 			6
 		};
-		public const byte ENTITY_COLLECTIBLE_POINT = 101; // GAP
-		public const byte ENTITY_ENEMY_LEMON = 102; // GAP
-		public const byte ENTITY_HAPPY_FLOWER = 103; // GAP
-		public const byte ENTITY_KEY = 104; // GAP
-		public const int MAX_COORDINATE = 101; // GAP
-		public const int MAX_VERTEX_COORDINATES = 102; // GAP
-		public const byte STATE_PORTAL = 105; // GAP
-		public const byte TEXTURE_GOAL = 106; // GAP
-		public const byte TEXTURE_JEFFERIES_TUBE1 = 107; // GAP
-		public const byte TEXTURE_LOCKED_DOOR = 108; // GAP
-		public const byte TEXTURE_MAZE_WALL = 109; // GAP
-		public const byte TEXTURE_MAZE_WALL_FANCY = 110; // GAP
-		public const byte TEXTURE_MAZE_WALL_WALL = 111; // GAP
-		public const byte TEXTURE_UNLOCKED_DOOR = 112; // GAP
-		public const byte TEXTURE_WARP_CORE = 113; // GAP
-		public const byte TEXTURE_WARP_CORE_BASE = 114; // GAP
-		public const short TILE_GOAL = 101; // GAP
-		public const short TILE_JEFFERIES_TUBE1 = 102; // GAP
-		public const short TILE_LOCKED_DOOR = 103; // GAP
-		public const short TILE_UNLOCKED_DOOR = 104; // GAP
-		public const short TILE_WALL_MAZE = 105; // GAP
-		public const short TILE_WALL_MAZE_WALL = 106; // GAP
-		public const short TILE_WARP_CORE = 107; // GAP
+
+		// Wall tiles of the maze (MazeBaseGameState.map.wallTiles), as MazeBaseGenerationUtil digs them.
+		public const short TILE_WALL_MAZE = 15;
+		public const short TILE_GOAL = 16;
+		public const short TILE_LOCKED_DOOR = 17;
+		public const short TILE_UNLOCKED_DOOR = 18;
+		public const short TILE_JEFFERIES_TUBE1 = 19;
+		public const short TILE_WARP_CORE = 20;
+		public const short TILE_WALL_MAZE_WALL = 21;
+
+		// Indices into Resource.wallTextures (the arcade machine textures).
+		public const byte TEXTURE_MAZE_WALL = 49;
+		public const byte TEXTURE_GOAL = 50;
+		public const byte TEXTURE_MAZE_WALL_FANCY = 51;
+		public const byte TEXTURE_LOCKED_DOOR = 52;
+		public const byte TEXTURE_UNLOCKED_DOOR = 53;
+		public const byte TEXTURE_JEFFERIES_TUBE1 = 54;
+		public const byte TEXTURE_WARP_CORE_BASE = 55;
+		public const byte TEXTURE_WARP_CORE = 56;
+		public const byte TEXTURE_MAZE_WALL_WALL = 57;
+
+		// The maze is 20 by 20 tiles; a wall tile adds 4 of the map's 2048 nodes.
+		public const int MAX_COORDINATE = 19;
+		public const int MAX_VERTEX_COORDINATES = 2044;
 	}
 }

@@ -160,8 +160,5 @@ namespace Game
                 default:         return WHITE;
             }
         }
-        public const short FRENCH_BLUE = 101; // GAP
-        public const short JET = 102; // GAP
-        public const short LANGUID_LAVENDER = 103; // GAP
     }
 }

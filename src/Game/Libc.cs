@@ -1,11 +1,12 @@
-// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
-using System.Collections;
-using System.Collections.Generic;
+using System;
+using System.Runtime.InteropServices;
 
 namespace Game
 {
     internal static class Libc
     {
-        public static void setlocale(int category, string locale) => throw new global::System.NotImplementedException(); // GAP
+        // category 0 is LC_CTYPE on glibc; "" takes the locale from the environment (needed for UTF-8 output)
+        [DllImport("libc")]
+        internal static extern IntPtr setlocale(int category, string locale);
     }
 }

@@ -22,6 +22,8 @@ namespace Game
             screenPointer = NCurses.initscr(); //init the library
             NCurses.cbreak(); //read ctrl+c as a key press?
             NCurses.nodelay(screenPointer, true); //getChar isnt blocking
+            NCurses.keypad(screenPointer, true); //arrow and function keys come as single key codes
+            NCurses.set_escdelay(25); //a lone escape key does not hold getChar up
             NCurses.noecho(); //get chars and dont show
             NCurses.nonl(); //Wont translate NEW LINE into RETURN + NEW LINE
             NCurses.intrflush(screenPointer, false);

@@ -58,6 +58,14 @@ namespace Game
         [DllImport("libncursesw.so.5")]
         internal static extern int getch();
 
+        //Name of a key code that getch returned (ctrl + arrows have no fixed code, e.g. "kUP5")
+        [DllImport("libncursesw.so.5")]
+        internal static extern IntPtr keyname(int c);
+
+        //How long getch waits after an escape for the rest of a key sequence
+        [DllImport("libncursesw.so.5")]
+        internal static extern int set_escdelay(int milliseconds);
+
         //Sets terminal cursor visibility (needs differences in some terminals)
         [DllImport("libncursesw.so.5")]
         internal static extern int curs_set(int cursorVisibility);

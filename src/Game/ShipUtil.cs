@@ -122,14 +122,14 @@ namespace Game {
     }
 
     public static void Destroy(byte cutsceneIndex) {
-      ProgramState.mode = Constant.MODE_MAPSAVE_CUTSCENE;
+      ProgramState.mode = ProgramMode.CUTSCENE;
       GameState.cutsceneIndex = cutsceneIndex;
       GameState.cutsceneFrame = GameState.cutsceneSlide = 0;
       System system = PlayerUtil.GetCurrentSystem();
       Entity entity = PlayerUtil.GetCurrentEntity(system);
       if (entity != null) {
         switch (entity.type) {
-          case Constant.ENTITY_TYPE_STATION:
+          case Entity.TYPE_SPACE_STATION:
             GameState.headline = ProgramState.language.GetText("eventDestructEntity") + entity.name + ProgramState.language.GetText("eventIn") + system.name + ProgramState.language.GetText("eventSystem");
             system.entities[GameState.inEntity] = null;
             break;
@@ -251,15 +251,15 @@ namespace Game {
         case Constant.FACTION_KESTREL:
           return 9;
         case Constant.FACTION_ARACHNID:
-          return Constant.COLOUR_MAGENTA;
+          return Colour.MAGENTA;
         case Constant.FACTION_NAKRIAN:
-          return Constant.COLOUR_DARK_GREEN;
+          return Colour.GREEN;
         case Constant.FACTION_ALIEN:
-          return Constant.COLOUR_RED;
+          return Colour.RED;
         case Constant.FACTION_NINIAN:
-          return ProgramState.flash ? Constant.COLOUR_YELLOW_FLASH : (short)10;
+          return ProgramState.flash ? Colour.GOLD : (short)10;
         case 5:
-          return Constant.COLOUR_CYAN;
+          return Colour.CYAN;
         default:
           return 15;
       }
@@ -355,19 +355,19 @@ namespace Game {
 
     public static void FitAddon(byte addonTile) {
       switch (addonTile) {
-        case Constant.TILE_GROUND_FITADDON_PINK_BEACON:
-          if (GameState.engineColour != Constant.COLOUR_BLACK) {
-            GameState.engineColour = Constant.COLOUR_BLACK;
+        case TileType.PINK_THRUSTER_TRAILS:
+          if (GameState.engineColour != Colour.PINK) {
+            GameState.engineColour = Colour.PINK;
             InventoryUtil.Take(addonTile);
           }
           break;
-        case Constant.TILE_GROUND_FITADDON_GREEN_BEACON:
+        case TileType.CYAN_THRUSTER_TRAILS:
           if (GameState.engineColour != 9) {
             GameState.engineColour = 9;
             InventoryUtil.Take(addonTile);
           }
           break;
-        case Constant.TILE_GROUND_FITADDON_BLUE_BEACON:
+        case TileType.MINT_THRUSTER_TRAILS:
           if (GameState.engineColour != 10) {
             GameState.engineColour = 10;
             InventoryUtil.Take(addonTile);
@@ -383,6 +383,5 @@ namespace Game {
           break;
       }
     }
-      public const int TELEPOPPER = 101; // GAP
   }
 }

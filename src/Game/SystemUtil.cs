@@ -12,19 +12,19 @@ namespace Game {
       if (system != null && entity != null && (entity.type == 2 || entity.type == 3 || entity.type == 12)) {
         int x = random.Next(entity.GetWidth());
         int z = random.Next(entity.GetEditableDepth());
-        if (entity.GetAirRaw(x, z) == Constant.TILE_AIR_PLANNED_HIVE) {
+        if (entity.GetAirRaw(x, z) == TileType.TYTOPOP_HIVE) {
           TileUtil.Destroy(entity, x, z);
         }
         switch (entity.GetGroundRaw(x, z)) {
-          case Constant.TILE_GROUND_GRID:
-          case Constant.TILE_GROUND_GRID_SPORES:
-          case Constant.TILE_GROUND_MAGMA:
-          case Constant.TILE_GROUND_LAVA:
+          case TileType.ROCK:
+          case TileType.SOIL:
+          case TileType.GRASS:
+          case TileType.ICE:
             if (TileUtil.IsPassable(entity.GetAirRaw(x, z))) {
-              entity.SetAirRaw(x, z, Constant.TILE_AIR_PLANNED_HIVE);
+              entity.SetAirRaw(x, z, TileType.TYTOPOP_HIVE);
             }
             break;
-          case Constant.TILE_GROUND_PLANNED_HIVE:
+          case TileType.TYTOPOP_HIVE:
             TileUtil.Destroy(entity, x, z);
             break;
           default:
@@ -35,16 +35,16 @@ namespace Game {
 
     public static void AddSpores(System system) {
       foreach (Entity entity in system.entities) {
-        if (entity != null && entity.type == Constant.ENTITY_TYPE_SPORES) {
+        if (entity != null && entity.type == Entity.TYPE_SPORES) {
           return;
         }
       }
-      AddEntityToSystem(system, new Entity(ProgramState.language.GetText("spores"), Constant.ENTITY_TYPE_SPORES, 0, 60 + random.Next(190), random.Next(360)));
+      AddEntityToSystem(system, new Entity(ProgramState.language.GetText("spores"), Entity.TYPE_SPORES, 0, 60 + random.Next(190), random.Next(360)));
     }
 
     public static int AddPlanet() {
       System system = PlayerUtil.GetCurrentSystem();
-      int planetIndex = AddEntityToSystem(system, new Entity(GameState.doggos ? "Doggus Ultima" : "Cattus Ultima", Constant.ENTITY_TYPE_WATER_WORLD, (byte)(5 + random.Next(4)), 250, random.Next(360), 15));
+      int planetIndex = AddEntityToSystem(system, new Entity(GameState.doggos ? "Doggus Ultima" : "Cattus Ultima", Entity.TYPE_PLANET, (byte)(5 + random.Next(4)), 250, random.Next(360), 15));
       if (planetIndex > -1) {
         CosmosGenerator.GenerateWaterWorldPlanetMap(system.entities[planetIndex], false, false, 10, system.entities[planetIndex].GetClearTile());
         CosmosGenerator.GeneratePlanetPetroopStation(system.entities[planetIndex], true);
@@ -55,7 +55,7 @@ namespace Game {
 
     public static int AddStation() {
       System system = PlayerUtil.GetCurrentSystem();
-      int stationIndex = AddEntityToSystem(system, new Entity(LanguageUtil.GenerateStationName(system), Constant.ENTITY_TYPE_STATION, 0, 250, random.Next(360), false, 0, 0, (byte)random.Next(11)));
+      int stationIndex = AddEntityToSystem(system, new Entity(LanguageUtil.GenerateStationName(system), Entity.TYPE_SPACE_STATION, 0, 250, random.Next(360), false, 0, 0, (byte)random.Next(11)));
       if (stationIndex > -1) {
         CosmosGenerator.GenerateStationMap(system, system.entities[stationIndex], system.entities[stationIndex].varD);
       }

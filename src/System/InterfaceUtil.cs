@@ -62,7 +62,7 @@ internal class InterfaceUtil
         for (int i = 0; i < GameState.shipCount; i++)
         {
             Ship ship = GameState.ships[i];
-            if (ship != null && (ship.faction == (byte)Enums.Factions.Player || (ship.cosmosX == GameState.cosmosPosX && ship.cosmosZ == GameState.cosmosPosZ)))
+            if (ship != null && (ship.faction == Constant.FACTION_NINIAN || (ship.cosmosX == GameState.cosmosPosX && ship.cosmosZ == GameState.cosmosPosZ)))
             {
                 ship.transientIndex = i;
                 GameState.transientSystemShips.Add(ship);

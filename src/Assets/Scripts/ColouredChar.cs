@@ -1,13 +1,10 @@
-// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
-using System.Collections;
-using System.Collections.Generic;
-
 namespace Game
 {
+    // One cell of the screen: a character with its front and back colour (Colour.BLACK..WHITE, TRANSPARENT)
     public struct ColouredChar
     {
-        public short BackColour; // GAP
-        public char Character; // GAP
-        public short FrontColour; // GAP
+        public char Character;
+        public short FrontColour;
+        public short BackColour;
     }
 }

@@ -1,11 +1,10 @@
-// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
-using System.Collections;
-using System.Collections.Generic;
-
 namespace Game
 {
+    // Music modes (ProgramState.musicMode; startron.cfg: off, cycle, dynamic).
+    // 1 (cycle) is written as a literal case by TerminalHandler.
     internal enum Music
     {
         SILENT = 0,
+        DYNAMIC = 2
     }
 }

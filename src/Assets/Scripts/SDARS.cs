@@ -637,23 +637,5 @@ namespace Game {
 
             return width;
         }
-        public const int CARDINAL_MOVEMENT_DOWN = 101; // GAP
-        public const int CARDINAL_MOVEMENT_LEFT = 102; // GAP
-        public const int CARDINAL_MOVEMENT_RIGHT = 103; // GAP
-        public const int CARDINAL_MOVEMENT_UP = 104; // GAP
-        public const int CARGO_BAY_CONTEXT_MENU_1 = 105; // GAP
-        public const int CARGO_BAY_CONTEXT_MENU_3 = 106; // GAP
-        public const int CARGO_BAY_CONTEXT_MENU_4 = 107; // GAP
-        public const int CARGO_BAY_CONTEXT_MENU_47 = 108; // GAP
-        public const int CARGO_BAY_CONTEXT_MENU_5 = 109; // GAP
-        public const int CARGO_BAY_CONTEXT_MENU_6 = 110; // GAP
-        public const int CARGO_BAY_CONTEXT_MENU_7 = 111; // GAP
-        public const int CARGO_BAY_CONTEXT_MENU_8 = 112; // GAP
-        public const int DATABASE_ENTER_SEARCH = 113; // GAP
-        public const int GENERAL_GAME_CARGO = 114; // GAP
-        public const int GENERAL_GAME_LEAVE = 115; // GAP
-        public const byte MODE_ALWAYS_ON = 0; // GAP
-        public const byte MODE_DYNAMIC = 1; // GAP
-        public const byte MODE_DYNAMIC_INFO = 3; // GAP
     }
 }

@@ -1,13 +1,11 @@
-// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
-using System.Collections;
-using System.Collections.Generic;
-
 namespace Game
 {
+    // Tones of the beeper, as frequencies in Hz (the NOTE_* of the global Constant);
+    // TerminalHandler plays the error beep for MIDDLE_C, the message beep for F, the acknowledge beep for G.
     internal enum Tone
     {
-        F,
-        G,
-        MIDDLE_C,
+        MIDDLE_C = global::Constant.NOTE_C,
+        F = global::Constant.NOTE_F,
+        G = global::Constant.NOTE_G
     }
 }

@@ -1,13 +1,10 @@
-// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
-using System.Collections;
-using System.Collections.Generic;
-
 namespace Game
 {
+    // Beeper and music volume (ProgramState.beeperVolume / musicVolume; startron.cfg: low, medium, high)
     internal enum Volume
     {
-        LOUD = 2,
-        NORMAL = 1,
         QUIET = 0,
+        NORMAL = 1,
+        LOUD = 2
     }
 }

@@ -266,7 +266,7 @@ namespace Game.MazeBase {
             Resource.wallTextures[51].bitmap[25 - GameState.player3dX, GameState.player3dZ + 6] = 6;
 
             MazeBaseGeometryUtil.Calculate(ref MazeBaseGameState.map);
-            MazeBaseGameState.state = MazeBaseConstant.STATE_PORTAL;
+            MazeBaseGameState.state = MazeBaseConstant.STATE_GAME;
         }
 
         private static void Dig() {
@@ -352,7 +352,7 @@ namespace Game.MazeBase {
                     }
                 }
 
-                MiniGameUtil.AddEntity(MazeBaseConstant.ENTITY_ENEMY_LEMON, diggerX, diggerZ);
+                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, diggerX, diggerZ);
             }
         }
 
@@ -395,7 +395,7 @@ namespace Game.MazeBase {
 
         private static void AttemptToPlacePoint(int i, int k) {
             if (MazeBaseGameState.map.wallTiles[i, k] == 0 && temporaryTiles[i, k] == 0 && random.Next(10) == 0 && placedPoints < MazeBaseConstant.POINTS_PER_LEVEL[MazeBaseGameState.level]) {
-                MiniGameUtil.AddEntity(MazeBaseConstant.ENTITY_COLLECTIBLE_POINT, i, k);
+                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_POINT, i, k);
                 placedPoints++;
             }
         }
@@ -408,14 +408,14 @@ namespace Game.MazeBase {
                 i != 10 && k != 10 && 
                 random.Next(3) == 0 && 
                 placedKeys < placedDoors) {
-                MiniGameUtil.AddEntity(MazeBaseConstant.ENTITY_KEY, i, k);
+                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_KEY, i, k);
                 placedKeys++;
             }
         }
 
         private static void AttemptToPlaceHealths(int i, int k) {
             if (MazeBaseGameState.map.wallTiles[i, k] == 0 && temporaryTiles[i, k] == 0 && random.Next(20) == 0) {
-                MiniGameUtil.AddEntity(MazeBaseConstant.ENTITY_HAPPY_FLOWER, i, k);
+                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_HEALTH, i, k);
             }
         }
 
@@ -503,19 +503,19 @@ namespace Game.MazeBase {
                         if (MazeBaseGameState.level == 0) {
                             if (MazeBaseGameState.map.wallTiles[i, k - 1] == MazeBaseConstant.TILE_WALL_MAZE &&
                                 MazeBaseGameState.map.wallTiles[i, k + 1] != MazeBaseConstant.TILE_WALL_MAZE) {
-                                MiniGameUtil.AddEntity(MazeBaseConstant.ENTITY_ENEMY_LEMON, i, k + 1);
+                                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, i, k + 1);
                             }
                             else if (MazeBaseGameState.map.wallTiles[i, k - 1] != MazeBaseConstant.TILE_WALL_MAZE &&
                                      MazeBaseGameState.map.wallTiles[i, k + 1] == MazeBaseConstant.TILE_WALL_MAZE) {
-                                MiniGameUtil.AddEntity(MazeBaseConstant.ENTITY_ENEMY_LEMON, i, k - 1);
+                                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, i, k - 1);
                             }
                             else if (MazeBaseGameState.map.wallTiles[i - 1, k] == MazeBaseConstant.TILE_WALL_MAZE &&
                                      MazeBaseGameState.map.wallTiles[i + 1, k] != MazeBaseConstant.TILE_WALL_MAZE) {
-                                MiniGameUtil.AddEntity(MazeBaseConstant.ENTITY_ENEMY_LEMON, i + 1, k);
+                                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, i + 1, k);
                             }
                             else if (MazeBaseGameState.map.wallTiles[i - 1, k] != MazeBaseConstant.TILE_WALL_MAZE &&
                                      MazeBaseGameState.map.wallTiles[i + 1, k] == MazeBaseConstant.TILE_WALL_MAZE) {
-                                MiniGameUtil.AddEntity(MazeBaseConstant.ENTITY_ENEMY_LEMON, i - 1, k);
+                                MiniGameUtil.AddEntity(MazeBaseConstant.ENT_BADDY, i - 1, k);
                             }
                         }
                     }

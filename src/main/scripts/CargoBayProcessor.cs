@@ -17,15 +17,15 @@ namespace Game {
 
       Entity entity = PlayerUtil.GetCurrentEntity();
       if (GameState.zoom == Game.GameState.ZOOM_PLANET && entity != null &&
-         (entity.type == Entity.TYPE_CAPSULE || entity.type == Entity.TYPE_PROBE || entity.type == Entity.TYPE_LANDER ||
-          entity.type == Entity.TYPE_EXPLORER || entity.type == Entity.TYPE_LIFEFORM || entity.type == Entity.TYPE_SPORE))
+         (entity.type == Entity.TYPE_GAS_GIANT || entity.type == Entity.TYPE_ROCKS || entity.type == Entity.TYPE_MINOR_PLANET ||
+          entity.type == Entity.TYPE_PLANET || entity.type == Entity.TYPE_SPACE_STATION || entity.type == Entity.TYPE_COMET))
       {
         ProcessContextAboveBodyControls(entity);
       }
       else {
-        Sdars.availableActions[Sdars.CARGO_BAY_CONTEXT_MENU_4]  =
-        Sdars.availableActions[Sdars.CARGO_BAY_CONTEXT_MENU_5]  =
-        Sdars.availableActions[Sdars.CARGO_BAY_CONTEXT_MENU_47] = false;
+        Sdars.availableActions[Sdars.ACTION_FILL_YARD]  =
+        Sdars.availableActions[Sdars.ACTION_FIT_ADDON]  =
+        Sdars.availableActions[Sdars.ACTION_BEAM_OUT] = false;
       }
 
       ProcessContextControls();
@@ -33,15 +33,15 @@ namespace Game {
 
     private void ProcessGeneralControls() {
       if (!ProgramState.typing && !ProgramState.keyLock) {
-        Sdars.availableActions[Sdars.GENERAL_GAME_CARGO] = !GameState.destructionSystemOn;
+        Sdars.availableActions[Sdars.ACTION_OVERVIEW] = !GameState.destructionSystemOn;
 
         switch (Sdars.GetAction(Sdars.ROOM_GENERAL_MENU)) {
-          case Sdars.GENERAL_GAME_LEAVE: {
+          case Sdars.ACTION_BACK: {
             Leave();
             break;
           }
-          case Sdars.GENERAL_GAME_CARGO: {
-            GameUtil.Transition(GameState.zoom, Game.GameState.ROOM_GAME);
+          case Sdars.ACTION_OVERVIEW: {
+            GameUtil.Transition(GameState.zoom, 0);
             break;
           }
         }
@@ -55,7 +55,7 @@ namespace Game {
             ProgramUtil.Message(ProgramState.language.GetText("cannotLeaveDestructOn"));
           }
           else {
-            GameUtil.Transition(GameState.zoom, Game.GameState.ROOM_GAME);
+            GameUtil.Transition(GameState.zoom, 0);
           }
         }
       }
@@ -64,19 +64,19 @@ namespace Game {
     private void ProcessCursorControls() {
       if (!ProgramState.typing && !ProgramState.keyLock) {
         switch (Sdars.GetAction(Sdars.CARDINAL_MOVEMENT_MENU)) {
-          case Sdars.CARDINAL_MOVEMENT_UP: {
+          case Sdars.ACTION_CURSOR_UP: {
             MoveSelectorUp();
             break;
           }
-          case Sdars.CARDINAL_MOVEMENT_DOWN: {
+          case Sdars.ACTION_CURSOR_DOWN: {
             MoveSelectorDown();
             break;
           }
-          case Sdars.CARDINAL_MOVEMENT_LEFT: {
+          case Sdars.ACTION_CURSOR_LEFT: {
             MoveSelectorLeft();
             break;
           }
-          case Sdars.CARDINAL_MOVEMENT_RIGHT: {
+          case Sdars.ACTION_CURSOR_RIGHT: {
             MoveSelectorRight();
             break;
           }
@@ -90,37 +90,37 @@ namespace Game {
       int planetLiteralTileZ;
       byte entityType = entity.type;
       switch (entityType) {
-        case Entity.TYPE_CAPSULE: {
+        case Entity.TYPE_GAS_GIANT: {
           planetLiteralTileX = GameState.bodyPosX + 64;
           planetLiteralTileZ = GameState.bodyPosZ + 32;
           break;
         }
-        case Entity.TYPE_PROBE: {
+        case Entity.TYPE_ROCKS: {
           planetLiteralTileX = GameState.bodyPosX + 32;
           planetLiteralTileZ = GameState.bodyPosZ + 16;
           break;
         }
-        case Entity.TYPE_LANDER: {
+        case Entity.TYPE_MINOR_PLANET: {
           planetLiteralTileX = GameState.bodyPosX + 64 + (GameState.flipSide ? 64 : 0);
           planetLiteralTileZ = GameState.bodyPosZ + 16;
           break;
         }
-        case Entity.TYPE_EXPLORER: {
+        case Entity.TYPE_PLANET: {
           planetLiteralTileX = GameState.bodyPosX + 128 + (GameState.flipSide ? 128 : 0);
           planetLiteralTileZ = GameState.bodyPosZ + 32;
           break;
         }
-        case Entity.TYPE_SPORE: {
+        case Entity.TYPE_COMET: {
           planetLiteralTileX = GameState.bodyPosX + 32 + (GameState.flipSide ? 32: 0);
           planetLiteralTileZ = GameState.bodyPosZ + 8;
           break;
         }
-        case Entity.TYPE_LIFEFORM: {
+        case Entity.TYPE_SPACE_STATION: {
           planetLiteralTileX = GameState.bodyPosX + 16;
           planetLiteralTileZ = GameState.bodyPosZ +  8;
 
-          Sdars.availableActions[Sdars.CARGO_BAY_CONTEXT_MENU_4] =
-          Sdars.availableActions[Sdars.CARGO_BAY_CONTEXT_MENU_5] = false;
+          Sdars.availableActions[Sdars.ACTION_FILL_YARD] =
+          Sdars.availableActions[Sdars.ACTION_FIT_ADDON] = false;
 
           break;
         }
@@ -137,12 +137,12 @@ namespace Game {
           GameState.showInfoForTile = -1;
         }
 
-        bool entityPlanet = (entity.type == Entity.TYPE_CAPSULE   ||
-                             entity.type == Entity.TYPE_PROBE     ||
-                             entity.type == Entity.TYPE_LANDER    ||
-                             entity.type == Entity.TYPE_EXPLORER  ||
-                             entity.type == Entity.TYPE_LIFEFORM  ||
-                             entity.type == Entity.TYPE_SPORE)    &&
+        bool entityPlanet = (entity.type == Entity.TYPE_GAS_GIANT   ||
+                             entity.type == Entity.TYPE_ROCKS     ||
+                             entity.type == Entity.TYPE_MINOR_PLANET    ||
+                             entity.type == Entity.TYPE_PLANET  ||
+                             entity.type == Entity.TYPE_SPACE_STATION  ||
+                             entity.type == Entity.TYPE_COMET)    &&
                            (GameState.inSystem != 0              ||
                             GameState.inEntity != 0)             &&
                            (GameState.inSystem != GameState.lintorSystemIndex &&
@@ -152,28 +152,28 @@ namespace Game {
         bool cargoChoice = GameState.inventory[GameState.cargoChoice, 0] != 0 &&
                           GameState.inventory[GameState.cargoChoice, 1] > 0;
 
-        Sdars.availableActions[Sdars.CARGO_BAY_CONTEXT_MENU_4]  = GameState.zoom == Game.GameState.ZOOM_PLANET && cargoChoice &&
-                                                                 entity.GetGround(planetLiteralTileX, planetLiteralTileZ) == (byte)TerminalProgram.Tile.SWAMP;
+        Sdars.availableActions[Sdars.ACTION_FILL_YARD]  = GameState.zoom == Game.GameState.ZOOM_PLANET && cargoChoice &&
+                                                                 entity.GetGround(planetLiteralTileX, planetLiteralTileZ) == TileType.YARD;
 
-        Sdars.availableActions[Sdars.CARGO_BAY_CONTEXT_MENU_5]  = GameState.zoom == Game.GameState.ZOOM_PLANET              &&
+        Sdars.availableActions[Sdars.ACTION_FIT_ADDON]  = GameState.zoom == Game.GameState.ZOOM_PLANET              &&
                                                                   cargoChoice &&
                                                                   TileUtil.IsAddon(GameState.inventory[GameState.cargoChoice, 0]) &&
-                                                                 (entity.GetAir(planetLiteralTileX - 1, planetLiteralTileZ - 1) == (byte)TerminalProgram.Tile.LANDER || // NW
-                                                                  entity.GetAir(planetLiteralTileX,     planetLiteralTileZ - 1) == (byte)TerminalProgram.Tile.LANDER || // N
-                                                                  entity.GetAir(planetLiteralTileX + 1, planetLiteralTileZ - 1) == (byte)TerminalProgram.Tile.LANDER || // NE
-                                                                  entity.GetAir(planetLiteralTileX - 1, planetLiteralTileZ)     == (byte)TerminalProgram.Tile.LANDER || // W
-                                                                  entity.GetAir(planetLiteralTileX,     planetLiteralTileZ)     == (byte)TerminalProgram.Tile.LANDER || // C
-                                                                  entity.GetAir(planetLiteralTileX + 1, planetLiteralTileZ)     == (byte)TerminalProgram.Tile.LANDER || // E
-                                                                  entity.GetAir(planetLiteralTileX - 1, planetLiteralTileZ + 1) == (byte)TerminalProgram.Tile.LANDER || // SW
-                                                                  entity.GetAir(planetLiteralTileX,     planetLiteralTileZ + 1) == (byte)TerminalProgram.Tile.LANDER || // S
-                                                                  entity.GetAir(planetLiteralTileX + 1, planetLiteralTileZ + 1) == (byte)TerminalProgram.Tile.LANDER );  // SE
+                                                                 (entity.GetAir(planetLiteralTileX - 1, planetLiteralTileZ - 1) == TileType.SHIP_FACTORY || // NW
+                                                                  entity.GetAir(planetLiteralTileX,     planetLiteralTileZ - 1) == TileType.SHIP_FACTORY || // N
+                                                                  entity.GetAir(planetLiteralTileX + 1, planetLiteralTileZ - 1) == TileType.SHIP_FACTORY || // NE
+                                                                  entity.GetAir(planetLiteralTileX - 1, planetLiteralTileZ)     == TileType.SHIP_FACTORY || // W
+                                                                  entity.GetAir(planetLiteralTileX,     planetLiteralTileZ)     == TileType.SHIP_FACTORY || // C
+                                                                  entity.GetAir(planetLiteralTileX + 1, planetLiteralTileZ)     == TileType.SHIP_FACTORY || // E
+                                                                  entity.GetAir(planetLiteralTileX - 1, planetLiteralTileZ + 1) == TileType.SHIP_FACTORY || // SW
+                                                                  entity.GetAir(planetLiteralTileX,     planetLiteralTileZ + 1) == TileType.SHIP_FACTORY || // S
+                                                                  entity.GetAir(planetLiteralTileX + 1, planetLiteralTileZ + 1) == TileType.SHIP_FACTORY );  // SE
 
-        Sdars.availableActions[Sdars.CARGO_BAY_CONTEXT_MENU_47] = GameState.zoom == Game.GameState.ZOOM_PLANET && cargoChoice && (entity.type != Entity.TYPE_LIFEFORM ||
-                                                                  (entity.type == Entity.TYPE_LIFEFORM && (GameState.inventory[GameState.cargoChoice, 0] == (byte)TerminalProgram.Tile.CRATE_CONTAINER && GameState.inventory[GameState.cargoChoice, 1] > 0))) &&
+        Sdars.availableActions[Sdars.ACTION_BEAM_OUT] = GameState.zoom == Game.GameState.ZOOM_PLANET && cargoChoice && (entity.type != Entity.TYPE_SPACE_STATION ||
+                                                                  (entity.type == Entity.TYPE_SPACE_STATION && (GameState.inventory[GameState.cargoChoice, 0] == TileType.PETROOP_PUMP && GameState.inventory[GameState.cargoChoice, 1] > 0))) &&
                                                                    entityPlanet;
 
         switch (Sdars.GetAction(Sdars.CARGO_BAY_CONTEXT_MENU)) {
-          case Sdars.CARGO_BAY_CONTEXT_MENU_4: {
+          case Sdars.ACTION_FILL_YARD: {
             if (ActionUtil.CanPerform(ActionUtil.ACTION_OUTSIDE)) {
               FillYard(entity, planetLiteralTileX, planetLiteralTileZ);
             }
@@ -182,8 +182,8 @@ namespace Game {
             }
             break;
           }
-          case Sdars.CARGO_BAY_CONTEXT_MENU_5: {
-            if (ActionUtil.CanPerform(ActionUtil.ACTION_FIT)) {
+          case Sdars.ACTION_FIT_ADDON: {
+            if (ActionUtil.CanPerform(ActionUtil.ACTION_UPGRADE)) {
               ShipUtil.FitAddon((byte) GameState.inventory[GameState.cargoChoice, 0]);
             }
             else {
@@ -191,7 +191,7 @@ namespace Game {
             }
             break;
           }
-          case Sdars.CARGO_BAY_CONTEXT_MENU_47: {
+          case Sdars.ACTION_BEAM_OUT: {
             if (ActionUtil.CanPerform(ActionUtil.ACTION_OUTSIDE)) {
               InventoryUtil.BeamDown(beeper, GameState.cargoChoice, entity, planetLiteralTileX, planetLiteralTileZ);
             }
@@ -213,14 +213,14 @@ namespace Game {
         bool cargoChoice = GameState.inventory[GameState.cargoChoice, 0] != 0 &&
                            GameState.inventory[GameState.cargoChoice, 1] > 0;
 
-        Sdars.availableActions[Sdars.CARGO_BAY_CONTEXT_MENU_3] = cargoChoice || GameState.trackCargo > -1;
-        Sdars.availableActions[Sdars.CARGO_BAY_CONTEXT_MENU_1] = cargoChoice;
-        Sdars.availableActions[Sdars.CARGO_BAY_CONTEXT_MENU_6] = cargoChoice && GameState.pickedUpCargo == -1;  // PICK UP
-        Sdars.availableActions[Sdars.CARGO_BAY_CONTEXT_MENU_7] = GameState.pickedUpCargo > -1;                  // PLACE
-        Sdars.availableActions[Sdars.CARGO_BAY_CONTEXT_MENU_8] = cargoChoice;
+        Sdars.availableActions[Sdars.ACTION_TRACK] = cargoChoice || GameState.trackCargo > -1;
+        Sdars.availableActions[Sdars.ACTION_INFO] = cargoChoice;
+        Sdars.availableActions[Sdars.ACTION_MOVE_CARGO] = cargoChoice && GameState.pickedUpCargo == -1;  // PICK UP
+        Sdars.availableActions[Sdars.ACTION_PLACE_CARGO] = GameState.pickedUpCargo > -1;                  // PLACE
+        Sdars.availableActions[Sdars.ACTION_JETTISON] = cargoChoice;
 
         switch (Sdars.GetAction(Sdars.CARGO_BAY_CONTEXT_MENU)) {
-          case Sdars.CARGO_BAY_CONTEXT_MENU_3: {
+          case Sdars.ACTION_TRACK: {
             beeper.BeepAcknowledge();
             if (GameState.inventory[GameState.cargoChoice, 0] == GameState.trackCargo) {
               GameState.trackCargo = -1;
@@ -235,13 +235,13 @@ namespace Game {
             }
             break;
           }
-          case Sdars.CARGO_BAY_CONTEXT_MENU_1: {
+          case Sdars.ACTION_INFO: {
             beeper.BeepAcknowledge();
             GameState.showInfoForTile = GameState.inventory[GameState.cargoChoice, 0];
             break;
           }
-          case Sdars.CARGO_BAY_CONTEXT_MENU_6:   // PICK UP
-          case Sdars.CARGO_BAY_CONTEXT_MENU_7: { // PLACE
+          case Sdars.ACTION_MOVE_CARGO:   // PICK UP
+          case Sdars.ACTION_PLACE_CARGO: { // PLACE
             if (ActionUtil.CanPerform(ActionUtil.ACTION_OUTSIDE)) {
               MoveOrPlaceCargo();
             }
@@ -251,7 +251,7 @@ namespace Game {
             ProgramState.keyLock = true;
             break;
           }
-          case Sdars.CARGO_BAY_CONTEXT_MENU_8: {
+          case Sdars.ACTION_JETTISON: {
             GameState.pickedUpCargo = -1;
             if (ActionUtil.CanPerform(ActionUtil.ACTION_AIRLOCK)) {
               Jettison(PlayerUtil.GetCurrentEntity());
@@ -294,7 +294,7 @@ namespace Game {
     }
 
     private void FillYard(Entity entity, int x, int z) {
-      if (GameState.shipComponents[ShipUtil.TELEPOPPER]) {
+      if (GameState.shipComponents[Constant.COMPONENT_TELEPOP_DRIVE]) {
         beeper.BeepError();
         ProgramUtil.Warn(ProgramState.language.GetText("damagedMisuseTelepopper"));
         return;
@@ -304,7 +304,7 @@ namespace Game {
         if (GameState.inventory[GameState.cargoChoice, 0] != 0 &&
             GameState.inventory[GameState.cargoChoice, 1] > 0) {
           
-          if (entity.GetGround(x, z) == (byte)TerminalProgram.Tile.SWAMP) {
+          if (entity.GetGround(x, z) == TileType.YARD) {
             beeper.BeepAcknowledge();
 
             if (TileUtil.IsPassable(entity.GetAirRaw(x, z))) {
@@ -313,7 +313,7 @@ namespace Game {
 
               for (i = 0; i < quantity; ++i) {
                 FloodFillUtil.Reset(); GameState.lastFilledX = GameState.lastFilledZ = -1;
-                FloodFillUtil.FindLocationToPlace(entity, x, z, (byte)TerminalProgram.Tile.SWAMP);
+                FloodFillUtil.FindLocationToPlace(entity, x, z, TileType.YARD);
 
                 if (GameState.lastFilledX == -1 || GameState.lastFilledZ == -1) {
                   break;
@@ -351,8 +351,8 @@ namespace Game {
           GameState.inventory[GameState.cargoChoice, 1] > 0) {
 
         switch (resource) {
-          case (byte)TerminalProgram.Tile.CONTAINER: {
-            if (entity != null && entity.type == Entity.TYPE_LIFEFORM) {
+          case TileType.WORKER: {
+            if (entity != null && entity.type == Entity.TYPE_SPACE_STATION) {
               beeper.BeepAcknowledge();
 
               if (input.ctrl) {
@@ -370,7 +370,7 @@ namespace Game {
             }
             break;
           }
-          case (byte)TerminalProgram.Tile.MINE: {
+          case TileType.POISON: {
             beeper.BeepAcknowledge();
 
             if (input.ctrl) {
@@ -387,7 +387,7 @@ namespace Game {
             }
             break;
           }
-          case (byte)TerminalProgram.Tile.APPARATUS: {
+          case TileType.JUICE: {
             beeper.BeepAcknowledge();
 
             if (input.ctrl) {
@@ -399,32 +399,32 @@ namespace Game {
               InventoryUtil.Jettison(resource);
             }
 
-            if (entity != null && entity.type == 9 && !InventoryUtil.Contains((byte)TerminalProgram.Tile.COMMUNICATOR) && AttributeUtil.Contains(GameState.addons, AttributeUtil.EXPLORER_COMMUNICATOR_MODULE)) {
-              ProgramUtil.Message(ProgramState.language.GetText("pickedUp", ProgramState.language.GetTileName((byte)TerminalProgram.Tile.COMMUNICATOR), 1));
-              InventoryUtil.Give((byte)TerminalProgram.Tile.COMMUNICATOR);
+            if (entity != null && entity.type == 9 && !InventoryUtil.Contains(TileType.YELLOW_ORB) && AttributeUtil.Contains(GameState.addons, TileType.EXTERIOR_MANIPULATOR)) {
+              ProgramUtil.Message(ProgramState.language.GetText("pickedUp", ProgramState.language.GetTileName(TileType.YELLOW_ORB), 1));
+              InventoryUtil.Give(TileType.YELLOW_ORB);
             }
             break;
           }
-          case (byte)TerminalProgram.Tile.PIRATE_BASE: {
+          case TileType.PLANET_SEED: {
             beeper.BeepAcknowledge();
             InventoryUtil.Jettison(resource);
 
             int index = SystemUtil.AddPlanet();
             if (index > -1) {
-              TransmissionUtil.Send(GameState.doggos ? (byte)TerminalProgram.Tile.GROGOTH : (byte)TerminalProgram.Tile.TERMINAL, GameState.inSystem, index, ProgramState.language.GetText("planetCreated"));
+              TransmissionUtil.Send(GameState.doggos ? WorldUtil.CASPAR : WorldUtil.KIMIKO, GameState.inSystem, index, ProgramState.language.GetText("planetCreated"));
             }
             else {
               ProgramUtil.Warn(ProgramState.language.GetText("warnTooManyEntities"));
             }
             break;
           }
-          case (byte)TerminalProgram.Tile.NEST: {
+          case TileType.STATION_KIT: {
             beeper.BeepAcknowledge();
             InventoryUtil.Jettison(resource);
 
             int index = SystemUtil.AddStation();
             if (index > -1) {
-              TransmissionUtil.Send(GameState.doggos ? (byte)TerminalProgram.Tile.GROGOTH : (byte)TerminalProgram.Tile.TERMINAL, GameState.inSystem, index, ProgramState.language.GetText("stationCreated"));
+              TransmissionUtil.Send(GameState.doggos ? WorldUtil.CASPAR : WorldUtil.KIMIKO, GameState.inSystem, index, ProgramState.language.GetText("stationCreated"));
             }
             else {
               ProgramUtil.Warn(ProgramState.language.GetText("warnTooManyEntities"));

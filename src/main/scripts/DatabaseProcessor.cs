@@ -228,7 +228,7 @@ namespace Game {
           GameState.currentDatabasePage.navigation = 0;
           GameState.databaseCursor = 0;
           GameState.databaseCursoring = false;
-          GameUtil.Transition(GameState.zoom, Game.GameState.ROOM_GAME);
+          GameUtil.Transition(GameState.zoom, 0);
         }
       }
     }
@@ -290,10 +290,10 @@ namespace Game {
 
     private void ProcessDatabaseControls() {
       if (!ProgramState.typing && !ProgramState.keyLock) {
-        Sdars.availableActions[Sdars.DATABASE_ENTER_SEARCH] = GameState.databaseIntroSequence >= 220;
+        Sdars.availableActions[Sdars.ACTION_SEARCH] = GameState.databaseIntroSequence >= 220;
 
         switch (Sdars.GetAction(Sdars.DATABASE_MENU)) {
-          case Sdars.DATABASE_ENTER_SEARCH: {
+          case Sdars.ACTION_SEARCH: {
             beeper.BeepAcknowledge();
             InterfaceUtil.InitialiseSearchForPage();
             break;

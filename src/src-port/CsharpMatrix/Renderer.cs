@@ -84,6 +84,7 @@ namespace Game
                 ProcessLoadingSpinner(ProgramUtil.GetMillis());
 
                 Graphics2D.Render();
+                Program.input.ReadKeys(); // the consoles' keys are read on the thread that draws
                 int timeDelta = (int)(ProgramUtil.GetMillis() - frameStartTime);
                 if (timeDelta < 15) {
                     Thread.Sleep(15 - timeDelta);

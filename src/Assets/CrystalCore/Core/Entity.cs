@@ -40,8 +40,8 @@ namespace Game {
 			flag = 0x00;
 			visited = false;
 			varB = 0;
-			x = (int)(Math.Sin(angle * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * distance);
-			z = (int)(-Math.Cos(angle * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * 0.5 * distance);
+			x = (int)(Math.Sin(angle * Constant.TO_RADIANS) * distance);
+			z = (int)(-Math.Cos(angle * Constant.TO_RADIANS) * 0.5 * distance);
 			ratingScience = ratingTourism = ratingProduction = 0x00;
 			CreateApplicableArrays(type, true);
 		}
@@ -55,8 +55,8 @@ namespace Game {
 			flag = 0x00;
 			visited = false;
 			varB = clearTile;
-			x = (int)(Math.Sin(angle * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * distance);
-			z = (int)(-Math.Cos(angle * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * 0.5 * distance);
+			x = (int)(Math.Sin(angle * Constant.TO_RADIANS) * distance);
+			z = (int)(-Math.Cos(angle * Constant.TO_RADIANS) * 0.5 * distance);
 			ratingScience = ratingTourism = ratingProduction = 0x00;
 			CreateApplicableArrays(type, true);
 		}
@@ -73,8 +73,8 @@ namespace Game {
 			this.varD = varD;
 			flag = 0x00;
 			visited = false;
-			x = (int)(Math.Sin(angle * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * distance);
-			z = (int)(-Math.Cos(angle * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * 0.5 * distance);
+			x = (int)(Math.Sin(angle * Constant.TO_RADIANS) * distance);
+			z = (int)(-Math.Cos(angle * Constant.TO_RADIANS) * 0.5 * distance);
 			ratingScience = ratingTourism = ratingProduction = 0x00;
 			CreateApplicableArrays(type, true);
 		}
@@ -483,18 +483,18 @@ namespace Game {
 			float angleFloat = angle * 0.1f;
 			if (type == 12) {
 				if (index % 2 == 0) {
-					x = (int)(Math.Sin((angleFloat) * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * distance);
-					z = (int)(-Math.Cos((angleFloat) * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * 0.1f * distance);
+					x = (int)(Math.Sin((angleFloat) * Constant.TO_RADIANS) * distance);
+					z = (int)(-Math.Cos((angleFloat) * Constant.TO_RADIANS) * 0.1f * distance);
 				} else {
-					x = (int)(Math.Sin((angleFloat) * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * 0.2f * distance);
-					z = (int)(-Math.Cos((angleFloat) * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * 0.5 * distance);
+					x = (int)(Math.Sin((angleFloat) * Constant.TO_RADIANS) * 0.2f * distance);
+					z = (int)(-Math.Cos((angleFloat) * Constant.TO_RADIANS) * 0.5 * distance);
 				}
 				if (random.Next(5) == 0) {
-					ParticleUtil.EmitGravityParticle(x, z, (float)(Math.Sin((angleFloat - 90 - 10 + random.Next(20)) * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * 0.5), (float)(-Math.Cos((angleFloat - 90 - 10 + random.Next(20)) * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * 0.5 * 0.5), 500, (short)(random.Next(2) == 0 ? 256 : 257));
+					ParticleUtil.EmitGravityParticle(x, z, (float)(Math.Sin((angleFloat - 90 - 10 + random.Next(20)) * Constant.TO_RADIANS) * 0.5), (float)(-Math.Cos((angleFloat - 90 - 10 + random.Next(20)) * Constant.TO_RADIANS) * 0.5 * 0.5), 500, (short)(random.Next(2) == 0 ? 256 : 257));
 				}
 			} else {
-				x = (int)(Math.Sin((angleFloat) * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * distance);
-				z = (int)(-Math.Cos((angleFloat) * MathsUtil.PREGEN_1_DEGREE_IN_RADS) * 0.5 * distance);
+				x = (int)(Math.Sin((angleFloat) * Constant.TO_RADIANS) * distance);
+				z = (int)(-Math.Cos((angleFloat) * Constant.TO_RADIANS) * 0.5 * distance);
 			}
 		}
 
@@ -502,36 +502,19 @@ namespace Game {
 			return (int)(angle * 0.1f);
 		}
 
-		public const byte COMET = 101; // GAP
-		public const byte DRENGELUS = 102; // GAP
-		public const int FACTION_PIRATE = 101; // GAP
-		public const int FACTION_PRODUCTION = 102; // GAP
-		public const int FACTION_SCIENCE = 103; // GAP
-		public const int FACTION_TOURISM = 104; // GAP
-		public const byte GAS_GIANT = 103; // GAP
-		public const byte GUTTELUS = 104; // GAP
-		public const byte MOON = 105; // GAP
-		public const byte NEBULA = 106; // GAP
-		public const byte PLANET = 107; // GAP
-		public const byte SPORES = 108; // GAP
-		public const byte TYPE_ARGUS_ARRAY = 109; // GAP
-		public const byte TYPE_CAPSULE = 110; // GAP
-		public const byte TYPE_COMET = 111; // GAP
-		public const byte TYPE_EXPLORER = 112; // GAP
-		public const byte TYPE_GAS_GIANT = 113; // GAP
-		public const byte TYPE_LANDER = 114; // GAP
-		public const byte TYPE_LIFEFORM = 115; // GAP
-		public const byte TYPE_MATERIALS = 116; // GAP
-		public const byte TYPE_MINOR_PLANET = 117; // GAP
-		public const byte TYPE_NIFRED_NOTE = 118; // GAP
-		public const byte TYPE_PLANET = 119; // GAP
-		public const byte TYPE_PROBE = 120; // GAP
-		public const byte TYPE_ROCKS = 121; // GAP
-		public const byte TYPE_SHIP = 122; // GAP
-		public const byte TYPE_SPACE_STATION = 123; // GAP
-		public const byte TYPE_SPORE = 124; // GAP
-		public const byte TYPE_WRECK = 125; // GAP
-		public const byte WORMHOLE = 126; // GAP
+		// Entity types (the numbering the Entity(string) loader and CreateApplicableArrays use).
+		public const byte TYPE_ROCKS = 1;
+		public const byte TYPE_MINOR_PLANET = 2;
+		public const byte TYPE_PLANET = 3;
+		public const byte TYPE_GAS_GIANT = 4;
+		public const byte TYPE_MATERIALS = 5;
+		public const byte TYPE_SHIP = 6;
+		public const byte TYPE_SPACE_STATION = 7;
+		public const byte TYPE_ARGUS_ARRAY = 8;
+		public const byte TYPE_NIFRED_NOTE = 9;
+		public const byte TYPE_WRECK = 11;
+		public const byte TYPE_COMET = 12;
+		public const byte TYPE_SPORES = 13;
 	}
 
 }

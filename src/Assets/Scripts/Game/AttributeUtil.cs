@@ -29,8 +29,5 @@ namespace Game {
                 }
             }
         }
-        public const byte EXPLORER_COMMUNICATOR_MODULE = 101; // GAP
-        public const byte NEXOL_SRAF = 102; // GAP
-        public const byte VUMASTER_FTAR = 103; // GAP
     }
 }

@@ -149,53 +149,53 @@ namespace Game
 				System currentSystem = PlayerUtil.GetCurrentSystem ();
 				Entity currentEntity = PlayerUtil.GetCurrentEntity (currentSystem);
 				bool isPiratePort = EntityUtil.IsPiratePort (currentSystem, currentEntity);
-				Sdars.availableActions [(int)Constants.SdarsAction.ENTERADDONSSHOP] = ((GameState.inSystem + GameState.inEntity) % 2) == 0;
-				Sdars.availableActions [(int)Constants.SdarsAction.ENTERSHOP] = ((GameState.inSystem + GameState.inEntity) % 2) == 1;
-				Sdars.availableActions [(int)Constants.SdarsAction.UNDOCK] = !GameState.destructionSystemOn;
-				Sdars.availableActions [(int)Constants.SdarsAction.ENTERPIRATESHOP] = isPiratePort;
-				Sdars.availableActions [(int)Constants.SdarsAction.ENTERADMINISTRATION] = !isPiratePort;
+				Sdars.availableActions [(int)Sdars.ACTION_ADDONS_SHOP] = ((GameState.inSystem + GameState.inEntity) % 2) == 0;
+				Sdars.availableActions [(int)Sdars.ACTION_PARTS_SHOP] = ((GameState.inSystem + GameState.inEntity) % 2) == 1;
+				Sdars.availableActions [(int)Sdars.ACTION_BACK] = !GameState.destructionSystemOn;
+				Sdars.availableActions [(int)Sdars.ACTION_PIRATE_SHOP] = isPiratePort;
+				Sdars.availableActions [(int)Sdars.ACTION_ADMINISTRATION] = !isPiratePort;
 				switch (Sdars.GetAction (Sdars.INTERIOR_STATION_MENU)) {
-					case (byte)Constants.SdarsAction.SEEKBRIDGE: // bridge
+					case (byte)Sdars.ACTION_BRIDGE: // bridge
 						SeekRoom (13);
 						break;
-					case (byte)Constants.SdarsAction.SEEKCARGOBAY: // cargo bay
-						SeekRoom (17);
-						break;
-					case (byte)Constants.SdarsAction.SEEKREADYROOM: // readyroom
-						SeekRoom (18);
-						break;
-					case (byte)Constants.SdarsAction.SEEKENGINEERING: // engineering
+					case (byte)Sdars.ACTION_CARGO_BAY: // cargo bay
 						SeekRoom (14);
 						break;
-					case (byte)Constants.SdarsAction.SEEKQUARTERS: // crew quarters
+					case (byte)Sdars.ACTION_READYROOM: // readyroom
+						SeekRoom (17);
+						break;
+					case (byte)Sdars.ACTION_ENGINEERING: // engineering
 						SeekRoom (15);
 						break;
-					case (byte)Constants.SdarsAction.SEEKCOMPUTER: // computer
+					case (byte)Sdars.ACTION_QUARTERS: // crew quarters
 						SeekRoom (16);
 						break;
-					case (byte)Constants.SdarsAction.ENTERDATABASE: // back to ship
+					case (byte)Sdars.ACTION_JOHN: // computer
+						SeekRoom (16);
+						break;
+					case (byte)Sdars.ACTION_DATABASE: // back to ship
 						SeekRoom (0);
 						break;
-					case (byte)Constants.SdarsAction.ENTERBAR: // enter bar
+					case (byte)Sdars.ACTION_BAR_SHOP: // enter bar
 						SeekRoom (1);
 						break;
-					case (byte)Constants.SdarsAction.ENTERSHOP: // enter shop/exchange/dump
-					case (byte)Constants.SdarsAction.ENTERADDONSSHOP:
+					case (byte)Sdars.ACTION_PARTS_SHOP: // enter shop/exchange/dump
+					case (byte)Sdars.ACTION_ADDONS_SHOP:
 						SeekRoom (3);
 						break;
-					case (byte)Constants.SdarsAction.ENTERSCRAPYARD: // enter scrapyard
+					case (byte)Sdars.ACTION_SCRAP_SHOP: // enter scrapyard
 						SeekRoom (6);
 						break;
-					case (byte)Constants.SdarsAction.ENTERBANK: // enter bank
+					case (byte)Sdars.ACTION_BANK: // enter bank
 						SeekRoom (10);
 						break;
-					case (byte)Constants.SdarsAction.ENTERADMINISTRATION: // enter administration
+					case (byte)Sdars.ACTION_ADMINISTRATION: // enter administration
 						SeekRoom (12);
 						break;
-					case (byte)Constants.SdarsAction.ENTERPIRATESHOP: // enter pirate shop
+					case (byte)Sdars.ACTION_PIRATE_SHOP: // enter pirate shop
 						SeekRoom (8);
 						break;
-					case (byte)Constants.SdarsAction.UNDOCK: // undock
+					case (byte)Sdars.ACTION_BACK: // undock
 						if (EntityUtil.CanDockAt (currentEntity)) {
 							if (GameState.fine <= 0 | isPiratePort) {
 								if (GameState.player3dX < 22) {
@@ -222,30 +222,30 @@ namespace Game
 		private void HandleShipInterior ()
 		{
 			if (!ProgramState.typing && !ProgramState.keyLock) {
-				Sdars.availableActions [(int)Constants.SdarsAction.UNDOCK] = !GameState.destructionSystemOn;
+				Sdars.availableActions [(int)Sdars.ACTION_BACK] = !GameState.destructionSystemOn;
 				switch (Sdars.GetAction (Sdars.INTERIOR_SHIP_MENU)) {
-					case (byte)Constants.SdarsAction.SEEKBRIDGE: // bridge
+					case (byte)Sdars.ACTION_BRIDGE: // bridge
 						SeekRoom (13);
 						break;
-					case (byte)Constants.SdarsAction.SEEKCARGOBAY: // cargo bay
-						SeekRoom (17);
-						break;
-					case (byte)Constants.SdarsAction.SEEKREADYROOM: // readyroom
-						SeekRoom (18);
-						break;
-					case (byte)Constants.SdarsAction.SEEKENGINEERING: // engineering
+					case (byte)Sdars.ACTION_CARGO_BAY: // cargo bay
 						SeekRoom (14);
 						break;
-					case (byte)Constants.SdarsAction.SEEKQUARTERS: // crew quarters
+					case (byte)Sdars.ACTION_READYROOM: // readyroom
+						SeekRoom (17);
+						break;
+					case (byte)Sdars.ACTION_ENGINEERING: // engineering
 						SeekRoom (15);
 						break;
-					case (byte)Constants.SdarsAction.SEEKCOMPUTER: // computer
+					case (byte)Sdars.ACTION_QUARTERS: // crew quarters
 						SeekRoom (16);
 						break;
-					case (byte)Constants.SdarsAction.ENTERDATABASE: // back to ship
+					case (byte)Sdars.ACTION_JOHN: // computer
+						SeekRoom (16);
+						break;
+					case (byte)Sdars.ACTION_DATABASE: // back to ship
 						SeekRoom (0);
 						break;
-					case (byte)Constants.SdarsAction.UNDOCK: // undock
+					case (byte)Sdars.ACTION_BACK: // undock
 						Leave ();
 						break;
 				}

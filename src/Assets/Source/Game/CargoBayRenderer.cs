@@ -19,7 +19,7 @@ namespace Game
 
             for (int c = 0; c < 30; c++)
             {
-                if (GameState.inventory[c, 0] != (short)TileType.Space && GameState.inventory[c, 1] > 0)
+                if (GameState.inventory[c, 0] != (short)TileType.SPACE && GameState.inventory[c, 1] > 0)
                 {
                     if (GameState.pickedUpCargo == c)
                     {
@@ -58,7 +58,7 @@ namespace Game
         {
             string text = ProgramState.language.GetText("noCargo");
 
-            if (GameState.inventory[GameState.cargoChoice, 0] != (short)TileType.Space && GameState.inventory[GameState.cargoChoice, 1] > 0)
+            if (GameState.inventory[GameState.cargoChoice, 0] != (short)TileType.SPACE && GameState.inventory[GameState.cargoChoice, 1] > 0)
             {
                 text = ProgramState.language.GetTileName((byte)GameState.inventory[GameState.cargoChoice, 0]) + " (x" + GameState.inventory[GameState.cargoChoice, 1] + ")";
             }

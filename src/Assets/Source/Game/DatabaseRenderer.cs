@@ -166,7 +166,7 @@ namespace Game
 
             Graphics2D.DrawText(label, x + 2, y);
 
-            if (tile != (byte)(TileType.Space))
+            if (tile != (byte)(TileType.SPACE))
             {
                 TileDrawUtil.DrawTilePreview(tile, x + width - 3, y);
             }

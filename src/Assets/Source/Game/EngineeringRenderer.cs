@@ -31,7 +31,7 @@ namespace Game
         private void DrawPetroopConversionPie(int x, int y)
         {
             Graphics2D.DrawRoundedBox(ProgramState.actionInterfaceColour, x - 8, y - 4, x + 9, y + 5);
-            int maxPeriod = AttributeUtil.Contains(GameState.addons, (byte)TileType.FuelEfficiencyAddon) ? 50 : 100;
+            int maxPeriod = AttributeUtil.Contains(GameState.addons, (byte)TileType.FUEL_INJECTOR) ? 50 : 100;
             int progress = (int)((float)GameState.fuelConversionTicks / (float)maxPeriod * 360.0f);
             SpaceDrawUtil.DrawFilledCircle(8, x, y, 6);
             SpaceDrawUtil.DrawPieSlice(1, x, y, 6, 0, progress);
@@ -125,7 +125,7 @@ namespace Game
             if (GameState.maxPetroop < 25 && ActionUtil.CanPerform(5))
             {
                 Graphics2D.DrawText(ProgramState.language.GetText("upgradePetroop"), ProgramState.midScreenX - 29, ProgramState.midScreenY + addonCount + 9, 'g');
-                Graphics2D.DrawText("(" + ProgramState.language.GetTileName((byte)TileType.Aquarum) + " " + InventoryUtil.GetAmount((byte)TileType.Aquarum) + "/" + 10 + ")", ProgramState.midScreenX - 28, ProgramState.midScreenY + addonCount + 10);
+                Graphics2D.DrawText("(" + ProgramState.language.GetTileName((byte)TileType.HARD_PLATING) + " " + InventoryUtil.GetAmount((byte)TileType.HARD_PLATING) + "/" + 10 + ")", ProgramState.midScreenX - 28, ProgramState.midScreenY + addonCount + 10);
             }
 
             UiDrawUtil.DrawTrafficLight(GameState.convertFuelToPetroop, ProgramState.midScreenX - 29, ProgramState.midScreenY + addonCount + 11);
@@ -139,7 +139,7 @@ namespace Game
                 Graphics2D.DrawText(ProgramState.language.GetText(GameState.convertFuelToPetroop ? "convertFuelOn" : "convertFuelOff"), ProgramState.midScreenX - 27, ProgramState.midScreenY + addonCount + 11);
             }
 
-            Graphics2D.DrawText("(" + ProgramState.language.GetTileName((byte)TileType.Fuel) + " " + InventoryUtil.GetAmount((byte)TileType.Fuel) + "/" + 5 + ")", ProgramState.midScreenX - 28, ProgramState.midScreenY + addonCount + 12);
+            Graphics2D.DrawText("(" + ProgramState.language.GetTileName((byte)TileType.FUEL) + " " + InventoryUtil.GetAmount((byte)TileType.FUEL) + "/" + 5 + ")", ProgramState.midScreenX - 28, ProgramState.midScreenY + addonCount + 12);
         }
     }
 }

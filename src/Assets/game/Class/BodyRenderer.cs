@@ -166,30 +166,30 @@ namespace Game
                   case Constant.LIGHT_FROM_RIGHT:
                   default:
                     {
-                      drawShadow = x != 0 && entity.GetGroundRaw(x - 1, z) != Constant.TILE_AIR;
+                      drawShadow = x != 0 && entity.GetGroundRaw(x - 1, z) != TileType.SPACE;
                       break;
                     }
 
                   case Constant.LIGHT_FROM_LEFT:
                     {
-                      drawShadow = x == editableWidth - 1 || entity.GetGroundRaw(x + 1, z) == Constant.TILE_AIR;
+                      drawShadow = x == editableWidth - 1 || entity.GetGroundRaw(x + 1, z) == TileType.SPACE;
                       break;
                     }
 
                   case Constant.LIGHT_FROM_BELOW:
                     {
-                      drawShadow = x == 0 || entity.GetGroundRaw(x - 1, z) == Constant.TILE_AIR;
+                      drawShadow = x == 0 || entity.GetGroundRaw(x - 1, z) == TileType.SPACE;
                       break;
                     }
 
                   case Constant.LIGHT_FROM_ABOVE:
                     {
-                      drawShadow = x != editableWidth - 1 && entity.GetGroundRaw(x + 1, z) != Constant.TILE_AIR;
+                      drawShadow = x != editableWidth - 1 && entity.GetGroundRaw(x + 1, z) != TileType.SPACE;
                       break;
                     }
                 }
 
-                bool atmosphereShadow = entity.GetSkyRaw(x, z) >= Constant.TILE_HIGH_CLOUD_START;
+                bool atmosphereShadow = entity.GetSkyRaw(x, z) >= TileType.HIGH_CLOUD_START;
 
                 byte ground = entity.GetGroundRaw(x, z);
 
@@ -208,7 +208,7 @@ namespace Game
 
                 if (entity.type == 4)
                 {
-                  if (atmosphereShadow && random.Next(1024) == 0 && ground != Constant.TILE_AIR)
+                  if (atmosphereShadow && random.Next(1024) == 0 && ground != TileType.SPACE)
                   {
                     float xFloat = x - halfEditableWidth;
                     float zFloat = z - halfEditableDepth;
@@ -254,7 +254,7 @@ namespace Game
                   int flippedX = x + (GameState.flipSide ? editableWidth : 0);
                   bool drawShadow = flippedX + windingOffset > sunWindowStart && flippedX + windingOffset < sunWindowEnd || flippedX + windingOffset > entityWidth + sunWindowStart || flippedX + windingOffset < sunWindowEnd - entityWidth;
 
-                  bool atmosphereShadow = entity.GetSkyRaw(flippedX, z) >= Constant.TILE_HIGH_CLOUD_START;
+                  bool atmosphereShadow = entity.GetSkyRaw(flippedX, z) >= TileType.HIGH_CLOUD_START;
 
                   TileDrawUtil.DrawAirOnGround(
                       entity,
@@ -290,7 +290,7 @@ namespace Game
                   int flippedX = x + (GameState.flipSide ? editableWidth : 0);
                   bool drawShadow = flippedX + windingOffset > sunWindowStart && flippedX + windingOffset < sunWindowEnd || flippedX + windingOffset > entityWidth + sunWindowStart || flippedX + windingOffset < sunWindowEnd - entityWidth;
 
-                  bool atmosphereShadow = entity.GetSkyRaw(flippedX, z) >= Constant.TILE_HIGH_CLOUD_START;
+                  bool atmosphereShadow = entity.GetSkyRaw(flippedX, z) >= TileType.HIGH_CLOUD_START;
 
                   TileDrawUtil.DrawAirOnGround(
                       entity,
@@ -326,7 +326,7 @@ namespace Game
                   int flippedX = x + (GameState.flipSide ? editableWidth : 0);
                   bool drawShadow = flippedX + windingOffset > sunWindowStart && flippedX + windingOffset < sunWindowEnd || flippedX + windingOffset > entityWidth + sunWindowStart || flippedX + windingOffset < sunWindowEnd - entityWidth;
 
-                  bool atmosphereShadow = entity.GetSkyRaw(flippedX, z) >= Constant.TILE_HIGH_CLOUD_START;
+                  bool atmosphereShadow = entity.GetSkyRaw(flippedX, z) >= TileType.HIGH_CLOUD_START;
 
                   TileDrawUtil.DrawAirOnGround(
                       entity,
@@ -361,7 +361,7 @@ namespace Game
         {
           bool drawShadow = x > sunMin && x < sunMax || x > editableWidth + sunMin || x < sunMax - editableWidth;
           byte air = entity.GetAirRaw(x, z);
-          if (air != 15 && air != Constant.TILE_AIR && air != 218)
+          if (air != 15 && air != TileType.SPACE && air != 218)
           {
             if (air == 93)
             {
@@ -438,7 +438,7 @@ namespace Game
         {
           bool drawShadow = flippedX > sunMin && flippedX < sunMax || flippedX > totalWidth + sunMin || flippedX < sunMax - totalWidth;
           byte air = entity.GetAirRaw(flippedX, z);
-          if (air != 15 && air != Constant.TILE_AIR && air != 218)
+          if (air != 15 && air != TileType.SPACE && air != 218)
           {
             if (air == 93)
             {
@@ -605,7 +605,7 @@ namespace Game
           byte cloud = entity.GetSkyRaw(xOffsetted, zInt);
           if (!TileUtil.IsPassable(cloud))
           {
-            if (cloud >= Constant.TILE_HIGH_CLOUD_START || (cloud < Constant.TILE_HIGH_CLOUD_START && zIter % 2 == 0 && xIter % 2 == 0))
+            if (cloud >= TileType.HIGH_CLOUD_START || (cloud < TileType.HIGH_CLOUD_START && zIter % 2 == 0 && xIter % 2 == 0))
             {
               float xFloat = x - halfEditableWidth;
               float zFloat = z - halfEditableDepth;
@@ -636,25 +636,25 @@ namespace Game
                         case Constant.LIGHT_FROM_RIGHT:
                         default:
                           {
-                            cloudShadow = xInt != 0 && entity.GetGroundRaw(xInt - 1, zInt) != Constant.TILE_AIR;
+                            cloudShadow = xInt != 0 && entity.GetGroundRaw(xInt - 1, zInt) != TileType.SPACE;
                             break;
                           }
 
                         case Constant.LIGHT_FROM_LEFT:
                           {
-                            cloudShadow = xInt == editableWidth - 1 || entity.GetGroundRaw(xInt + 1, zInt) == Constant.TILE_AIR;
+                            cloudShadow = xInt == editableWidth - 1 || entity.GetGroundRaw(xInt + 1, zInt) == TileType.SPACE;
                             break;
                           }
 
                         case Constant.LIGHT_FROM_BELOW:
                           {
-                            cloudShadow = xInt == 0 || entity.GetGroundRaw(xInt - 1, zInt) == Constant.TILE_AIR;
+                            cloudShadow = xInt == 0 || entity.GetGroundRaw(xInt - 1, zInt) == TileType.SPACE;
                             break;
                           }
 
                         case Constant.LIGHT_FROM_ABOVE:
                           {
-                            cloudShadow = xInt != editableWidth - 1 && entity.GetGroundRaw(xInt + 1, zInt) != Constant.TILE_AIR;
+                            cloudShadow = xInt != editableWidth - 1 && entity.GetGroundRaw(xInt + 1, zInt) != TileType.SPACE;
                             break;
                           }
                       }
@@ -662,22 +662,22 @@ namespace Game
                     }
                 }
 
-                if (cloud == Constant.TILE_HIGH_CLOUD_START)
+                if (cloud == TileType.HIGH_CLOUD_START)
                   DrawCloud(
                       xInt + xOffset > 0 && xInt + xOffset < entityWidth - 1
                         && zInt > 0 && zInt < editableDepth - 1
-                        && entity.GetSkyRaw(xInt + xOffset - 1, zInt) == Constant.TILE_HIGH_CLOUD_START
-                        && entity.GetSkyRaw(xInt + xOffset + 1, zInt) == Constant.TILE_HIGH_CLOUD_START
-                        && entity.GetSkyRaw(xInt + xOffset, zInt - 1) == Constant.TILE_HIGH_CLOUD_START
-                        && entity.GetSkyRaw(xInt + xOffset, zInt + 1) == Constant.TILE_HIGH_CLOUD_START
-                          ? Constant.TILE_HIGH_CLOUD_MIDDLE
-                          : Constant.TILE_HIGH_CLOUD_START,
+                        && entity.GetSkyRaw(xInt + xOffset - 1, zInt) == TileType.HIGH_CLOUD_START
+                        && entity.GetSkyRaw(xInt + xOffset + 1, zInt) == TileType.HIGH_CLOUD_START
+                        && entity.GetSkyRaw(xInt + xOffset, zInt - 1) == TileType.HIGH_CLOUD_START
+                        && entity.GetSkyRaw(xInt + xOffset, zInt + 1) == TileType.HIGH_CLOUD_START
+                          ? TileType.HIGH_CLOUD_MIDDLE
+                          : TileType.HIGH_CLOUD_START,
                       front ? (int)(drawX + halfEditableWidth + (xFloat * 1.2f)) : (int)(drawX + halfEditableWidth - (xFloat * 1.2f)),
                       (int)(drawY + halfEditableDepth + (zFloat * 1.2f)),
                       systemLit && cloudShadow,
                       front
                   );
-                else if (cloud == Constant.TILE_HIGH_CLOUD_START || cloud == Constant.TILE_HIGH_CLOUD_MIDDLE)
+                else if (cloud == TileType.HIGH_CLOUD_START || cloud == TileType.HIGH_CLOUD_MIDDLE)
                   TileDrawUtil.DrawSkyTile(
                       cloud,
                       front ? (int)(drawX + halfEditableWidth + (xFloat * 1.2f)) : (int)(drawX + halfEditableWidth - (xFloat * 1.2f)),
@@ -811,7 +811,7 @@ namespace Game
 
             Graphics2D.DrawCharacter(ShipUtil.GetFactionColour(ship.faction), Graphics2D.GetArrow8(ship.direction), shipDrawX, shipDrawY);
             Graphics2D.DrawColouredText(ship.name, (short)10, shipDrawX + 1, shipDrawY + 1);
-            if (ship.cargoType != Constant.TILE_AIR && ship.cargoAmount > 0)
+            if (ship.cargoType != TileType.SPACE && ship.cargoAmount > 0)
             {
               TileDrawUtil.DrawNormalAirTile((byte)ship.cargoType, shipDrawX + 1, shipDrawY + 2, 0, 0, false);
               Graphics2D.DrawColouredText("x" + ship.cargoAmount.ToString(), (short)10, shipDrawX + 2, shipDrawY + 2);

@@ -103,7 +103,7 @@ namespace Game {
           if (entity != null) {
             int orbitX = entity.distance;
             int orbitZ = entity.distance;
-            if (entity.type == Entity.COMET) {
+            if (entity.type == Entity.TYPE_COMET) {
               /* Comets use more elliptical orbits */
               if (i % 2 == 0) {
                 orbitZ = orbitZ / 5;
@@ -135,7 +135,7 @@ namespace Game {
             if (i == GameState.targetEntity && ProgramState.showUi) {
               if (entityX != ProgramState.midScreenX || entityY != ProgramState.midScreenY) {
                 Graphics2D.DrawLine(
-                  Colour.LANGUID_LAVENDER,
+                  Colour.LIGHT_GREY,
                   (int)((GameState.systemPosX - GameState.systemCamPosX) * scale + ProgramState.midScreenX),
                   (int)((GameState.systemPosZ - GameState.systemCamPosZ) * scale + ProgramState.midScreenY),
                   entityX,
@@ -152,7 +152,7 @@ namespace Game {
                   if (entity.flag > 0) {
                     Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[entity.flag], '♦', entityX, entityY + 1);
                   }
-                  Graphics2D.DrawColouredText(entity.name, Colour.LANGUID_LAVENDER, entityX + 1, entityY + 1);
+                  Graphics2D.DrawColouredText(entity.name, Colour.LIGHT_GREY, entityX + 1, entityY + 1);
                 }
                 break;
               case 1:
@@ -161,28 +161,28 @@ namespace Game {
                   if (entity.flag > 0) {
                     Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[entity.flag], '♦', entityX, entityY + 1);
                   }
-                  Graphics2D.DrawColouredText(entity.name, Colour.LANGUID_LAVENDER, entityX + 2, entityY + 2);
+                  Graphics2D.DrawColouredText(entity.name, Colour.LIGHT_GREY, entityX + 2, entityY + 2);
                 }
                 break;
-              case Entity.MOON:
+              case Entity.TYPE_MINOR_PLANET:
                 SpaceDrawUtil.DrawMoon(entity, entityX, entityY, isWaving, isTargeted, hasLightSource, true, scale);
                 if (ProgramState.showUi) {
                   if (entity.flag > 0) {
                     Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[entity.flag], '♦', entityX, entityY + 1);
                   }
-                  Graphics2D.DrawColouredText(entity.name, Colour.LANGUID_LAVENDER, entityX + 1, entityY + 1);
+                  Graphics2D.DrawColouredText(entity.name, Colour.LIGHT_GREY, entityX + 1, entityY + 1);
                 }
                 break;
-              case Entity.PLANET:
+              case Entity.TYPE_PLANET:
                 SpaceDrawUtil.DrawPlanet(entity, entityX, entityY, isWaving, isTargeted, hasLightSource, true, scale);
                 if (ProgramState.showUi) {
                   if (entity.flag > 0) {
                     Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[entity.flag], '♦', entityX, entityY + 1);
                   }
-                  Graphics2D.DrawColouredText(entity.name, Colour.LANGUID_LAVENDER, entityX + 1, entityY + 1);
+                  Graphics2D.DrawColouredText(entity.name, Colour.LIGHT_GREY, entityX + 1, entityY + 1);
                 }
                 break;
-              case Entity.GAS_GIANT:
+              case Entity.TYPE_GAS_GIANT:
                 SpaceDrawUtil.DrawGasGiant(entity, entityX, entityY, isWaving, isTargeted, hasLightSource, true, i, scale);
                 if (ProgramState.showUi) {
                   if (entity.flag > 0) {
@@ -191,34 +191,34 @@ namespace Game {
                   Graphics2D.DrawColouredText(entity.name, Colour.WHITE, entityX + 1, entityY + 1);
                 }
                 break;
-              case Entity.GUTTELUS:
+              case Entity.TYPE_ARGUS_ARRAY:
                 SpaceDrawUtil.DrawGuttelus(entity, entityX, entityY, isWaving, isTargeted, hasLightSource);
                 if (ProgramState.showUi && entity.flag > 0) {
                   Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[entity.flag], '♦', entityX, entityY + 1);
                 }
                 break;
-              case Entity.DRENGELUS:
+              case Entity.TYPE_NIFRED_NOTE:
                 SpaceDrawUtil.DrawDrengelus(entity, entityX, entityY, isWaving, isTargeted);
                 if (ProgramState.showUi && entity.flag > 0) {
                   Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[entity.flag], '♦', entityX, entityY + 1);
                 }
                 break;
-              case Entity.COMET:
+              case Entity.TYPE_COMET:
                 SpaceDrawUtil.DrawComet(entity, entityX, entityY, isWaving, isTargeted, hasLightSource, true, scale);
                 if (ProgramState.showUi) {
                   if (entity.flag > 0) {
                     Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[entity.flag], '♦', entityX, entityY + 1);
                   }
-                  Graphics2D.DrawColouredText(entity.name, Colour.LANGUID_LAVENDER, entityX + 1, entityY + 1);
+                  Graphics2D.DrawColouredText(entity.name, Colour.LIGHT_GREY, entityX + 1, entityY + 1);
                 }
                 break;
-              case Entity.SPORES:
+              case Entity.TYPE_SPORES:
                 SpaceDrawUtil.DrawSpores(entityX, entityY, isWaving, isTargeted, i, scale);
                 if (ProgramState.showUi) {
                   if (entity.flag > 0) {
                     Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[entity.flag], '♦', entityX, entityY + 1);
                   }
-                  Graphics2D.DrawColouredText(entity.name, Colour.LANGUID_LAVENDER, entityX + 2, entityY + 2);
+                  Graphics2D.DrawColouredText(entity.name, Colour.LIGHT_GREY, entityX + 2, entityY + 2);
                 }
                 break;
               default:
@@ -227,7 +227,7 @@ namespace Game {
                   if (entity.flag > 0) {
                     Graphics2D.DrawCharacter(Constant.FLAG_COLOURS[entity.flag], '♦', entityX, entityY + 1);
                   }
-                  Graphics2D.DrawColouredText(entity.name, Colour.LANGUID_LAVENDER, entityX + 1, entityY + 1);
+                  Graphics2D.DrawColouredText(entity.name, Colour.LIGHT_GREY, entityX + 1, entityY + 1);
                 }
                 break;
             }
@@ -268,13 +268,13 @@ namespace Game {
             shipY
           );
 
-          Graphics2D.DrawColouredText(ship.name, Colour.LANGUID_LAVENDER, shipX + 1, shipY + 1);
+          Graphics2D.DrawColouredText(ship.name, Colour.LIGHT_GREY, shipX + 1, shipY + 1);
 
           if (ship.cargoType != 0 && ship.cargoAmount > 0) {
             TileDrawUtil.DrawNormalAirTile(
               (byte)ship.cargoType, shipX + 1, shipY + 2, 0, 0, false
             );
-            Graphics2D.DrawColouredText("x" + ship.cargoAmount, Colour.LANGUID_LAVENDER, shipX + 2, shipY + 2);
+            Graphics2D.DrawColouredText("x" + ship.cargoAmount, Colour.LIGHT_GREY, shipX + 2, shipY + 2);
           }
         }
       }
@@ -290,7 +290,7 @@ namespace Game {
       if (GameState.shields) {
         Graphics2D.DrawCharacter(
           Colour.WHITE,
-          ProgramState.flash ? Colour.JET : Colour.FRENCH_BLUE,
+          ProgramState.flash ? Colour.BLACK : Colour.BLUE,
           Graphics2D.GetArrow12(GameState.shipDirection),
           shipX,
           shipY
@@ -383,7 +383,7 @@ namespace Game {
         );
       }
       switch (system.type) {
-        case Entity.NEBULA:
+        case SystemType.TYPE_NEBULA:
           Graphics2D.DrawText(
             ProgramState.language.GetText(
               "nebula",
@@ -391,7 +391,7 @@ namespace Game {
             ), system.flag > 0 ? x + 1 : x, y
           );
           return;
-        case Entity.WORMHOLE:
+        case SystemType.TYPE_WORMHOLE:
           Graphics2D.DrawText(
             ProgramState.language.GetText(
               "wormhole",
@@ -426,13 +426,13 @@ namespace Game {
           Transmission currentTransmission = TransmissionUtil.GetCurrent();
           if (ProgramState.flash && currentTransmission != null && currentTransmission.systemIndex == GameState.inSystem && currentTransmission.entityIndex == i) {
             Graphics2D.DrawCharacter(
-              ProgramState.neutralInterfaceColour == Colour.JET ? Colour.WHITE : Colour.JET,
+              ProgramState.neutralInterfaceColour == Colour.BLACK ? Colour.WHITE : Colour.BLACK,
               '►',
               ProgramState.screenWidth - 5 - entity.name.Length - 2,
               y + 3 + i
             );
             Graphics2D.DrawCharacter(
-              ProgramState.neutralInterfaceColour == Colour.JET ? Colour.WHITE : Colour.JET,
+              ProgramState.neutralInterfaceColour == Colour.BLACK ? Colour.WHITE : Colour.BLACK,
               '◄',
               ProgramState.screenWidth - 2,
               y + 3 + i
@@ -444,7 +444,7 @@ namespace Game {
             out typeChar
           );
           Graphics2D.DrawCharacter(
-            isPirateBase && GameState.tileFrame == 0 ? Colour.WHITE : Colour.LANGUID_LAVENDER, 
+            isPirateBase && GameState.tileFrame == 0 ? Colour.WHITE : Colour.LIGHT_GREY, 
             typeChar,
             ProgramState.screenWidth - 4 - entity.name.Length - 1,
             y + 3 + i
@@ -459,7 +459,7 @@ namespace Game {
           }
           Graphics2D.DrawColouredRightText(
             entity.name,
-            entity.visited ? Colour.Invert(ProgramState.neutralInterfaceColour) : Colour.LANGUID_LAVENDER,
+            entity.visited ? Colour.Invert(ProgramState.neutralInterfaceColour) : Colour.LIGHT_GREY,
             ProgramState.screenWidth - 4,
             y + 3 + i
           );
@@ -539,7 +539,7 @@ namespace Game {
           );
           for (short i = 0; i < 255; i += 10) {
             Graphics2D.DrawCharacter(
-              ShipUtil.GetFactionColour(Entity.FACTION_PIRATE),
+              ShipUtil.GetFactionColour(5),
               Colour.BLACK,
               '■',
               x + 13 + (i / 10),
@@ -585,7 +585,7 @@ namespace Game {
           );
           for (short i = 0; i < entity.ratingScience; i += 10) {
             Graphics2D.DrawCharacter(
-              ShipUtil.GetFactionColour(Entity.FACTION_SCIENCE),
+              ShipUtil.GetFactionColour(0),
               Colour.BLACK,
               '■',
               x + 13 + (i / 10),
@@ -594,7 +594,7 @@ namespace Game {
           }
           for (short i = 0; i < entity.ratingTourism; i += 10) {
             Graphics2D.DrawCharacter(
-              ShipUtil.GetFactionColour(Entity.FACTION_TOURISM),
+              ShipUtil.GetFactionColour(1),
               Colour.BLACK,
               '■',
               x + 13 + (i / 10),
@@ -603,7 +603,7 @@ namespace Game {
           }
           for (short i = 0; i < entity.ratingProduction; i += 10) {
             Graphics2D.DrawCharacter(
-              ShipUtil.GetFactionColour(Entity.FACTION_PRODUCTION),
+              ShipUtil.GetFactionColour(2),
               Colour.BLACK,
               '■',
               x + 13 + (i / 10),

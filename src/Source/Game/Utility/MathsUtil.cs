@@ -98,7 +98,5 @@ namespace Game
 			
 			return -1;
 		}
-		public const double DEGREES_TO_RADIANS = 0.017453292519943295; // GAP
-		public const double PREGEN_1_DEGREE_IN_RADS = 0.017453292519943295; // GAP
 	}
 }

@@ -1,16 +1,55 @@
-// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
-using System.Collections;
-using System.Collections.Generic;
+using System;
+using System.Threading.Tasks;
 
 namespace Game
 {
+    // The interface beeps. Unity's TerminalHandler plays the tone when beep is raised (and lowers it);
+    // the Windows console beeps itself, the Linux terminal rings its bell.
     internal class Beeper
     {
-        public bool beep; // GAP
-        public int tone; // GAP
-        public void Beep(int frequency, int duration) => throw new global::System.NotImplementedException(); // GAP
-        public void BeepAcknowledge() => throw new global::System.NotImplementedException(); // GAP
-        public void BeepError() => throw new global::System.NotImplementedException(); // GAP
-        public void BeepMessage() => throw new global::System.NotImplementedException(); // GAP
+        private const int BEEP_DURATION = 50;
+
+        public bool beep;
+        public int tone;
+
+        public void BeepAcknowledge()
+        {
+            Beep((int)Tone.G, BEEP_DURATION);
+        }
+
+        public void BeepMessage()
+        {
+            Beep((int)Tone.F, BEEP_DURATION);
+        }
+
+        public void BeepError()
+        {
+            Beep((int)Tone.MIDDLE_C, BEEP_DURATION);
+        }
+
+        public void Beep(int frequency, int duration)
+        {
+            if (!ProgramState.beeperOn)
+            {
+                return;
+            }
+
+            tone = frequency;
+            beep = true;
+
+            if (ProgramState.isUnity)
+            {
+                return;
+            }
+
+            if (ProgramState.isWindows)
+            {
+                Task.Run(() => Console.Beep(frequency, duration)); // Console.Beep waits until the beep has finished
+            }
+            else
+            {
+                Console.Write('\a');
+            }
+        }
     }
 }

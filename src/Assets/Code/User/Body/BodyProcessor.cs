@@ -117,10 +117,10 @@ namespace Game {
                         break;
 
                     case 121:
-                        if(TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, Gust.TILE) ||
-                           TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, CardboardBox.CLOSED) ||
-                           TileUtil.IsAdjacentToAir(entity, playerTileX, playerTileZ, TileType.FLOWER) ||
-                           TileUtil.IsAdjacentToAir(entity, playerTileX, playerTileZ, TileType.MEDICAL_CLOSED)) {
+                        if(TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, TileType.TREE) ||
+                           TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, TileType.GRASS) ||
+                           TileUtil.IsAdjacentToAir(entity, playerTileX, playerTileZ, TileType.GARDEN) ||
+                           TileUtil.IsAdjacentToAir(entity, playerTileX, playerTileZ, TileType.BIOSPHERE)) {
                             
                             GameState.transientAirStatus = 4;
                         } else {
@@ -131,7 +131,7 @@ namespace Game {
 
                     case 110:
                         if(hasLightSource) {
-                            if(TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, Gust.TILE)) {
+                            if(TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, TileType.TREE)) {
                                 GameState.transientAirStatus = 6;
                             } else {
                                 GameState.transientAirStatus = 7;
@@ -143,10 +143,10 @@ namespace Game {
                         break;
 
                     case 157:
-                        if(TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, ShipFactory.WORKING) ||
-                           TileUtil.IsAdjacentToAir(entity, playerTileX, playerTileZ, ShipFactory.WORKING) ||
-                           TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, ShipFactory.NOT_WORKING) ||
-                           GameState.transientGroundTile == ShipFactory.WORKING) {
+                        if(TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, TileType.MOLTEN_ROCK) ||
+                           TileUtil.IsAdjacentToAir(entity, playerTileX, playerTileZ, TileType.MOLTEN_ROCK) ||
+                           TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, TileType.GEYSER) ||
+                           GameState.transientGroundTile == TileType.MOLTEN_ROCK) {
 
                             GameState.transientAirStatus = 9;
                         } else {
@@ -156,11 +156,11 @@ namespace Game {
                         break;
 
                     case 111:
-                        if(TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, PetroopPump.WORKING) ||
-                           TileUtil.IsAdjacentToAir(entity, playerTileX, playerTileZ, PetroopPump.WORKING) ||
-                           TileUtil.IsAdjacentToAir(entity, playerTileX, playerTileZ, PetroopPump.NOT_WORKING) ||
-                           TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, Shop.TILE) ||
-                           TileUtil.IsAdjacentToAir(entity, playerTileX, playerTileZ, Shop.TILE)) {
+                        if(TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, TileType.LITHROGEN) ||
+                           TileUtil.IsAdjacentToAir(entity, playerTileX, playerTileZ, TileType.LITHROGEN) ||
+                           TileUtil.IsAdjacentToAir(entity, playerTileX, playerTileZ, TileType.LITHROGEN_CANISTER) ||
+                           TileUtil.IsAdjacentToGround(entity, playerTileX, playerTileZ, TileType.ICE) ||
+                           TileUtil.IsAdjacentToAir(entity, playerTileX, playerTileZ, TileType.ICE)) {
 
                             GameState.transientAirStatus = 8;
                         } else {
@@ -185,23 +185,23 @@ namespace Game {
             if(GameState.mineTick != 0) { return; }
             
             switch(entity.type) {
-                case EntityType.SHIP:
+                case Entity.TYPE_ROCKS:
                     ProcessMovement(entity, -64,   64, -32,  32);
                     break;
                 
-                case EntityType.STATION:
+                case Entity.TYPE_MINOR_PLANET:
                     ProcessMovement(entity, -96,   32, -24,  24);
                     break;
                 
-                case EntityType.ROUND_SHIP:
+                case Entity.TYPE_PLANET:
                     ProcessMovement(entity, -192,  64, -48,  48);
                     break;
                 
-                case EntityType.CARGO_SHIP:
+                case Entity.TYPE_GAS_GIANT:
                     ProcessMovement(entity, -128, 128, -64,  64);
                     break;
                 
-                case EntityType.HIVE:
+                case Entity.TYPE_COMET:
                     ProcessMovement(entity, -48,   16, -12,  12);
                     break;
                 
@@ -218,7 +218,7 @@ namespace Game {
 
             if(ProgramState.typing) { return; }
 
-            if(ActionUtil.CanPerform(PlayerAction.MOVE)) {
+            if(ActionUtil.CanPerform(ActionUtil.ACTION_MOVE)) {
                 if(input.upKey || input.wKey) {
                     if(GameState.bodyPosZ > minBodyPosZ) {
                         GameState.bodyPosZ--;
@@ -304,63 +304,63 @@ namespace Game {
                 GameState.showInfoForTile = -1;
             }
             
-            bool buildable = (entity.type == EntityType.CARGO_SHIP || entity.type == EntityType.STATION ||
-                              entity.type == EntityType.SHIP || entity.type == EntityType.HIVE ||
-                              entity.type == EntityType.ROUND_SHIP || entity.type == EntityType.PLANET_CITY) &&
+            bool buildable = (entity.type == Entity.TYPE_GAS_GIANT || entity.type == Entity.TYPE_MINOR_PLANET ||
+                              entity.type == Entity.TYPE_ROCKS || entity.type == Entity.TYPE_COMET ||
+                              entity.type == Entity.TYPE_PLANET || entity.type == Entity.TYPE_SPACE_STATION) &&
                              (GameState.inSystem != 0 || GameState.inEntity != 0) &&
                              GameState.inSystem != GameState.lintorSystemIndex &&
                              GameState.inSystem != GameState.beebopSystemIndex &&
                              GameState.inSystem != GameState.grogothSystemIndex;
 
-            Sdars.availableActions[ActionKey.BUILD_MENU] =
+            Sdars.availableActions[Sdars.ACTION_TRACK] =
                 buildable && GameState.buildMenuOpen;
 
-            Sdars.availableActions[ActionKey.CHANGE_BUILD] =
-                buildable && entity.type != EntityType.PLANET_CITY;
+            Sdars.availableActions[Sdars.ACTION_PLACE_PLAN] =
+                buildable && entity.type != Entity.TYPE_SPACE_STATION;
 
-            Sdars.availableActions[ActionKey.INTERFACE] =
-                EntityUtil.CanDockAt(entity) || GameState.transientGroundTile == PlutoniumMine.TILE ||
-                GameState.transientAirTile == PlutoniumMine.TILE || GameState.transientAirTile == Terraformer.WORKING ||
+            Sdars.availableActions[Sdars.ACTION_INTERFACE] =
+                EntityUtil.CanDockAt(entity) || GameState.transientGroundTile == TileType.PETROOP_PUMP ||
+                GameState.transientAirTile == TileType.PETROOP_PUMP || GameState.transientAirTile == TileType.SANCTUARY ||
                 GameState.transientAirTile == TileType.TERRAFORMER ||
-                GameState.transientAirTile == EnergyFunnel.UNCHARGED ||
-                GameState.transientAirTile == EnergyFunnel.SENDING || GameState.transientAirTile == TileType.SHIP_FACTORY;
+                GameState.transientAirTile == TileType.ENERGY_FUNNEL ||
+                GameState.transientAirTile == TileType.ENERGY_FUNNEL_CHARGED || GameState.transientAirTile == TileType.SHIP_FACTORY;
 
-            Sdars.availableActions[ActionKey.SHOW_MAP] = ! Sdars.availableActions[ActionKey.INTERFACE];
+            Sdars.availableActions[Sdars.ACTION_INFO] = ! Sdars.availableActions[Sdars.ACTION_INTERFACE];
 
-            Sdars.availableActions[ActionKey.TOGGLE] =
+            Sdars.availableActions[Sdars.ACTION_TOGGLE] =
                 TileUtil.IsTogglable(entity.GetAir(playerTileX, playerTileZ));
 
-            Sdars.availableActions[ActionKey.FLIP] = entity.CanFlip();
+            Sdars.availableActions[Sdars.ACTION_FLIP] = entity.CanFlip();
 
-            Sdars.availableActions[ActionKey.BEAM_UP] =
-                entity.type != EntityType.PLANET_CITY &&
+            Sdars.availableActions[Sdars.ACTION_BEAM_IN] =
+                entity.type != Entity.TYPE_SPACE_STATION &&
                 (buildable || GameState.transientAirTile >= TileType.COLLECTIBLE) && !GameState.buildMenuOpen;
 
-            Sdars.availableActions[ActionKey.BEAM_DOWN] =
-                ((entity.type != EntityType.PLANET_CITY) ||
-                 (entity.type == EntityType.PLANET_CITY && GameState.trackCargo == PlutoniumMine.TILE)) &&
+            Sdars.availableActions[Sdars.ACTION_BEAM_OUT] =
+                ((entity.type != Entity.TYPE_SPACE_STATION) ||
+                 (entity.type == Entity.TYPE_SPACE_STATION && GameState.trackCargo == TileType.PETROOP_PUMP)) &&
                 buildable && GameState.trackCargo > -1 && InventoryUtil.GetBay(GameState.trackCargo) > -1;
 
-            Sdars.availableActions[ActionKey.BUILD] =
+            Sdars.availableActions[Sdars.ACTION_BUILD] =
                 buildable && GameState.buildMenuOpen;
 
-            Sdars.availableActions[ActionKey.TOGGLE_BUILD_MENU] =
-                buildable && entity.type != EntityType.PLANET_CITY;
+            Sdars.availableActions[Sdars.ACTION_BUILD_MENU_TOGGLE] =
+                buildable && entity.type != Entity.TYPE_SPACE_STATION;
 
-            Sdars.availableActions[ActionKey.DECONSTRUCT] = buildable;
+            Sdars.availableActions[Sdars.ACTION_DECONSTRUCT] = buildable;
 
-            Sdars.availableActions[ActionKey.EXTRACT] =
-                buildable && entity.type != EntityType.PLANET_CITY;
+            Sdars.availableActions[Sdars.ACTION_COLLECT] =
+                buildable && entity.type != Entity.TYPE_SPACE_STATION;
 
-            Sdars.availableActions[ActionKey.MINE] =
-                buildable && entity.type != EntityType.PLANET_CITY;
+            Sdars.availableActions[Sdars.ACTION_MINE] =
+                buildable && entity.type != Entity.TYPE_SPACE_STATION;
 
             if(buildable && GameState.buildMenuOpen && !GameState.transmissionsOpen) {
                 ProcessCursorControls();
             }
 
             switch(Sdars.GetAction(Sdars.BODY_CONTEXT_MENU)) {
-                case ActionKey.BUILD_MENU:
+                case Sdars.ACTION_TRACK:
                     GameState.trackBuildTemplate =
                         GameState.trackBuildTemplate == -1                     ? GameState.buildChoice : 
                         GameState.trackBuildTemplate == GameState.buildChoice ? -1                    :
@@ -368,11 +368,11 @@ namespace Game {
                     
                     break;
 
-                case ActionKey.PLACE_SIGN:
+                case Sdars.ACTION_PLACE_SIGN:
                     PlaceSign(playerTileX, playerTileZ);
                     break;
 
-                case ActionKey.CHANGE_BUILD:
+                case Sdars.ACTION_PLACE_PLAN:
                     if(entity.GetAir(playerTileX, playerTileZ) == TileType.PLAN) {
                         Deconstruct(system, entity, playerTileX, playerTileZ);
                     } else {
@@ -381,7 +381,7 @@ namespace Game {
 
                     break;
 
-                case ActionKey.SHOW_MAP:
+                case Sdars.ACTION_INFO:
                     if(GameState.buildMenuOpen) {
                         beeper.BeepMessage();
                         GameState.showInfoForTile = Constant.BUILD_MENU[GameState.buildChoice].tile;
@@ -391,22 +391,22 @@ namespace Game {
 
                     break;
 
-                case ActionKey.INTERFACE:
+                case Sdars.ACTION_INTERFACE:
                     InterfaceWith(system, entity);
                     break;
 
-                case ActionKey.TOGGLE:
+                case Sdars.ACTION_TOGGLE:
                     beeper.BeepAcknowledge();
                     ToggleTile(entity, playerTileX, playerTileZ);
                     break;
 
-                case ActionKey.FLIP:
+                case Sdars.ACTION_FLIP:
                     beeper.BeepMessage();
                     GameState.flipSide = ! GameState.flipSide;
                     break;
 
-                case ActionKey.BEAM_UP:
-                    if(ActionUtil.CanPerform(PlayerAction.BEAM_UP)) {
+                case Sdars.ACTION_BEAM_IN:
+                    if(ActionUtil.CanPerform(ActionUtil.ACTION_BEAM_UP)) {
                         BeamUp(system, entity, playerTileX, playerTileZ);
                     } else {
                         ActionUtil.FlagCannotPerform(beeper);
@@ -414,8 +414,8 @@ namespace Game {
 
                     break;
 
-                case ActionKey.BEAM_DOWN:
-                    if(ActionUtil.CanPerform(PlayerAction.BEAM_DOWN)) {
+                case Sdars.ACTION_BEAM_OUT:
+                    if(ActionUtil.CanPerform(ActionUtil.ACTION_OUTSIDE)) {
                         InventoryUtil.BeamDown(beeper, InventoryUtil.GetBay(GameState.trackCargo),
                                                entity, playerTileX, playerTileZ);
                     } else {
@@ -424,16 +424,16 @@ namespace Game {
 
                     break;
 
-                case ActionKey.BUILD:
+                case Sdars.ACTION_BUILD:
                     Build(entity, playerTileX, playerTileZ);
                     break;
 
-                case ActionKey.TOGGLE_BUILD_MENU:
+                case Sdars.ACTION_BUILD_MENU_TOGGLE:
                     ToggleBuildMenu();
                     break;
 
-                case ActionKey.DECONSTRUCT:
-                    if(ActionUtil.CanPerform(PlayerAction.DECONSTRUCT)) {
+                case Sdars.ACTION_DECONSTRUCT:
+                    if(ActionUtil.CanPerform(ActionUtil.ACTION_DECONSTRUCT)) {
                         Deconstruct(system, entity, playerTileX, playerTileZ);
                     } else {
                         ActionUtil.FlagCannotPerform(beeper);
@@ -441,8 +441,8 @@ namespace Game {
 
                     break;
 
-                case ActionKey.EXTRACT:
-                    if(ActionUtil.CanPerform(PlayerAction.BEAM_UP)) {
+                case Sdars.ACTION_COLLECT:
+                    if(ActionUtil.CanPerform(ActionUtil.ACTION_BEAM_UP)) {
                         Collect(entity, playerTileX, playerTileZ);
                     } else {
                         ActionUtil.FlagCannotPerform(beeper);
@@ -450,8 +450,8 @@ namespace Game {
 
                     break;
 
-                case ActionKey.MINE:
-                    if(ActionUtil.CanPerform(PlayerAction.MINE)) {
+                case Sdars.ACTION_MINE:
+                    if(ActionUtil.CanPerform(ActionUtil.ACTION_MINE)) {
                         Mine(entity);
                     } else {
                         ActionUtil.FlagCannotPerform(beeper);
@@ -459,16 +459,16 @@ namespace Game {
 
                     break;
 
-                case ActionKey.ZOOM_OUT:
+                case Sdars.ACTION_ZOOM_OUT:
                     beeper.BeepMessage();
                     ZoomOut(entity);
                     break;
             }
 
             if(input.backSpaceKey) {
-                Sdars.lastAction = ActionKey.DECONSTRUCT;
+                Sdars.lastAction = Sdars.ACTION_DECONSTRUCT;
                 
-                if(ActionUtil.CanPerform(PlayerAction.DECONSTRUCT)) {
+                if(ActionUtil.CanPerform(ActionUtil.ACTION_DECONSTRUCT)) {
                     Deconstruct(system, entity, playerTileX, playerTileZ);
                 } else {
                     ActionUtil.FlagCannotPerform(beeper);
@@ -476,26 +476,26 @@ namespace Game {
             }
 
             if(input.minusKey) {
-                Sdars.lastAction = ActionKey.ZOOM_OUT;
+                Sdars.lastAction = Sdars.ACTION_ZOOM_OUT;
                 beeper.BeepMessage();
                 ZoomOut(entity);
             }
 
-            if(input.numPad5Key && Sdars.availableActions[ActionKey.FLIP]) {
-                Sdars.lastAction   = ActionKey.FLIP;
+            if(input.numPad5Key && Sdars.availableActions[Sdars.ACTION_FLIP]) {
+                Sdars.lastAction   = Sdars.ACTION_FLIP;
                 beeper.BeepMessage();
                 GameState.flipSide = ! GameState.flipSide;
             }
 
-            if(input.plusKey && Sdars.availableActions[ActionKey.INTERFACE]) {
-                Sdars.lastAction = ActionKey.INTERFACE;
+            if(input.plusKey && Sdars.availableActions[Sdars.ACTION_INTERFACE]) {
+                Sdars.lastAction = Sdars.ACTION_INTERFACE;
                 InterfaceWith(system, entity);
             }
 
-            if( Sdars.availableActions[ActionKey.INTERFACE] && !Sdars.availableActions[ActionKey.BEAM_UP] &&
+            if( Sdars.availableActions[Sdars.ACTION_INTERFACE] && !Sdars.availableActions[Sdars.ACTION_BEAM_IN] &&
                 ( input.gKey ||input.spaceKey || input.kKey ) ) {
 
-                Sdars.lastAction = ActionKey.INTERFACE;
+                Sdars.lastAction = Sdars.ACTION_INTERFACE;
                 InterfaceWith(system, entity);
             }
         }
@@ -531,7 +531,7 @@ namespace Game {
             beeper.BeepMessage();
             byte airTile = entity.GetAir(x, z);
             
-            if(airTile == TileType.BLANK || airTile == TileType.BLANK2) {
+            if(airTile == TileType.SPACE || airTile == TileType.OXORINE_GAS) {
                 GameState.showInfoForTile = entity.GetGround(x, z);
             } else {
                 GameState.showInfoForTile = airTile;
@@ -539,7 +539,7 @@ namespace Game {
         }
 
         private void Deconstruct(System system, Entity entity, int playerTileX, int playerTileZ) {
-            if(GameState.shipComponents[Util.COMPONENT_TELEPOPPER]) {
+            if(GameState.shipComponents[Constant.COMPONENT_TELEPOP_DRIVE]) {
                 beeper.BeepError();
                 ProgramUtil.Warn(ProgramState.language.GetText("damagedTelepopperUse"));
                 return;
@@ -557,8 +557,8 @@ namespace Game {
             if(playerTileX >= boundaryMinX && playerTileX < boundaryMaxX && playerTileZ >= 0 &&
                playerTileZ < entity.GetEditableDepth()) {
                 
-                if(entity.GetGroundRaw(playerTileX, playerTileZ) == TileType.PIRATE_BEAM ||
-                   entity.GetAirRaw(playerTileX, playerTileZ) == TileType.PIRATE_BEAM) {
+                if(entity.GetGroundRaw(playerTileX, playerTileZ) == TileType.TYTOPOP_HIVE ||
+                   entity.GetAirRaw(playerTileX, playerTileZ) == TileType.TYTOPOP_HIVE) {
                     
                     Transmission transmission = TransmissionUtil.GetCurrent();
                     
@@ -577,14 +577,14 @@ namespace Game {
                     EntityUtil.ModifyRating(entity, Result.HAPPINESS, -150);
                 }
 
-                if(entity.GetGroundRaw(playerTileX, playerTileZ) != TileType.BLANK ||
-                   entity.GetAirRaw(playerTileX, playerTileZ) != TileType.BLANK) {
+                if(entity.GetGroundRaw(playerTileX, playerTileZ) != TileType.SPACE ||
+                   entity.GetAirRaw(playerTileX, playerTileZ) != TileType.SPACE) {
                     
                     ParticleUtil.Explode(GameState.transientPlayerTileX, GameState.transientPlayerTileZ, 4);
                     CheckForSpaceStationDamage(system, entity);
                 }
 
-                if(entity.type != EntityType.PLANET_CITY) {
+                if(entity.type != Entity.TYPE_SPACE_STATION) {
                     CheckTileDestroyedRatings(entity, entity.GetAirRaw(playerTileX, playerTileZ));
                 }
                 
@@ -610,7 +610,7 @@ namespace Game {
                 string received = ProgramState.language.GetText("received");
 
                 if(destroyTemplate == null) {
-                    if(TileUtil.IsCargo(tile) && tile != TileType.PORT) {
+                    if(TileUtil.IsCargo(tile) && tile != TileType.WORKER) {
                         InventoryUtil.Give(tile);
 
                         if(ProgramState.message != null &&
@@ -631,7 +631,7 @@ namespace Game {
                                                                                     ProgramState.messageQuantity +
                                                                                     ")")
                         );
-                    } else if(tile == TileType.CRASH) {
+                    } else if(tile == TileType.CRASHED_SHIP) {
                         SalvageCrashedShip(system, entity);
                     }
                 } else {
@@ -651,20 +651,20 @@ namespace Game {
 
         private void SalvageCrashedShip(System system, Entity entity) {
             short quantity = (short) (2 + random.Next(8));
-            InventoryUtil.Give(TileType.MONEY, quantity);
+            InventoryUtil.Give(TileType.VALUABLES, quantity);
 
-            if(TileType.MONEY == ProgramState.lastMessageResource) {
+            if(TileType.VALUABLES == ProgramState.lastMessageResource) {
                 ProgramState.messageQuantity += quantity;
             } else {
                 ProgramState.lastMessageResource = 0;
                 ProgramState.messageQuantity     = quantity;
             }
 
-            ProgramState.lastMessageResource = TileType.MONEY;
+            ProgramState.lastMessageResource = TileType.VALUABLES;
             
             ProgramUtil.Message(
                 ProgramState.language.GetText(
-                    "received", ProgramState.language.GetTileName(TileType.MONEY) + " (x" +
+                    "received", ProgramState.language.GetTileName(TileType.VALUABLES) + " (x" +
                                                                                 ProgramState.messageQuantity + ")")
             );
 
@@ -672,10 +672,10 @@ namespace Game {
         }
 
         private void Mine(Entity entity) {
-            if(entity.type == EntityType.PLANET_CITY) { return; }
+            if(entity.type == Entity.TYPE_SPACE_STATION) { return; }
             if(!TileUtil.IsMinableOrExtractable(GameState.transientGroundTile)) { return; }
             
-            if(GameState.shipComponents[Util.COMPONENT_MINING_LASER]) {
+            if(GameState.shipComponents[Constant.COMPONENT_MINING_LASER]) {
                 ProgramUtil.Warn(ProgramState.language.GetText("damagedMiningLaserUse"));
                 GameState.mineTick = 40;
             } else {
@@ -684,14 +684,14 @@ namespace Game {
         }
 
         private void Collect(Entity entity, int x, int z) {
-            if(entity.type != EntityType.SHIP    && entity.type != EntityType.CARGO_SHIP &&
-               entity.type != EntityType.ROUND_SHIP && entity.type != EntityType.STATION &&
-               entity.type != EntityType.HIVE) {
+            if(entity.type != Entity.TYPE_ROCKS    && entity.type != Entity.TYPE_GAS_GIANT &&
+               entity.type != Entity.TYPE_PLANET && entity.type != Entity.TYPE_MINOR_PLANET &&
+               entity.type != Entity.TYPE_COMET) {
                 
                 return;
             }
 
-            if(GameState.shipComponents[Util.COMPONENT_TELEPOPPER]) {
+            if(GameState.shipComponents[Constant.COMPONENT_TELEPOP_DRIVE]) {
                 beeper.BeepError();
                 
                 ProgramUtil.Warn(
@@ -703,7 +703,7 @@ namespace Game {
             
             byte tile = entity.GetAirRaw(x, z);
 
-            if(TileUtil.IsPassable(tile) || entity.GetGroundRaw(x, z) != PoisonGas.TILE) {
+            if(TileUtil.IsPassable(tile) || entity.GetGroundRaw(x, z) != TileType.YARD) {
                 beeper.BeepError();
                 ProgramUtil.Warn(ProgramState.language.GetText("warnHarvest"));
                 return;
@@ -725,19 +725,19 @@ namespace Game {
         private void InterfaceWith(System system, Entity entity) {
             if(EntityUtil.CanDockAt(entity)) {
                 Dock();
-            } else if(GameState.transientGroundTile == PlutoniumMine.TILE ||
-                      GameState.transientAirTile == PlutoniumMine.TILE) {
+            } else if(GameState.transientGroundTile == TileType.PETROOP_PUMP ||
+                      GameState.transientAirTile == TileType.PETROOP_PUMP) {
 
                 beeper.BeepMessage();
                 GameState.userInterface = 4;
-            } else if(GameState.transientAirTile == Terraformer.WORKING) {
+            } else if(GameState.transientAirTile == TileType.SANCTUARY) {
                 beeper.BeepMessage();
                 ProgramState.mode       = 6;
                 GameState.cutsceneIndex = 1;
                 GameState.cutsceneFrame = 0;
                 GameState.cutsceneSlide = 0;
-                entity.SetAir(32, 16, TileType.BLANK);
-                InventoryUtil.Give(TileType.TERRAFORM_DATA);
+                entity.SetAir(32, 16, TileType.SPACE);
+                InventoryUtil.Give(TileType.PLANET_SEED);
 
                 if(system.type == SystemType.TYPE_ORANGE || system.type == SystemType.TYPE_PINK) {
                     system.type = SystemType.TYPE_GREEN;
@@ -745,8 +745,8 @@ namespace Game {
             } else if(GameState.transientAirTile == TileType.TERRAFORMER) {
                 beeper.BeepMessage();
                 GameState.userInterface = 1;
-            } else if(GameState.transientAirTile == EnergyFunnel.UNCHARGED ||
-                      GameState.transientAirTile == EnergyFunnel.SENDING) {
+            } else if(GameState.transientAirTile == TileType.ENERGY_FUNNEL ||
+                      GameState.transientAirTile == TileType.ENERGY_FUNNEL_CHARGED) {
 
                 beeper.BeepMessage();
                 GameState.energyFunnelAimSystem = GameState.inSystem;
@@ -831,7 +831,7 @@ namespace Game {
 
         private void ProcessCursorControls() {
             switch(Sdars.GetAction(Sdars.CTRL_VERTICAL_MENU)) {
-                case ActionKey.CTRL_UP:
+                case Sdars.ACTION_CTRL_CURSOR_UP:
                     beeper.BeepMessage();
                     
                     GameState.buildChoice = GameState.buildChoice > 0
@@ -840,7 +840,7 @@ namespace Game {
                                                     Constant.BUILD_MENU.Length - 1);
                     break;
 
-                case ActionKey.CTRL_DOWN:
+                case Sdars.ACTION_CTRL_CURSOR_DOWN:
                     beeper.BeepMessage();
                     
                     GameState.buildChoice = GameState.buildChoice < Constant.BUILD_MENU.Length - 1
@@ -878,27 +878,27 @@ namespace Game {
                     if(buildTemplate.tile == 106) {
                         landableTileCheck = true;
                     } else {
-                        landableTileCheck = (entity.type == EntityType.SHIP || entity.type == EntityType.CARGO_SHIP)
+                        landableTileCheck = (entity.type == Entity.TYPE_ROCKS || entity.type == Entity.TYPE_GAS_GIANT)
                                                 ? TileUtil.NeedsGround(buildTemplate.tile)
-                                                      ? GameState.transientGroundTile == TileType.THIN_GRASS ||
-                                                        GameState.transientGroundTile == TileType.THIN_AIR
+                                                      ? GameState.transientGroundTile == TileType.ROCK ||
+                                                        GameState.transientGroundTile == TileType.SOIL
                                                       : GameState.transientGroundTile ==
-                                                        TileType.BLANK || GameState.transientGroundTile ==
-                                                        TileType.THIN_GRASS || GameState.transientGroundTile ==
-                                                        TileType.THIN_AIR
-                                                : GameState.transientGroundTile == TileType.THIN_GRASS ||
-                                                  GameState.transientGroundTile == TileType.THIN_AIR;
+                                                        TileType.SPACE || GameState.transientGroundTile ==
+                                                        TileType.ROCK || GameState.transientGroundTile ==
+                                                        TileType.SOIL
+                                                : GameState.transientGroundTile == TileType.ROCK ||
+                                                  GameState.transientGroundTile == TileType.SOIL;
                     }
                     
-                    if(buildTemplate.tile == MetalMine.MINE) {
+                    if(buildTemplate.tile == TileType.MINE) {
                         landableTileCheck |= TileUtil.IsMinable(GameState.transientGroundTile);
                     }
 
                     landableTileCheck &= TileUtil.IsPassable(GameState.transientAirTile);
-                    landableTileCheck &= GameState.transientAirTile != TileType.TERRAFORM_PLAN;
+                    landableTileCheck &= GameState.transientAirTile != TileType.PART_OF_LARGER_STRUCTURE;
 
                     if(landableTileCheck) {
-                        if(ActionUtil.CanPerform(PlayerAction.BUILD)) {
+                        if(ActionUtil.CanPerform(ActionUtil.ACTION_BUILD)) {
                             beeper.BeepAcknowledge();
 
                             if(entity.GetAir(playerTileX, playerTileZ) == TileType.PLAN) {
@@ -938,9 +938,9 @@ namespace Game {
 
                 BuildTemplate buildTemplate = Constant.PLAN_BUILD_TEMPLATE;
 
-                if(GameState.transientAirTile != TileType.HANGAR_E &&
+                if(GameState.transientAirTile != TileType.PLAN &&
                    TileUtil.IsPassable(GameState.transientAirTile) &&
-                   GameState.transientAirTile != TileType.TERRAFORM_PLAN) {
+                   GameState.transientAirTile != TileType.PART_OF_LARGER_STRUCTURE) {
 
                     beeper.BeepAcknowledge();
                     BuildTemplate(entity, playerTileX, playerTileZ, buildTemplate);
@@ -958,7 +958,7 @@ namespace Game {
             byte tile = buildTemplate.tile;
             TileUtil.Add(entity, x, z, tile);
 
-            if(tile == TileType.CRYSTAL) {
+            if(tile == TileType.RESONATING_CRYSTAL) {
                 entity.hasCrystal = true;
             }
             
@@ -980,16 +980,16 @@ namespace Game {
 
         private void CheckTileBuiltRatings(Entity entity, byte tile) {
             switch(tile) {
-                case TileType.MEDICAL_CLOSED:
+                case TileType.BIOSPHERE:
                     EntityUtil.ModifyRating(entity, Result.HAPPINESS, 15);
                     EntityUtil.ModifyRating(entity, Result.HEALTH, 10);
                     break;
                 
-                case TileType.MEDICAL_OPEN:
+                case TileType.HOTEL:
                     EntityUtil.ModifyRating(entity, Result.HEALTH, 25);
                     break;
                 
-                case TileType.FLOWER:
+                case TileType.GARDEN:
                     EntityUtil.ModifyRating(entity, Result.HEALTH, 5);
                     break;
             }
@@ -997,23 +997,23 @@ namespace Game {
 
         private void CheckTileDestroyedRatings(Entity entity, byte tile) {
             switch(tile) {
-                case TileType.MEDICAL_CLOSED:
+                case TileType.BIOSPHERE:
                     EntityUtil.ModifyRating(entity, Result.HAPPINESS, -15);
                     EntityUtil.ModifyRating(entity, Result.HEALTH, -10);
                     break;
                 
-                case TileType.MEDICAL_OPEN:
+                case TileType.HOTEL:
                     EntityUtil.ModifyRating(entity, Result.HEALTH, -25);
                     break;
                 
-                case TileType.FLOWER:
+                case TileType.GARDEN:
                     EntityUtil.ModifyRating(entity, Result.HEALTH, -5);
                     break;
             }
         }
 
         private void BeamUp(System system, Entity entity, int playerTileX, int playerTileZ) {
-            if(GameState.shipComponents[Util.COMPONENT_TELEPOPPER]) {
+            if(GameState.shipComponents[Constant.COMPONENT_TELEPOP_DRIVE]) {
                 beeper.BeepError();
                 ProgramUtil.Warn(ProgramState.language.GetText("damagedMisuseTelepopper"));
                 return;
@@ -1034,12 +1034,12 @@ namespace Game {
                 GameState.headline = ProgramState.language.GetText("eventCollectible") + entity.name;
                 entity.SetAirRaw(playerTileX, playerTileZ, entity.GetClearTile());
             } else {
-                if(GameState.transientAirTile == TileType.CRASH) {
+                if(GameState.transientAirTile == TileType.CRASHED_SHIP) {
                     Deconstruct(system, entity, playerTileX, playerTileZ);
                 } else if(TileUtil.IsCargo(GameState.transientAirTile) &&
-                          (GameState.transientAirTile != TileType.PORT ||
-                           GameState.transientAirTile == TileType.PORT &&
-                           GameState.transientGroundTile != TileType.BOX_OPEN) &&
+                          (GameState.transientAirTile != TileType.WORKER ||
+                           GameState.transientAirTile == TileType.WORKER &&
+                           GameState.transientGroundTile != TileType.ROAD) &&
                           InventoryUtil.CanAdd(GameState.transientAirTile)) {
 
                     beeper.BeepAcknowledge();
@@ -1064,11 +1064,11 @@ namespace Game {
                                                                                 ProgramState.messageQuantity + ")")
                     );
                     entity.SetAirRaw(playerTileX, playerTileZ, entity.GetClearTile());
-                } else if(GameState.transientGroundTile == CardboardBox.CLOSED &&
-                          InventoryUtil.CanAdd(TileType.CARDBOARD)) {
+                } else if(GameState.transientGroundTile == TileType.GRASS &&
+                          InventoryUtil.CanAdd(TileType.ORGANICS)) {
 
                     beeper.BeepAcknowledge();
-                    byte tile = TileType.CARDBOARD;
+                    byte tile = TileType.ORGANICS;
                     InventoryUtil.Give(tile, 1);
 
                     if(ProgramState.message != null &&
@@ -1089,16 +1089,16 @@ namespace Game {
                                                                                 ProgramState.messageQuantity + ")")
                     );
 
-                    if(entity.type != EntityType.ROUND_SHIP) {
-                        entity.SetGroundRaw(playerTileX, playerTileZ, TileType.THIN_GRASS);
+                    if(entity.type != Entity.TYPE_PLANET) {
+                        entity.SetGroundRaw(playerTileX, playerTileZ, TileType.ROCK);
                     } else {
-                        entity.SetGroundRaw(playerTileX, playerTileZ, TileType.THIN_AIR);
+                        entity.SetGroundRaw(playerTileX, playerTileZ, TileType.SOIL);
                     }
-                } else if(GameState.transientGroundTile == CardboardBox.OPEN &&
-                          InventoryUtil.CanAdd(TileType.CARDBOARD)) {
+                } else if(GameState.transientGroundTile == TileType.TREE &&
+                          InventoryUtil.CanAdd(TileType.ORGANICS)) {
                     
                     beeper.BeepAcknowledge();
-                    byte tile = TileType.CARDBOARD;
+                    byte tile = TileType.ORGANICS;
                     InventoryUtil.Give(tile, 2);
 
                     if(ProgramState.message != null &&
@@ -1118,21 +1118,21 @@ namespace Game {
                             "received", ProgramState.language.GetTileName(tile) + " (x" +
                                                                                 ProgramState.messageQuantity + ")")
                     );
-                    entity.SetGroundRaw(playerTileX, playerTileZ, CardboardBox.CLOSED);
-                } else if(GameState.transientAirTile == ApplePlant.GROWN && InventoryUtil.CanAdd(TileType.APPLES)) {
-                    Harvest(TileType.APPLES, ApplePlant.PLANTED);
-                    entity.SetAirRaw(playerTileX, playerTileZ, ApplePlant.READY);
-                } else if(GameState.transientAirTile == PepperPlant.GROWN && InventoryUtil.CanAdd(TileType.PEPPERS)) {
-                    Harvest(TileType.PEPPERS, PepperPlant.PLANTED);
-                    entity.SetAirRaw(playerTileX, playerTileZ, PepperPlant.READY);
-                } else if(GameState.transientAirTile == TomatoPlant.GROWN && InventoryUtil.CanAdd(TileType.TOMATOES)) {
-                    Harvest(TileType.TOMATOES, TomatoPlant.PLANTED);
-                    entity.SetAirRaw(playerTileX, playerTileZ, TomatoPlant.READY);
-                } else if(GameState.transientAirTile == VictoriaSponge.GROWN_UNCUT &&
-                          InventoryUtil.CanAdd(TileType.VICTORIA_SPONGE)) {
+                    entity.SetGroundRaw(playerTileX, playerTileZ, TileType.GRASS);
+                } else if(GameState.transientAirTile == TileType.MATURE_ORACOT_PLANT && InventoryUtil.CanAdd(TileType.ORACOT_FRUIT)) {
+                    Harvest(TileType.ORACOT_FRUIT, TileType.ORACOT_SEED);
+                    entity.SetAirRaw(playerTileX, playerTileZ, TileType.ORACOT_SPROUT);
+                } else if(GameState.transientAirTile == TileType.MATURE_PUFF_PLANT && InventoryUtil.CanAdd(TileType.FLUFF)) {
+                    Harvest(TileType.FLUFF, TileType.PUFF_PLANT_SEED);
+                    entity.SetAirRaw(playerTileX, playerTileZ, TileType.PUFF_SPROUT);
+                } else if(GameState.transientAirTile == TileType.MATURE_DRENG_PLANT && InventoryUtil.CanAdd(TileType.DRENG_FRUIT)) {
+                    Harvest(TileType.DRENG_FRUIT, TileType.DRENG_SEED);
+                    entity.SetAirRaw(playerTileX, playerTileZ, TileType.DRENG_SPROUT);
+                } else if(GameState.transientAirTile == TileType.MATURE_BUBBLE_PLANT &&
+                          InventoryUtil.CanAdd(TileType.BUBBLE_FRUIT)) {
 
-                    Harvest(TileType.VICTORIA_SPONGE, VictoriaSponge.PLANTED);
-                    entity.SetAirRaw(playerTileX, playerTileZ, VictoriaSponge.GROWN_CUT);
+                    Harvest(TileType.BUBBLE_FRUIT, TileType.BUBBLE_SEED);
+                    entity.SetAirRaw(playerTileX, playerTileZ, TileType.BUBBLE_SPROUT);
                 } else {
                     beeper.BeepError();
                 }
@@ -1162,7 +1162,7 @@ namespace Game {
             InteriorUtil.UpdateCamera();
             GameState.roomToPathTo     = 255;
             GameState.waypointToMoveTo = null;
-            GameUtil.Transition(GameState.zoom, PerspectiveView.BODY, PerspectiveView.ENTERING);
+            GameUtil.Transition(GameState.zoom, 1, 5);
             ProgramState.keyLock = true;
         }
 
@@ -1196,7 +1196,7 @@ namespace Game {
             GameState.transientAirTile           = GameState.transientGroundTileWest =
                 GameState.transientGroundTileSouth = GameState.transientGroundTileEast =
                     GameState.transientGroundTileNorth = GameState.transientGroundTile =
-                        GameState.transientReflectionTile = TileType.BLANK;
+                        GameState.transientReflectionTile = TileType.SPACE;
             
             GameUtil.Transition(GameState.ZOOM_MIN, GameState.perspective);
 
@@ -1217,16 +1217,16 @@ namespace Game {
         private void ProcessTerraformerInterface(Entity entity) {
             if(ProgramState.typing || ProgramState.keyLock) { return; }
             
-            if(Sdars.GetAction(Sdars.TERRAFORMER_MENU) == ActionKey.EXIT) {
+            if(Sdars.GetAction(Sdars.TERRAFORMER_MENU) == Sdars.ACTION_BACK) {
                 beeper.BeepMessage();
                 GameState.userInterface = 0;
             }
 
             switch(Sdars.GetAction(Sdars.HORIZONTAL_MENU)) {
-                case ActionKey.LEFT:
+                case Sdars.ACTION_CURSOR_LEFT:
                     beeper.BeepMessage();
 
-                    if(entity.type == EntityType.ROUND_SHIP) {
+                    if(entity.type == Entity.TYPE_PLANET) {
                         switch(entity.subType) {
                             case Terraformer.PROCESSING_ROCK:
                             case Terraformer.PROCESSING_POLLUTED:
@@ -1302,10 +1302,10 @@ namespace Game {
                     
                     break;
                 
-                case ActionKey.RIGHT:
+                case Sdars.ACTION_CURSOR_RIGHT:
                     beeper.BeepMessage();
 
-                    if(entity.type == EntityType.ROUND_SHIP) {
+                    if(entity.type == Entity.TYPE_PLANET) {
                         switch(entity.subType) {
                             case Terraformer.PROCESSING_ROCK:
                             case Terraformer.PROCESSING_POLLUTED:
@@ -1384,11 +1384,11 @@ namespace Game {
         }
 
         private void ProcessEnergyFunnelInterface(System system, Entity entity, int playerTileX, int playerTileZ) {
-            if(GameState.transientAirTile == EnergyFunnel.UNCHARGED) {
+            if(GameState.transientAirTile == TileType.ENERGY_FUNNEL) {
                 ProcessGeneralEnergyFunnel(system, entity, playerTileX, playerTileZ);
             }
 
-            if(GameState.transientAirTile == EnergyFunnel.SENDING) {
+            if(GameState.transientAirTile == TileType.ENERGY_FUNNEL_CHARGED) {
                 ProcessAimingEnergyFunnel(entity, playerTileX, playerTileZ);
             }
         }
@@ -1396,23 +1396,23 @@ namespace Game {
         private void ProcessGeneralEnergyFunnel(System system, Entity entity, int playerTileX, int playerTileZ) {
             if(ProgramState.typing || ProgramState.keyLock) { return; }
             
-            Sdars.availableActions[ActionKey.CHARGE_ENERGY_FUNNEL] =
+            Sdars.availableActions[Sdars.ACTION_CHARGE] =
                 (entity.ratingScience >= 250 || GameState.unlimitedMode) && SystemUtil.HasSun(system);
             
             switch(Sdars.GetAction(Sdars.ENERGY_FUNNEL_UNCHARGED_MENU)) {
-                case ActionKey.EXIT:
+                case Sdars.ACTION_BACK:
                     beeper.BeepMessage();
                     GameState.userInterface = 0;
                     break;
 
-                case ActionKey.CHARGE_ENERGY_FUNNEL:
+                case Sdars.ACTION_CHARGE:
                     beeper.BeepAcknowledge();
                     ProgramState.mode       = 6;
                     GameState.cutsceneIndex = 2;
                     GameState.cutsceneFrame = 0;
                     GameState.cutsceneSlide = 0;
                     system.Downgrade();
-                    entity.SetAirRaw(playerTileX, playerTileZ, EnergyFunnel.SENDING);
+                    entity.SetAirRaw(playerTileX, playerTileZ, TileType.ENERGY_FUNNEL_CHARGED);
                     entity.hasChargedEnergyFunnel = true;
                     break;
             }
@@ -1433,26 +1433,26 @@ namespace Game {
             
             if(ProgramState.typing || ProgramState.keyLock) { return; }
             
-            Sdars.availableActions[ActionKey.CHARGE_ENERGY_FUNNEL] = false;
+            Sdars.availableActions[Sdars.ACTION_CHARGE] = false;
             
             if(system.entities.Length != 0) {
                 Entity aimedEntity = system.entities[GameState.energyFunnelAimEntity];
-                Sdars.availableActions[ActionKey.FIRE_ENERGY_FUNNEL] = aimedEntity != null;
+                Sdars.availableActions[Sdars.ACTION_PURGE] = aimedEntity != null;
             }
 
             switch(Sdars.GetAction(Sdars.ENERGY_FUNNEL_CHARGED_SYSTEM_MENU)) {
-                case ActionKey.ZOOM_OUT:
+                case Sdars.ACTION_ZOOM_OUT:
                     beeper.BeepMessage();
                     GameState.energyFunnelZoomedIn = false;
                     Sdars.Reset();
                     break;
 
-                case ActionKey.EXIT:
+                case Sdars.ACTION_BACK:
                     beeper.BeepMessage();
                     GameState.userInterface = 0;
                     break;
 
-                case ActionKey.FIRE_ENERGY_FUNNEL:
+                case Sdars.ACTION_PURGE:
                     if(GameState.energyFunnelAimSystem == GameState.inSystem &&
                        GameState.energyFunnelAimEntity == GameState.inEntity) {
                         
@@ -1467,7 +1467,7 @@ namespace Game {
             }
 
             switch(Sdars.GetAction(Sdars.ENERGY_FUNNEL_CHARGED_SYSTEM_AIM_MENU)) {
-                case ActionKey.UP:
+                case Sdars.ACTION_CURSOR_UP:
                     beeper.BeepMessage();
                     
                     if(GameState.energyFunnelAimEntity > 0) {
@@ -1478,7 +1478,7 @@ namespace Game {
                     
                     break;
                 
-                case ActionKey.DOWN:
+                case Sdars.ACTION_CURSOR_DOWN:
                     beeper.BeepMessage();
 
                     if(GameState.energyFunnelAimEntity < system.entities.Length - 1) {
@@ -1495,25 +1495,25 @@ namespace Game {
             if(ProgramState.typing || ProgramState.keyLock) { return; }
 
             switch(Sdars.GetAction(Sdars.ENERGY_FUNNEL_CHARGED_COSMOS_MENU)) {
-                case ActionKey.SPECIFIC_ENTITY:
+                case Sdars.ACTION_ZOOM_IN:
                     beeper.BeepMessage();
                     GameState.energyFunnelZoomedIn = true;
                     Sdars.Reset();
                     break;
                 
-                case ActionKey.SPECIFIC_SYSTEM:
+                case Sdars.ACTION_SEARCH:
                     beeper.BeepAcknowledge();
                     InterfaceUtil.InitialiseSearchForSystem();
                     break;
                 
-                case ActionKey.EXIT:
+                case Sdars.ACTION_BACK:
                     beeper.BeepMessage();
                     GameState.userInterface = 0;
                     break;
             }
 
             switch(Sdars.GetAction(Sdars.ENERGY_FUNNEL_CHARGED_COSMOS_AIM_MENU)) {
-                case ActionKey.UP:
+                case Sdars.ACTION_CURSOR_UP:
                     if(aimedSystem.n > -1 && GameState.systems[aimedSystem.n] != null) {
                         beeper.BeepMessage();
                         GameState.energyFunnelAimSystem = aimedSystem.n;
@@ -1524,7 +1524,7 @@ namespace Game {
 
                     break;
                 
-                case ActionKey.DOWN:
+                case Sdars.ACTION_CURSOR_DOWN:
                     if(aimedSystem.s > -1 && GameState.systems[aimedSystem.s] != null) {
                         beeper.BeepMessage();
                         GameState.energyFunnelAimSystem = aimedSystem.s;
@@ -1535,7 +1535,7 @@ namespace Game {
 
                     break;
                 
-                case ActionKey.LEFT:
+                case Sdars.ACTION_CURSOR_LEFT:
                     if(aimedSystem.w > -1 && GameState.systems[aimedSystem.w] != null) {
                         beeper.BeepMessage();
                         GameState.energyFunnelAimSystem = aimedSystem.w;
@@ -1546,7 +1546,7 @@ namespace Game {
 
                     break;
                 
-                case ActionKey.RIGHT:
+                case Sdars.ACTION_CURSOR_RIGHT:
                     if(aimedSystem.e > -1 && GameState.systems[aimedSystem.e] != null) {
                         beeper.BeepMessage();
                         GameState.energyFunnelAimSystem = aimedSystem.e;
@@ -1591,11 +1591,11 @@ namespace Game {
             }
 
             switch(system.entities[GameState.energyFunnelAimEntity].type) {
-                case EntityType.STATION:
-                case EntityType.ROUND_SHIP:
+                case Entity.TYPE_MINOR_PLANET:
+                case Entity.TYPE_PLANET:
                     system.entities[GameState.energyFunnelAimEntity] = new Entity(
                         ProgramState.language.GetText("debrisField"),
-                        EntityType.SHIP, SubType.NONE, system.entities[GameState.energyFunnelAimEntity].distance,
+                        Entity.TYPE_ROCKS, SubType.NONE, system.entities[GameState.energyFunnelAimEntity].distance,
                         system.entities[GameState.energyFunnelAimEntity].angle, (byte) 0
                     );
 
@@ -1608,7 +1608,7 @@ namespace Game {
                     break;
             }
 
-            entity.SetAirRaw(playerTileX, playerTileZ, EnergyFunnel.UNCHARGED);
+            entity.SetAirRaw(playerTileX, playerTileZ, TileType.ENERGY_FUNNEL);
             GameState.energyFunnelFired         = GameState.ENERGY_FUNNEL_FIRED_MAX;
             GameState.energyFunnelFiredPosX     = GameState.bodyPosX;
             GameState.energyFunnelFiredPosY     = GameState.bodyPosZ;
@@ -1630,21 +1630,21 @@ namespace Game {
                 GameState.showInfoForTile = -1;
             }
             
-            Sdars.availableActions[ActionKey.BUY] =
+            Sdars.availableActions[Sdars.ACTION_BUY] =
                 (entity.ratingProduction >= 250 || GameState.unlimitedMode) &&
                 GameState.currentMenu[GameState.menuChoice].BuyPrice > -1;
             
-            Sdars.availableActions[ActionKey.INSTALL] =
+            Sdars.availableActions[Sdars.ACTION_INSTALL] =
                 (entity.ratingProduction >= 250 || GameState.unlimitedMode) &&
                 GameState.currentMenu[GameState.menuChoice].BuyPrice == -1;
 
             switch(Sdars.GetAction(Sdars.SHIP_FACTORY_MENU)) {
-                case ActionKey.BUY:
+                case Sdars.ACTION_BUY:
                     CommissionShip();
                     break;
 
-                case ActionKey.INSTALL:
-                    if(ActionUtil.CanPerform(PlayerAction.INSTALL_ADD_ON)) {
+                case Sdars.ACTION_INSTALL:
+                    if(ActionUtil.CanPerform(ActionUtil.ACTION_UPGRADE)) {
                         InstallAddon((byte) GameState.currentMenu[GameState.menuChoice].ItemId);
                     } else {
                         ActionUtil.FlagCannotPerform(beeper);
@@ -1652,12 +1652,12 @@ namespace Game {
                     
                     break;
                 
-                case ActionKey.SHOW_MAP:
+                case Sdars.ACTION_INFO:
                     beeper.BeepMessage();
                     GameState.showInfoForTile = (short) GameState.currentMenu[GameState.menuChoice].ItemId;
                     break;
 
-                case ActionKey.EXIT:
+                case Sdars.ACTION_BACK:
                     beeper.BeepMessage();
                     GameState.currentMenu   = null;
                     GameState.menuChoice    = 0;
@@ -1666,12 +1666,12 @@ namespace Game {
             }
 
             switch(Sdars.GetAction(Sdars.VERTICAL_MENU)) {
-                case ActionKey.UP:
+                case Sdars.ACTION_CURSOR_UP:
                     beeper.BeepMessage();
                     ShopUtil.MoveShopChoiceUp();
                     break;
 
-                case ActionKey.DOWN:
+                case Sdars.ACTION_CURSOR_DOWN:
                     beeper.BeepMessage();
                     ShopUtil.MoveShopChoiceDown();
                     break;
@@ -1739,19 +1739,19 @@ namespace Game {
                 GameState.showInfoForTile = -1;
             }
             
-            Sdars.availableActions[ActionKey.BUY] = GameState.petroop < GameState.maxPetroop &&
-                                                       (entity.type != EntityType.PLANET_CITY && 
+            Sdars.availableActions[Sdars.ACTION_BUY] = GameState.petroop < GameState.maxPetroop &&
+                                                       (entity.type != Entity.TYPE_SPACE_STATION && 
                                                         (entity.ratingScience >= 128 ||
                                                          entity.ratingTourism >= 128 ||
                                                          entity.ratingProduction >= 128) ||
-                                                        entity.type == EntityType.PLANET_CITY);
+                                                        entity.type == Entity.TYPE_SPACE_STATION);
             
             switch(Sdars.GetAction(Sdars.PETROOP_PUMP_MENU)) {
-                case ActionKey.BUY:
+                case Sdars.ACTION_BUY:
                     Refuel(entity);
                     break;
 
-                case ActionKey.EXIT:
+                case Sdars.ACTION_BACK:
                     beeper.BeepMessage();
                     GameState.currentMenu   = null;
                     GameState.menuChoice    = 0;
@@ -1820,9 +1820,9 @@ namespace Game {
         private void ProcessCurrentTiles(System system, Entity entity, long currentTime) {
             if(currentTime >= lastCosmosUpdate + 50L) {
                 if(GameState.cosmosTick == 0) {
-                    if(entity.type == EntityType.SHIP    || entity.type == EntityType.CARGO_SHIP   ||
-                       entity.type == EntityType.STATION || entity.type == EntityType.HIVE  ||
-                       entity.type == EntityType.ROUND_SHIP) {
+                    if(entity.type == Entity.TYPE_ROCKS    || entity.type == Entity.TYPE_GAS_GIANT   ||
+                       entity.type == Entity.TYPE_MINOR_PLANET || entity.type == Entity.TYPE_COMET  ||
+                       entity.type == Entity.TYPE_PLANET) {
                         
                         ActiveTileUtil.UpdateFirstFree();
                         EntityUtil.CheckForActiveTiles(entity, GameState.inSystem, GameState.inEntity);
@@ -1850,32 +1850,32 @@ namespace Game {
                     j++) {
 
                     switch(TileUtil.FindSuperStructure(entity, i, j)) {
-                        case TileType.VERSE_BLUEPRINT:
+                        case TileType.VERSE_PORTAL:
                             BuildVersePortal(system, entity, i, j);
                             success = true;
                             break;
 
-                        case TileType.ACCELERATOR_BLUEPRINT:
+                        case TileType.PARTICLE_ACCELERATOR:
                             BuildParticleAccelerator(entity, i, j);
                             success = true;
                             break;
 
-                        case TileType.SHIP_FACTORY_BLUEPRINT:
+                        case TileType.SHIP_FACTORY:
                             BuildShipFactory(system, entity, i, j);
                             success = true;
                             break;
 
-                        case TileType.TERRAFORMER_BLUEPRINT:
+                        case TileType.TERRAFORMER:
                             BuildTerraformer(entity, i, j);
                             success = true;
                             break;
 
-                        case TileType.ENERGY_FUNNEL_BLUEPRINT:
+                        case TileType.ENERGY_FUNNEL:
                             BuildEnergyFunnel(entity, i, j);
                             success = true;
                             break;
                         
-                        case TileType.TELEPORTER_CARRIER:
+                        case TileType.GREY_ORB:
                             BuildGreyOrb(entity, i, j);
                             success = true;
                             break;
@@ -1901,13 +1901,13 @@ namespace Game {
 
             if(random.Next(2) == 0) {
                 replacementEntities[replacementEntities.Length - 1] = new Entity(
-                    LanguageUtil.GenerateUnknownName(), EntityType.BRIDGE, SubType.NONE,
+                    LanguageUtil.GenerateUnknownName(), Entity.TYPE_ARGUS_ARRAY, SubType.NONE,
                     random.Next(50, 190), random.Next(36) * 10, true,
                     (byte) 3, (byte) 4, (byte) 100
                 );
             } else {
                 replacementEntities[replacementEntities.Length - 1] = new Entity(
-                    LanguageUtil.GenerateUnknownName(), EntityType.VERSE_PORTAL, SubType.NONE,
+                    LanguageUtil.GenerateUnknownName(), Entity.TYPE_NIFRED_NOTE, SubType.NONE,
                     random.Next(50, 190), random.Next(36) * 10, false,
                     (byte) 20, (byte) 100, (byte) (random.Next(9975) + 25)
                 );
@@ -1924,7 +1924,7 @@ namespace Game {
 
         private void BuildParticleAccelerator(Entity entity, int x, int z) {
             BlockArea(entity, x, z, Constant.PARTICLE_ACCELERATOR_SIZE);
-            entity.SetAirRaw(x + 2, z + 2, TileType.ACCELERATOR);
+            entity.SetAirRaw(x + 2, z + 2, TileType.PARTICLE_ACCELERATOR);
         }
 
         private void BuildShipFactory(System system, Entity entity, int x, int z) {
@@ -1950,23 +1950,23 @@ namespace Game {
             }
 
             entity.SetAirRaw(x + Constant.TELEPORTER_CARRIER_SIZE / 2, z + Constant.TELEPORTER_CARRIER_SIZE / 2,
-                             TileType.CARRIER);
+                             TileType.GREY_ORB);
         }
 
         private void BlockArea(Entity entity, int x, int z, int size) {
-            byte ground = entity.type == EntityType.ROUND_SHIP ? TileType.THIN_AIR : TileType.THIN_GRASS;
+            byte ground = entity.type == Entity.TYPE_PLANET ? TileType.SOIL : TileType.ROCK;
 
             for(int i = x; i < x + size; i++) {
                 for(int j = z; j < z + size; j++) {
                     entity.SetGroundRaw(i, j, ground);
-                    entity.SetAirRaw(i, j, TileType.TERRAFORM_PLAN);
+                    entity.SetAirRaw(i, j, TileType.PART_OF_LARGER_STRUCTURE);
                 }
             }
         }
 
         private void CheckForHives(System system, Entity entity) {
             if(GameState.cosmosClock > 0 && GameState.cosmosClock % 700 == 0 &&
-               ((GameState.inSystem + GameState.inEntity) % 3 == 2 || system.Contains(TileType.MISSILES))) {
+               ((GameState.inSystem + GameState.inEntity) % 3 == 2 || system.Contains(Entity.TYPE_SPORES))) {
 
                 if(GameState.inSystem != 0 || GameState.inEntity != 0) {
                     if(GameState.inSystem != GameState.lintorSystemIndex &&
@@ -1984,10 +1984,10 @@ namespace Game {
                 int x = random.Next(entity.GetWidth());
                 int z = random.Next(entity.GetEditableDepth());
 
-                if(entity.GetGroundRaw(x, z) == Gust.TILE && entity.GetGround(x - 1, z) != Gust.TILE &&
-                   entity.GetSkyRaw(x, z) == TileType.BLANK) {
+                if(entity.GetGroundRaw(x, z) == TileType.TREE && entity.GetGround(x - 1, z) != TileType.TREE &&
+                   entity.GetSkyRaw(x, z) == TileType.SPACE) {
 
-                    entity.SetSkyRaw(x, z, Bird.TILE);
+                    entity.SetSkyRaw(x, z, TileType.BIRD);
                 }
             }
         }
@@ -1997,10 +1997,10 @@ namespace Game {
                 int x2 = x + random.Next(10) - 5;
                 int z2 = z + random.Next(10) - 5;
 
-                if(entity.GetGround(x2, z2) == Gust.TILE && entity.GetGround(x2 - 1, z2) != Gust.TILE &&
-                   entity.GetSky(x2, z2) == TileType.BLANK) {
+                if(entity.GetGround(x2, z2) == TileType.TREE && entity.GetGround(x2 - 1, z2) != TileType.TREE &&
+                   entity.GetSky(x2, z2) == TileType.SPACE) {
 
-                    entity.SetSky(x2, z2, Bird.TILE);
+                    entity.SetSky(x2, z2, TileType.BIRD);
                 }
             }
         }
@@ -2038,7 +2038,7 @@ namespace Game {
 
         private void ProcessWaveSpawnTimer(Entity entity, long currentTime) {
             if(currentTime >= lastWaveSpawnUpdate + 100L) {
-                for(int i = 0; i < Simulacron.MAX_CHANCE; i++) {
+                for(int i = 0; i < GameConstant.WAVE_SPAWN_COUNT; i++) {
                     int x = random.Next(entity.GetWidth());
                     int z = random.Next(entity.GetEditableDepth());
                     TileUtil.SpawnWave(entity, x, z);
@@ -2080,7 +2080,7 @@ namespace Game {
         }
 
         private void CheckForSpaceStationDamage(System system, Entity entity) {
-            if(entity.type == EntityType.PLANET_CITY && ! EntityUtil.IsPiratePort(system, entity)) {
+            if(entity.type == Entity.TYPE_SPACE_STATION && ! EntityUtil.IsPiratePort(system, entity)) {
                 GameState.headline = ProgramState.language.GetText("eventSpaceStationAttack") +
                                      entity.name + ProgramState.language.GetText("eventIn") + system.name +
                                      ProgramState.language.GetText("eventSystem");

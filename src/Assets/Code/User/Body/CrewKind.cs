@@ -1,12 +1,9 @@
-// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
-using System.Collections;
-using System.Collections.Generic;
-
 namespace Game
 {
+    // Crew positions (GameState.crew[i, 1], see CrewUtil.GetPosition) that can commission a ship.
     internal static class CrewKind
     {
-        public const byte ADMIRAL = 101; // GAP
-        public const byte CAPTAIN = 102; // GAP
+        public const byte CAPTAIN = 2;
+        public const byte ADMIRAL = 10;
     }
 }

@@ -1,12 +1,9 @@
-// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
-using System.Collections;
-using System.Collections.Generic;
-
 namespace Game
 {
+    // Rating kinds for EntityUtil.ModifyRating: 0 science, 1 tourism (2 is production).
     internal static class Result
     {
-        public const byte HAPPINESS = 101; // GAP
-        public const byte HEALTH = 102; // GAP
+        public const byte HAPPINESS = 0;
+        public const byte HEALTH = 1;
     }
 }

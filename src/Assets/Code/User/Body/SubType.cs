@@ -1,11 +1,8 @@
-// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
-using System.Collections;
-using System.Collections.Generic;
-
 namespace Game
 {
+    // Entity sub-type (Entity.subType) of entities that have none.
     internal static class SubType
     {
-        public const byte NONE = 101; // GAP
+        public const byte NONE = 0;
     }
 }

@@ -1,11 +1,8 @@
-// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
-using System.Collections;
-using System.Collections.Generic;
-
 namespace Game
 {
+    // Values of GameState.userInterface on a body.
     internal static class UserInterfaceType
     {
-        public const byte MAIN_VIEW = 101; // GAP
+        public const byte MAIN_VIEW = 0;
     }
 }

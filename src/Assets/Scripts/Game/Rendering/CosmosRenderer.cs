@@ -539,9 +539,9 @@ namespace Game
                 if (x < 0 || x >= ProgramState.screenWidth || y < 0 || y >= ProgramState.screenHeight) {
                     double angle = MathsUtil.ATanFull(x - ProgramState.midScreenX, y - ProgramState.midScreenY);
                     int screenX = (int)(ProgramState.midScreenX
-                        - Math.Sin(angle * MathsUtil.DEGREES_TO_RADIANS) * ProgramState.screenWidth);
+                        - Math.Sin(angle * Constant.TO_RADIANS) * ProgramState.screenWidth);
                     int screenY = (int)(ProgramState.midScreenY
-                        - Math.Cos(angle * MathsUtil.DEGREES_TO_RADIANS) * ProgramState.screenHeight);
+                        - Math.Cos(angle * Constant.TO_RADIANS) * ProgramState.screenHeight);
                     if (screenX < 0) {
                         screenX = 0;
                     }

@@ -63,10 +63,9 @@ namespace Game
         public const int QUARTER_TILE_DEPTH = 147; // GAP
         public const string REFRESH_LINUX_TERMINAL_ON_DRAW = "REFRESH_LINUX_TERMINAL_ON_DRAW"; // GAP
         public const string RENDER_MODE_3D = "RENDER_MODE_3D"; // GAP
-        public const byte ROOM_BRIDGE = 129; // GAP
-        public const byte ROOM_EXTERNAL = 130; // GAP
-        public const byte ROOM_NONE = 131; // GAP
-        public const int ROOM_ZOOM_SHIP = 150; // GAP
+        public const byte ROOM_BRIDGE = 13;
+        public const byte ROOM_EXTERNAL = 8;
+        public const byte ROOM_NONE = 5;
         public const long SECONDS_IN_A_YEAR = 101; // GAP
         public const int SHIP_FACTORY_SIZE = 151; // GAP
         public const int SHIP_MAXIMUM = 152; // GAP

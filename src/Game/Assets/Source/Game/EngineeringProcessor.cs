@@ -18,18 +18,18 @@ namespace Game
             ProcessGeneralControls();
             ProcessCursorControls();
             Entity entity = PlayerUtil.GetCurrentEntity();
-            if ((GameState.zoom == Constant.ROOM_ZOOM_SHIP
-                && entity != null && (entity.type == Constant.ENTITY_TRADER
-                || entity.type == Constant.ENTITY_TRADERJR
-                || entity.type == Constant.ENTITY_SENTINEL
-                || entity.type == Constant.ENTITY_GOOBER
-                || entity.type == Constant.ENTITY_DESERTSHIP)))
+            if ((GameState.zoom == GameState.ZOOM_PLANET
+                && entity != null && (entity.type == Entity.TYPE_MINOR_PLANET
+                || entity.type == Entity.TYPE_ROCKS
+                || entity.type == Entity.TYPE_PLANET
+                || entity.type == Entity.TYPE_COMET
+                || entity.type == Entity.TYPE_GAS_GIANT)))
             {
                 ProcessContextAboveBodyControls(entity);
             }
             else
             {
-                Sdars.availableActions[Constant.ENGINEERING_REMOVE_COMPONENT] = false;
+                Sdars.availableActions[Sdars.ACTION_REMOVE_ADDON] = false;
             }
             ProcessContextControls();
         }
@@ -38,15 +38,15 @@ namespace Game
         {
             if (!ProgramState.typing && !ProgramState.keyLock)
             {
-                Sdars.availableActions[Constant.ENGINEERING_GO_BRIDGE] = !GameState.destructionSystemOn;
+                Sdars.availableActions[Sdars.ACTION_OVERVIEW] = !GameState.destructionSystemOn;
 
                 switch (Sdars.GetAction(Sdars.ROOM_GENERAL_MENU))
                 {
-                    case Constant.EXIT:
+                    case Sdars.ACTION_BACK:
                         Leave();
                         break;
-                    case Constant.ENGINEERING_GO_BRIDGE:
-                        GameUtil.Transition(GameState.zoom, Constant.ROOM_BRIDGE);
+                    case Sdars.ACTION_OVERVIEW:
+                        GameUtil.Transition(GameState.zoom, 0, Constant.ROOM_BRIDGE);
                         break;
                 }
                 if (input.vKey && GameState.destructionSystemOn)
@@ -61,7 +61,7 @@ namespace Game
                     }
                     else
                     {
-                        GameUtil.Transition(GameState.zoom, Constant.ROOM_BRIDGE);
+                        GameUtil.Transition(GameState.zoom, 0, Constant.ROOM_BRIDGE);
                     }
                 }
             }
@@ -87,23 +87,23 @@ namespace Game
             int gridX, gridZ;
             switch (entity.type)
             {
-                case Constant.ENTITY_DESERTSHIP:
+                case Entity.TYPE_GAS_GIANT:
                     gridX = GameState.bodyPosX + 2 * Constant.TILE_WIDTH;
                     gridZ = GameState.bodyPosZ + Constant.TILE_DEPTH;
                     break;
-                case Constant.ENTITY_TRADERJR:
+                case Entity.TYPE_ROCKS:
                     gridX = GameState.bodyPosX + Constant.TILE_WIDTH;
                     gridZ = GameState.bodyPosZ + Constant.HALF_TILE_DEPTH;
                     break;
-                case Constant.ENTITY_TRADER:
+                case Entity.TYPE_MINOR_PLANET:
                     gridX = GameState.bodyPosX + 2 * Constant.TILE_WIDTH + (GameState.flipSide ? Constant.MIRROR_OFFSET_TRADER_X : 0);
                     gridZ = GameState.bodyPosZ + Constant.HALF_TILE_DEPTH;
                     break;
-                case Constant.ENTITY_SENTINEL:
+                case Entity.TYPE_PLANET:
                     gridX = GameState.bodyPosX + 4 * Constant.TILE_WIDTH + (GameState.flipSide ? Constant.MIRROR_OFFSET_SENTINEL_X : 0);
                     gridZ = GameState.bodyPosZ + Constant.TILE_DEPTH;
                     break;
-                case Constant.ENTITY_GOOBER:
+                case Entity.TYPE_COMET:
                     gridX = GameState.bodyPosX + Constant.TILE_WIDTH + (GameState.flipSide ? Constant.MIRROR_OFFSET_GOOBER_X : 0);
                     gridZ = GameState.bodyPosZ + Constant.QUARTER_TILE_DEPTH;
                     break;
@@ -118,21 +118,21 @@ namespace Game
                 {
                     GameState.showInfoForTile = -1;
                 }
-                Sdars.availableActions[Constant.ENGINEERING_REMOVE_COMPONENT] = GameState.componentChoice >= Constant.EMPTY_SECTION_SHIP_COMPONENTS
+                Sdars.availableActions[Sdars.ACTION_REMOVE_ADDON] = GameState.componentChoice >= Constant.EMPTY_SECTION_SHIP_COMPONENTS
                     && GameState.addons[GameState.componentChoice - Constant.EMPTY_SECTION_SHIP_COMPONENTS] > Constant.NOTHING
-                    && (entity.GetAir(gridX - 1, gridZ - 1) == Constant.AIR_HOLO_ADDON
-                    || entity.GetAir(gridX,     gridZ - 1) == Constant.AIR_HOLO_ADDON
-                    || entity.GetAir(gridX + 1, gridZ - 1) == Constant.AIR_HOLO_ADDON
-                    || entity.GetAir(gridX - 1, gridZ    ) == Constant.AIR_HOLO_ADDON
-                    || entity.GetAir(gridX,     gridZ    ) == Constant.AIR_HOLO_ADDON
-                    || entity.GetAir(gridX + 1, gridZ    ) == Constant.AIR_HOLO_ADDON
-                    || entity.GetAir(gridX - 1, gridZ + 1) == Constant.AIR_HOLO_ADDON
-                    || entity.GetAir(gridX,     gridZ + 1) == Constant.AIR_HOLO_ADDON
-                    || entity.GetAir(gridX + 1, gridZ + 1) == Constant.AIR_HOLO_ADDON);
+                    && (entity.GetAir(gridX - 1, gridZ - 1) == TileType.SHIP_FACTORY
+                    || entity.GetAir(gridX,     gridZ - 1) == TileType.SHIP_FACTORY
+                    || entity.GetAir(gridX + 1, gridZ - 1) == TileType.SHIP_FACTORY
+                    || entity.GetAir(gridX - 1, gridZ    ) == TileType.SHIP_FACTORY
+                    || entity.GetAir(gridX,     gridZ    ) == TileType.SHIP_FACTORY
+                    || entity.GetAir(gridX + 1, gridZ    ) == TileType.SHIP_FACTORY
+                    || entity.GetAir(gridX - 1, gridZ + 1) == TileType.SHIP_FACTORY
+                    || entity.GetAir(gridX,     gridZ + 1) == TileType.SHIP_FACTORY
+                    || entity.GetAir(gridX + 1, gridZ + 1) == TileType.SHIP_FACTORY);
 
-                if (Sdars.GetAction(Sdars.ENGINEERING_CONTEXT_MENU) == Constant.ENGINEERING_REMOVE_COMPONENT)
+                if (Sdars.GetAction(Sdars.ENGINEERING_CONTEXT_MENU) == Sdars.ACTION_REMOVE_ADDON)
                 {
-                    if (ActionUtil.CanPerform(Constant.ACTION_REMOVE))
+                    if (ActionUtil.CanPerform(ActionUtil.ACTION_UPGRADE))
                     {
                         AttributeUtil.Remove(GameState.addons, GameState.addons[GameState.componentChoice - Constant.EMPTY_SECTION_SHIP_COMPONENTS]);
                     }
@@ -152,22 +152,22 @@ namespace Game
                 {
                     GameState.showInfoForTile = -1;
                 }
-                Sdars.availableActions[Constant.ENGINEERING_INFO] = GameState.componentChoice >= Constant.EMPTY_SECTION_SHIP_COMPONENTS
+                Sdars.availableActions[Sdars.ACTION_INFO] = GameState.componentChoice >= Constant.EMPTY_SECTION_SHIP_COMPONENTS
                     && GameState.addons[GameState.componentChoice - Constant.EMPTY_SECTION_SHIP_COMPONENTS] > Constant.NOTHING;
 
-                Sdars.availableActions[Constant.ENGINEERING_REPAIR]  = GameState.componentChoice < Constant.EMPTY_SECTION_SHIP_COMPONENTS
+                Sdars.availableActions[Sdars.ACTION_REPAIR_COMPONENT]  = GameState.componentChoice < Constant.EMPTY_SECTION_SHIP_COMPONENTS
                     && GameState.shipComponents[GameState.componentChoice] == true;
 
-                Sdars.availableActions[Constant.ENGINEERING_UPGRADE_STORAGE] = GameState.maxPetroop < Constant.MAXIMUM_PETROOP_STORAGE;
+                Sdars.availableActions[Sdars.ACTION_UPGRADE_PETROOP_STORAGE] = GameState.maxPetroop < Constant.MAXIMUM_PETROOP_STORAGE;
 
                 switch (Sdars.GetAction(Sdars.ENGINEERING_CONTEXT_MENU))
                 {
-                    case Constant.ENGINEERING_INFO:
+                    case Sdars.ACTION_INFO:
                         beeper.BeepMessage();
                         GameState.showInfoForTile = (byte)(GameState.addons[GameState.componentChoice - Constant.EMPTY_SECTION_SHIP_COMPONENTS] - 1);
                         break;
-                    case Constant.ENGINEERING_UPGRADE_STORAGE:
-                        if (ActionUtil.CanPerform(Constant.ACTION_UPGRADE))
+                    case Sdars.ACTION_UPGRADE_PETROOP_STORAGE:
+                        if (ActionUtil.CanPerform(ActionUtil.ACTION_UPGRADE))
                         {
                             beeper.BeepAcknowledge();
                             UpgradePetroopStorage();
@@ -177,8 +177,8 @@ namespace Game
                             ActionUtil.FlagCannotPerform(beeper);
                         }
                         break;
-                    case Constant.ENGINEERING_TOGGLE_CONVERT:
-                        if (ActionUtil.CanPerform(Constant.ACTION_ADD))
+                    case Sdars.ACTION_CONVERT_FUEL_TOGGLE:
+                        if (ActionUtil.CanPerform(ActionUtil.ACTION_ADD))
                         {
                             beeper.BeepAcknowledge();
                             GameState.convertFuelToPetroop = !GameState.convertFuelToPetroop;
@@ -188,8 +188,8 @@ namespace Game
                             ActionUtil.FlagCannotPerform(beeper);
                         }
                         break;
-                    case Constant.ENGINEERING_REPAIR:
-                        if (ActionUtil.CanPerform(Constant.ACTION_REPAIR))
+                    case Sdars.ACTION_REPAIR_COMPONENT:
+                        if (ActionUtil.CanPerform(ActionUtil.ACTION_REPAIR))
                         {
                             Repair();
                         }
@@ -199,10 +199,10 @@ namespace Game
                         }
                         break;
                 }
-                if (input.spaceKey && Sdars.availableActions[Constant.ENGINEERING_REPAIR])
+                if (input.spaceKey && Sdars.availableActions[Sdars.ACTION_REPAIR_COMPONENT])
                 {
-                    Sdars.lastAction = Constant.ENGINEERING_REPAIR;
-                    if (ActionUtil.CanPerform(Constant.ACTION_REPAIR))
+                    Sdars.lastAction = Sdars.ACTION_REPAIR_COMPONENT;
+                    if (ActionUtil.CanPerform(ActionUtil.ACTION_REPAIR))
                     {
                         Repair();
                     }
@@ -274,20 +274,20 @@ namespace Game
 
         private void UpgradePetroopStorage()
         {
-            if (InventoryUtil.GetAmount(Constant.ITEM_PETROOP_EGG) >= Constant.NUM_FOOD_FOR_PETROOP_STORAGE_UPGRADE || GameState.unlimitedMode)
+            if (InventoryUtil.GetAmount(TileType.HARD_PLATING) >= Constant.NUM_FOOD_FOR_PETROOP_STORAGE_UPGRADE || GameState.unlimitedMode)
             {
                 beeper.BeepAcknowledge();
                 if (!GameState.unlimitedMode)
                 {
-                    InventoryUtil.Take(Constant.ITEM_PETROOP_EGG, Constant.NUM_FOOD_FOR_PETROOP_STORAGE_UPGRADE);
+                    InventoryUtil.Take(TileType.HARD_PLATING, Constant.NUM_FOOD_FOR_PETROOP_STORAGE_UPGRADE);
                 }
                 GameState.maxPetroop++;
-                ProgramUtil.Message(ProgramState.language.GetText("petroopUpgradeSuccess", (byte)Constant.NUM_FOOD_FOR_PETROOP_STORAGE_UPGRADE, ProgramState.language.GetTileName(Constant.ITEM_PETROOP_EGG)));
+                ProgramUtil.Message(ProgramState.language.GetText("petroopUpgradeSuccess", (byte)Constant.NUM_FOOD_FOR_PETROOP_STORAGE_UPGRADE, ProgramState.language.GetTileName(TileType.HARD_PLATING)));
             }
             else
             {
                 beeper.BeepError();
-                ProgramUtil.Warn(ProgramState.language.GetText("petroopUpgradeWarning", (byte)Constant.NUM_FOOD_FOR_PETROOP_STORAGE_UPGRADE, ProgramState.language.GetTileName(Constant.ITEM_PETROOP_EGG)));
+                ProgramUtil.Warn(ProgramState.language.GetText("petroopUpgradeWarning", (byte)Constant.NUM_FOOD_FOR_PETROOP_STORAGE_UPGRADE, ProgramState.language.GetTileName(TileType.HARD_PLATING)));
             }
         }
 

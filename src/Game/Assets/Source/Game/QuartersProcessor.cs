@@ -24,15 +24,15 @@ namespace Game
         {
             if (!ProgramState.typing && !ProgramState.keyLock)
             {
-                Sdars.availableActions[Constant.QUARTERS_GO_BRIDGE] = !GameState.destructionSystemOn;
+                Sdars.availableActions[Sdars.ACTION_OVERVIEW] = !GameState.destructionSystemOn;
 
                 switch (Sdars.GetAction(Sdars.ROOM_GENERAL_MENU))
                 {
-                    case Constant.EXIT:
+                    case Sdars.ACTION_BACK:
                         Leave();
                         break;
-                    case Constant.QUARTERS_GO_BRIDGE:
-                        GameUtil.Transition(GameState.zoom, Constant.ROOM_BRIDGE);
+                    case Sdars.ACTION_OVERVIEW:
+                        GameUtil.Transition(GameState.zoom, 0, Constant.ROOM_BRIDGE);
                         break;
                 }
                 if (input.vKey && GameState.destructionSystemOn)
@@ -47,7 +47,7 @@ namespace Game
                     }
                     else
                     {
-                        GameUtil.Transition(GameState.zoom, Constant.ROOM_BRIDGE);
+                        GameUtil.Transition(GameState.zoom, 0, Constant.ROOM_BRIDGE);
                     }
                 }
             }
@@ -117,15 +117,15 @@ namespace Game
                 {
                     GameState.showInfoForCrew = - 1;
                 }
-                Sdars.availableActions[Constant.QUARTERS_DISMISS] = GameState.selectedCrewMember > 0 && GameState.crew[GameState.selectedCrewMember, Constant.CREW_FIRSTNAME] > Constant.NONE;
-                Sdars.availableActions[Constant.QUARTERS_DETAILS] = GameState.crew[GameState.selectedCrewMember, Constant.CREW_FIRSTNAME] > Constant.NONE;
+                Sdars.availableActions[Sdars.ACTION_DISMISS_CREW] = GameState.selectedCrewMember > 0 && GameState.crew[GameState.selectedCrewMember, Constant.CREW_FIRSTNAME] > Constant.NONE;
+                Sdars.availableActions[Sdars.ACTION_INFO] = GameState.crew[GameState.selectedCrewMember, Constant.CREW_FIRSTNAME] > Constant.NONE;
                 switch (Sdars.GetAction(Sdars.QUARTERS_CONTEXT_MENU))
                 {
-                    case Constant.QUARTERS_DETAILS:
+                    case Sdars.ACTION_INFO:
                         beeper.BeepAcknowledge();
                         GameState.showInfoForCrew = GameState.crew[GameState.selectedCrewMember, Constant.CREW_SURNAME];
                         break;
-                    case Constant.QUARTERS_DISMISS:
+                    case Sdars.ACTION_DISMISS_CREW:
                         beeper.BeepAcknowledge();
                         ProgramUtil.Message(ProgramState.language.GetText("dismissed", CrewUtil.GetName(GameState.crew[GameState.selectedCrewMember, Constant.CREW_FIRSTNAME], GameState.crew[GameState.selectedCrewMember, Constant.CREW_SURNAME])));
                         CrewUtil.Remove(GameState.selectedCrewMember);

@@ -24,15 +24,15 @@ namespace Game
         {
             if (!ProgramState.typing && !ProgramState.keyLock)
             {
-                Sdars.availableActions[Constant.READYROOM_GO_BRIDGE] = !GameState.destructionSystemOn;
+                Sdars.availableActions[Sdars.ACTION_OVERVIEW] = !GameState.destructionSystemOn;
 
                 switch (Sdars.GetAction(Sdars.ROOM_GENERAL_MENU))
                 {
-                    case Constant.EXIT:
+                    case Sdars.ACTION_BACK:
                         Leave();
                         break;
-                    case Constant.READYROOM_GO_BRIDGE:
-                        GameUtil.Transition(GameState.zoom, Constant.ROOM_BRIDGE);
+                    case Sdars.ACTION_OVERVIEW:
+                        GameUtil.Transition(GameState.zoom, 0, Constant.ROOM_BRIDGE);
                         break;
                 }
                 if (input.vKey && GameState.destructionSystemOn)
@@ -47,7 +47,7 @@ namespace Game
                     }
                     else
                     {
-                        GameUtil.Transition(GameState.zoom, Constant.ROOM_BRIDGE);
+                        GameUtil.Transition(GameState.zoom, 0, Constant.ROOM_BRIDGE);
                     }
                 }
             }
@@ -133,9 +133,9 @@ namespace Game
                 {
                     GameState.showInfoForTile = -1;
                 }
-                Sdars.availableActions[Constant.READYROOM_DETAILS] = AttributeUtil.Contains(GameState.collectibles, (byte)(Constant.COLLECTIBLE_CYBEROYSTER + GameState.lookingAtCollectible));
+                Sdars.availableActions[Sdars.ACTION_INFO] = AttributeUtil.Contains(GameState.collectibles, (byte)(Constant.COLLECTIBLE_CYBEROYSTER + GameState.lookingAtCollectible));
                 switch(Sdars.GetAction(Sdars.READYROOM_CONTEXT_MENU)) {
-                    case Constant.READYROOM_DETAILS:
+                    case Sdars.ACTION_INFO:
                         beeper.BeepAcknowledge();
                         GameState.showInfoForTile = (short)(Constant.COLLECTIBLE_CYBEROYSTER + GameState.lookingAtCollectible);
                         break;

@@ -27,39 +27,39 @@ namespace Game
                 {
                     GameState.showInfoForTile = -1;
                 }
-                if (Sdars.GetAction(Sdars.SHOP_LEFT_MENU) == Constant.WARES_MENU_INFO)
+                if (Sdars.GetAction(Sdars.SHOP_LEFT_MENU) == Sdars.ACTION_INFO)
                 {
                     beeper.BeepAcknowledge();
                     GameState.showInfoForTile = (short)GameState.currentMenu[GameState.menuChoice].ItemId;
                 }
                 switch (Sdars.GetAction(Sdars.SHOP_RIGHT_MENU))
                 {
-                    case Constant.SHOP_BUY:
+                    case Sdars.ACTION_BUY:
                         Buy(entity);
                         break;
-                    case Constant.SHOP_SELL:
+                    case Sdars.ACTION_SELL:
                         Sell(entity);
                         break;
                 }
                 switch (Sdars.GetAction(Sdars.VERTICAL_MENU))
                 {
-                    case Constant.MENU_UP:
+                    case Sdars.ACTION_CURSOR_UP:
                         beeper.BeepMessage();
                         ShopUtil.MoveShopChoiceUp();
                         break;
-                    case Constant.MENU_DOWN:
+                    case Sdars.ACTION_CURSOR_DOWN:
                         beeper.BeepMessage();
                         ShopUtil.MoveShopChoiceDown();
                         break;
                 }
                 if (input.plusKey)
                 {
-                    Sdars.lastAction = Constant.SHOP_BUY;
+                    Sdars.lastAction = Sdars.ACTION_BUY;
                     Buy(entity);
                 }
                 if (input.minusKey)
                 {
-                    Sdars.lastAction = Constant.SHOP_SELL;
+                    Sdars.lastAction = Sdars.ACTION_SELL;
                     Sell(entity);
                 }
             }
@@ -114,7 +114,7 @@ namespace Game
 
         private void HandleShopContext()
         {
-            if (!ProgramState.typing && !ProgramState.keyLock && Sdars.GetAction(Sdars.SHOP_CONTEXT_MENU) == Constant.SHOP_LEAVE)
+            if (!ProgramState.typing && !ProgramState.keyLock && Sdars.GetAction(Sdars.SHOP_CONTEXT_MENU) == Sdars.ACTION_BACK)
             {
                 beeper.BeepAcknowledge();
                 Leave();

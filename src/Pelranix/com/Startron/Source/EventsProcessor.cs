@@ -42,7 +42,7 @@ namespace Game
                 }
 
                 // Cook Cosmos food
-                if (ActionUtil.CanPerform(ACTIONID.COOK) && GameState.cosmosClock % 100 == 0)
+                if (ActionUtil.CanPerform(ActionUtil.ACTION_COOK) && GameState.cosmosClock % 100 == 0)
                 {
                     ProcessCooking();
                 }
@@ -62,7 +62,7 @@ namespace Game
 
         private void ProcessRadiationDamage()
         {
-            int radShielding = InventoryUtil.GetAmount(TILE.RADIATION_SHIELDING);
+            int radShielding = InventoryUtil.GetAmount(TileType.ENRICHED_RANIUM);
 
             if (radShielding > 0)
             {
@@ -120,7 +120,7 @@ namespace Game
             GameState.fuelConversionTicks++;
 
             // 50% faster if using a fuel transducer
-            int ticksNeeded = AttributeUtil.Contains(GameState.addons, AttributeUtil.VUMASTER_FTAR) ? 50 : 100;
+            int ticksNeeded = AttributeUtil.Contains(GameState.addons, TileType.FUEL_INJECTOR) ? 50 : 100;
 
             if (GameState.fuelConversionTicks >= ticksNeeded || GameState.unlimitedMode)
             {
@@ -131,27 +131,27 @@ namespace Game
 
         private void ProcessCooking()
         {
-            if (InventoryUtil.Contains(TILE.MOTHERLODE_RAW) && InventoryUtil.Contains(TILE.TREECETERIA_SHROOM))
+            if (InventoryUtil.Contains(TileType.ORACOT_FRUIT) && InventoryUtil.Contains(TileType.ORGANICS))
             {
-                InventoryUtil.Take(TILE.MOTHERLODE_RAW);
-                InventoryUtil.Take(TILE.TREECETERIA_SHROOM);
-                InventoryUtil.Give(TILE.COSMOS_MELASTIC);
+                InventoryUtil.Take(TileType.ORACOT_FRUIT);
+                InventoryUtil.Take(TileType.ORGANICS);
+                InventoryUtil.Give(TileType.SALAD);
 
                 beeper.BeepMessage();
                 ProgramUtil.Message(ProgramState.language.GetText("cooked"));
             }
-            else if (InventoryUtil.Contains(TILE.MOTHERSHIP_RAW) && InventoryUtil.Contains(TILE.TREECETERIA_SHROOM))
+            else if (InventoryUtil.Contains(TileType.DRENG_FRUIT) && InventoryUtil.Contains(TileType.ORGANICS))
             {
-                InventoryUtil.Take(TILE.MOTHERSHIP_RAW);
-                InventoryUtil.Take(TILE.TREECETERIA_SHROOM);
-                InventoryUtil.Give(TILE.COSMOS_MELASTIC);
+                InventoryUtil.Take(TileType.DRENG_FRUIT);
+                InventoryUtil.Take(TileType.ORGANICS);
+                InventoryUtil.Give(TileType.SALAD);
 
                 beeper.BeepMessage();
                 ProgramUtil.Message(ProgramState.language.GetText("cooked"));
             }
-            else if (InventoryUtil.Contains(TILE.MOTHERLODE_RAW))
+            else if (InventoryUtil.Contains(TileType.ORACOT_FRUIT))
             {
-                InventoryUtil.Take(TILE.MOTHERLODE_RAW);
+                InventoryUtil.Take(TileType.ORACOT_FRUIT);
                 InventoryUtil.Give(128);
 
                 beeper.BeepMessage();
@@ -161,16 +161,16 @@ namespace Game
 
         private void GeneratePetroop()
         {
-            if (GameState.petroop < GameState.maxPetroop && (InventoryUtil.GetAmount(TILE.PETROIDE) >= 5 || GameState.unlimitedMode))
+            if (GameState.petroop < GameState.maxPetroop && (InventoryUtil.GetAmount(TileType.FUEL) >= 5 || GameState.unlimitedMode))
             {
                 if (!GameState.unlimitedMode)
                 {
-                    InventoryUtil.Take(TILE.PETROIDE, 5);
+                    InventoryUtil.Take(TileType.FUEL, 5);
                 }
 
                 GameState.petroop++;
                 beeper.BeepMessage();
-                ProgramUtil.Message(ProgramState.language.GetText("fuelConvertSuccess", 5, ProgramState.language.GetTileName(TILE.PETROIDE)));
+                ProgramUtil.Message(ProgramState.language.GetText("fuelConvertSuccess", 5, ProgramState.language.GetTileName(TileType.FUEL)));
             }
         }
     }

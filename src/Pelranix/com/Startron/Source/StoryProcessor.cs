@@ -80,7 +80,7 @@ namespace Game
 
         private bool Story1Complete()
         {
-            return InventoryUtil.GetAmount(TILE.WARP_COMPS) >= 6 && InventoryUtil.GetAmount(TILE.SOLAR_RECEPTOR) >= 4 && InventoryUtil.GetAmount(TILE.GENERAL_APT) >= 3 && InventoryUtil.GetAmount(TILE.SOLAR_RADIATOR) >= 1 && InventoryUtil.GetAmount(128) >= 1;
+            return InventoryUtil.GetAmount(TileType.GLASS) >= 6 && InventoryUtil.GetAmount(TileType.CRAYONS) >= 4 && InventoryUtil.GetAmount(TileType.IRD_BAR) >= 3 && InventoryUtil.GetAmount(TileType.STIFF_FIBRES) >= 1 && InventoryUtil.GetAmount(128) >= 1;
         }
 
         private void HandleStory2()
@@ -99,7 +99,7 @@ namespace Game
                     {
                         for (int j = 0; j < current.GetEditableDepth(); j++)
                         {
-                            if (current.GetAirRaw(i, j) == TILE.GENERAL_DB)
+                            if (current.GetAirRaw(i, j) == TileType.MINE)
                             {
                                 x = i;
                                 y = j;
@@ -138,7 +138,7 @@ namespace Game
                     {
                         for (int j = 0; j < current.GetEditableDepth(); j++)
                         {
-                            if (current.GetAirRaw(i, j) == TILE.MANUFAC_DB)
+                            if (current.GetAirRaw(i, j) == TileType.REFINERY)
                             {
                                 x = i;
                                 y = j;

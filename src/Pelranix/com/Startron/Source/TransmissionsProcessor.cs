@@ -64,7 +64,7 @@ namespace Game
             // Interference warning
             if (GameState.transmissionsOpen && SystemUtil.HasInterference(GameState.systems[GameState.inSystem]))
             {
-                if (AttributeUtil.Contains(GameState.addons, AttributeUtil.NEXOL_SRAF))
+                if (AttributeUtil.Contains(GameState.addons, TileType.INTERFERENCE_COMPENSATOR))
                 {
                     ProgramUtil.Message(ProgramState.language.GetText("interferenceNeutralised"));
                 }

@@ -1,12 +1,10 @@
-// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
-using System.Collections;
-using System.Collections.Generic;
-
 namespace Game
 {
     internal static class WorldUtil
     {
-        public const byte CASPAR = 101; // GAP
-        public const byte KIMIKO = 102; // GAP
+        // Character frames (portraits) of the story's messengers, as passed to TransmissionUtil.Send:
+        // the doggo frames start at 27, the catto frames at 0 (CrewUtil.GetRandomFrame/GetSpecies).
+        public const byte CASPAR = 27;
+        public const byte KIMIKO = 0;
     }
 }

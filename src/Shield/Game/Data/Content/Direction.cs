@@ -1,11 +1,8 @@
-// GAP-SCAFFOLD: generated from gaps.md; to be replaced by the real class
-using System.Collections;
-using System.Collections.Generic;
-
 namespace Game
 {
     internal static class Direction
     {
-        public const byte OMNI = 101; // GAP
+        // A waypoint facing any way: directions are 0-7 (n, ne, e ... nw); InteriorUtil.PutPlayerOnWaypoint keeps the player's facing for 8.
+        public const byte OMNI = 8;
     }
 }

@@ -27,15 +27,15 @@ namespace Game {
 		}
 
 		public override string ToString() {
-			return "SdarsConfig(" + Id + ": " + Label + " '" + Key + "' " + (Mode == Sdars.MODE_DYNAMIC ? "dynamic on" : Mode == Sdars.MODE_ALWAYS_ON ? "always on" : "hidden") + ")";
+			return "SdarsConfig(" + Id + ": " + Label + " '" + Key + "' " + (Mode == Sdars.DYNAMIC_ON ? "dynamic on" : Mode == Sdars.ALWAYS_ON ? "always on" : "hidden") + ")";
 		}
 		public static bool ButtonAvailable(SdarsButton button) {
-			return button.Id != Action.NOTHING &&
-						(button.Mode == Sdars.MODE_ALWAYS_ON || button.Mode == 2 || (button.Mode == Sdars.MODE_DYNAMIC && Sdars.availableActions[button.Id]) || (button.Mode == Sdars.MODE_DYNAMIC_INFO && Sdars.availableActions[button.Id]));
+			return button.Id != Sdars.DIVIDER &&
+						(button.Mode == Sdars.ALWAYS_ON || button.Mode == 2 || (button.Mode == Sdars.DYNAMIC_ON && Sdars.availableActions[button.Id]) || (button.Mode == Sdars.HIDDEN_DYNAMIC_ON && Sdars.availableActions[button.Id]));
 		}
 		public static bool ButtonVisible(SdarsButton button) {
-			return button.Id != Action.NOTHING && button.Mode != 2 && button.Mode != Sdars.MODE_DYNAMIC_INFO &&
-						((button.Mode == Sdars.MODE_DYNAMIC && Sdars.availableActions[button.Id]) || button.Mode == Sdars.MODE_ALWAYS_ON);
+			return button.Id != Sdars.DIVIDER && button.Mode != 2 && button.Mode != Sdars.HIDDEN_DYNAMIC_ON &&
+						((button.Mode == Sdars.DYNAMIC_ON && Sdars.availableActions[button.Id]) || button.Mode == Sdars.ALWAYS_ON);
 		}
 		public static int GetWidth(SdarsButton button) {
 			return ProgramState.language.GetText(button.Label).Length + 2;

@@ -12,10 +12,10 @@ namespace Game {
 		private static List<int> checkedIndexes = null;
 
 		public Waypoint(byte x, byte z) {
-			Initialise(x, z, Direction.OMNI, Room.NONE);
+			Initialise(x, z, Direction.OMNI, Constant.ROOM_NONE);
 		}
 		public Waypoint(byte x, byte z, byte direction) {
-			Initialise(x, z, direction, Room.NONE);
+			Initialise(x, z, direction, Constant.ROOM_NONE);
 		}
 		public Waypoint(byte x, byte z, byte direction, byte room) {
 			Initialise(x, z, direction, room);
@@ -27,6 +27,14 @@ namespace Game {
 			this.direction = direction;
 			this.room = room;
 			links = new List<Waypoint>();
+		}
+		/// <summary>Links each pair of waypoints (indexes into waypoints) both ways; returns waypoints.</summary>
+		public static Waypoint[] Link(Waypoint[] waypoints, byte[,] pairs) {
+			for (int i = 0; i < pairs.GetLength(0); i++) {
+				waypoints[pairs[i, 0]].links.Add(waypoints[pairs[i, 1]]);
+				waypoints[pairs[i, 1]].links.Add(waypoints[pairs[i, 0]]);
+			}
+			return waypoints;
 		}
 		public static Waypoint FindWaypointForRoom(Waypoint[] waypoints, byte room) {
 			foreach (Waypoint waypoint in waypoints) {

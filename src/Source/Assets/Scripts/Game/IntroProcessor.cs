@@ -38,7 +38,7 @@ namespace Game
             {
                 beeper.BeepAcknowledge();
                 ProgramState.musicTrack = 1;
-                ProgramState.mode = ProgramState.MODE_MENU;
+                ProgramState.mode = ProgramMode.MENU;
             }
         }
 
@@ -55,7 +55,7 @@ namespace Game
                 if (GameState.introSlide >= Resource.introSlides.Length)
                 {
                     ProgramState.musicTrack = 1;
-                    ProgramState.mode = ProgramState.MODE_MENU;
+                    ProgramState.mode = ProgramMode.MENU;
                 }
                 else
                 {

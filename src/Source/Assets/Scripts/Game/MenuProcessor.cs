@@ -42,6 +42,11 @@ namespace Game
             this.keyPressed = false;
             this.startTime = -1;
             GameState.displayMenuHelp = false;
+            GameState.menuPlanet = new Entity("Startron", Entity.TYPE_PLANET, (byte)(5 + random.Next(4)), 80, 0, 15);
+            CosmosGenerator.GenerateWaterWorldPlanetMap(GameState.menuPlanet, false, false, 5, GameState.menuPlanet.GetClearTile());
+            CosmosGenerator.GenerateSkyMap(GameState.menuPlanet, 32);
+            GameState.menuSystem = new System("Startron", (byte)random.Next(9, 16), 0, 0, 0);
+            GameState.menuSystem.entities = new Entity[] { GameState.menuPlanet };
         }
 
         public void Process()
@@ -405,7 +410,7 @@ namespace Game
                         break;
 
                     case Constant.BEEPER_VOLUME:
-                        if (ProgramState.beeperVolume > GameConstant.VOLUME_OFF)
+                        if (ProgramState.beeperVolume > (byte)Volume.QUIET)
                         {
                             ProgramState.beeperVolume--;
                         }
@@ -417,7 +422,7 @@ namespace Game
                         break;
 
                     case Constant.MUSIC_MODE:
-                        if (ProgramState.musicMode > GameConstant.MUSIC_MODE_OFF)
+                        if (ProgramState.musicMode > (byte)Music.SILENT)
                         {
                             ProgramState.musicMode--;
                         }
@@ -425,7 +430,7 @@ namespace Game
                         break;
 
                     case Constant.MUSIC_VOLUME:
-                        if (ProgramState.musicVolume > GameConstant.VOLUME_OFF)
+                        if (ProgramState.musicVolume > (byte)Volume.QUIET)
                         {
                             ProgramState.musicVolume--;
                         }
@@ -551,7 +556,7 @@ namespace Game
                         break;
 
                     case Constant.BEEPER_VOLUME:
-                        if (ProgramState.beeperVolume < GameConstant.VOLUME_MAX)
+                        if (ProgramState.beeperVolume < (byte)Volume.LOUD)
                         {
                             ProgramState.beeperVolume++;
                         }
@@ -563,7 +568,7 @@ namespace Game
                         break;
 
                     case Constant.MUSIC_MODE:
-                        if (ProgramState.musicMode < GameConstant.MUSIC_MODE_NORMAL)
+                        if (ProgramState.musicMode < (byte)Music.DYNAMIC)
                         {
                             ProgramState.musicMode++;
                         }
@@ -571,7 +576,7 @@ namespace Game
                         break;
 
                     case Constant.MUSIC_VOLUME:
-                        if (ProgramState.musicVolume < GameConstant.VOLUME_MAX)
+                        if (ProgramState.musicVolume < (byte)Volume.LOUD)
                         {
                             ProgramState.musicVolume++;
                         }
@@ -777,8 +782,8 @@ namespace Game
                     }
 
                     Single smoothedAngle = GameState.menuPlanet.angle * 0.1f;
-                    GameState.menuPlanet.x = (Int32)(Math.Sin(smoothedAngle * GameConstant.DEGREES_TO_RADIANS) * GameState.menuPlanet.distance);
-                    GameState.menuPlanet.z = (Int32)(-Math.Cos(smoothedAngle * GameConstant.DEGREES_TO_RADIANS) * 0.5 * GameState.menuPlanet.distance);
+                    GameState.menuPlanet.x = (Int32)(Math.Sin(smoothedAngle * Constant.TO_RADIANS) * GameState.menuPlanet.distance);
+                    GameState.menuPlanet.z = (Int32)(-Math.Cos(smoothedAngle * Constant.TO_RADIANS) * 0.5 * GameState.menuPlanet.distance);
                 }
 
                 lastSystemTime = currentTime;
@@ -887,7 +892,7 @@ namespace Game
             {
                 beeper.BeepAcknowledge();
                 InitialiseGame();
-                ProgramState.mode = ProgramState.MODE_GAME;
+                ProgramState.mode = ProgramMode.GAME;
             }
             else
             {
@@ -902,7 +907,7 @@ namespace Game
             GameState.transitioningToPerspective = GameState.perspective;
             GameState.transitioningToRoom = GameState.room;
 
-            if (GameState.zoom == GameConstant.ZOOM_MINIMUM)
+            if (GameState.zoom == GameState.ZOOM_MIN)
             {
                 GameState.smoothedShipAngle = GameState.shipDirection * GameConstant.ANGLE_DEGREES_30;
             }
@@ -948,7 +953,7 @@ namespace Game
             beeper.BeepAcknowledge();
             GameState.windowScale = GameConstant.WINDOW_SCALE_MIN;
             TutorialUtil.ResetTutorial();
-            ProgramState.mode = ProgramState.MODE_TUTORIAL;
+            ProgramState.mode = ProgramMode.TUTORIAL;
         }
 
         private void Generate(String desiredName)
@@ -996,7 +1001,7 @@ namespace Game
             {
                 beeper.BeepAcknowledge();
                 WriteUtil.SaveConfig();
-                ProgramState.mode = ProgramState.MODE_QUIT;
+                ProgramState.mode = ProgramMode.QUIT;
             }
         }
     }

@@ -14,13 +14,13 @@ namespace Game {
         }
         
         public static void DrawAirOnGround(Entity entity, byte airTile,byte groundTile,int drawX,int drawY,int x,int z,int actualTileX,bool lit,short groundColour ) {
-            if (groundTile!=TileType.Nothing) {
+            if (groundTile!=TileType.SPACE) {
                 // Ground that draws nothing isn't drawn.
                 if (TileUtil.AirDrawsSpecial(groundTile)) {
-                    if (groundTile == TileType.Dirt ||
-                        groundTile == TileType.BackingWallTile ||
-                        groundTile == TileType.ResearchTile ||
-                        groundTile == TileType.Door) {
+                    if (groundTile == TileType.RANIUM_ORE ||
+                        groundTile == TileType.PLASNON ||
+                        groundTile == TileType.POLLUTED_OXORINE_GAS ||
+                        groundTile == TileType.DOCK) {
                         TileDrawUtil.DrawSpecialAirTile(groundTile, drawX + x, drawY + z, x, z, groundColour,lit);
                     } else {
                         TileDrawUtil.DrawConnectorGroundTile(entity, groundTile, drawX + x, drawY + z, x, z, actualTileX, groundColour,lit);
@@ -31,16 +31,16 @@ namespace Game {
             }
             
             switch (airTile) {
-                case TileType.Air:
-                case TileType.Nothing:
-                case TileType.Nothingness:
+                case TileType.OXORINE_GAS:
+                case TileType.SPACE:
+                case TileType.PART_OF_LARGER_STRUCTURE:
                     // Air which draws nothing isn't drawn; if it was it would
                     // overwrite the ground tile. Note that Nothingness, which
                     // is omnipotent, also draws nothing.
                     break;
                 default:
                     if (TileUtil.AirDrawsSpecial(airTile)) {
-                        if (airTile != TileType.Rocket && (airTile < TileType.RocketEngine || airTile > TileType.PressureSphereThrown)) {
+                        if (airTile != TileType.CRATER_EDGE && (airTile < TileType.VERSE_PORTAL || airTile > TileType.ENERGY_FUNNEL_CHARGED)) {
                             DrawSpecialAirTile(airTile, drawX + x, drawY + z, x, z,groundColour,lit);
                         }
                     } else {
@@ -51,13 +51,13 @@ namespace Game {
         }
         
         public static void DrawScaledAirOnGround(Entity entity, byte airTile, byte groundTile, int drawX, int drawY, float x, float z, int actualTileX, bool lit, short groundColour, float scale) {
-            if (groundTile != TileType.Nothing) {
+            if (groundTile != TileType.SPACE) {
                 // Ground that draws nothing isn't drawn.
                 if (TileUtil.AirDrawsSpecial(groundTile)) {
-                    if (groundTile == TileType.Dirt ||
-                        groundTile == TileType.BackingWallTile ||
-                        groundTile == TileType.ResearchTile ||
-                        groundTile == TileType.Door) {
+                    if (groundTile == TileType.RANIUM_ORE ||
+                        groundTile == TileType.PLASNON ||
+                        groundTile == TileType.POLLUTED_OXORINE_GAS ||
+                        groundTile == TileType.DOCK) {
                         TileDrawUtil.DrawSpecialAirTile(groundTile, (int)(drawX+x*scale), (int)(drawY+z*scale), (int)x, (int)z, groundColour,lit);
                     } else {
                         TileDrawUtil.DrawConnectorGroundTile(entity, groundTile, (int)(drawX+x*scale), (int)(drawY+z*scale), (int)x, (int)z, actualTileX, groundColour,lit);
@@ -68,16 +68,16 @@ namespace Game {
             }
 
             switch (airTile) {
-                case TileType.Air:
-                case TileType.Nothing:
-                case TileType.Nothingness:
+                case TileType.OXORINE_GAS:
+                case TileType.SPACE:
+                case TileType.PART_OF_LARGER_STRUCTURE:
                     // Air which draws nothing isn't drawn; if it was it would
                     // overwrite the ground tile. Note that Nothingness, which
                     // is omnipotent, also draws nothing.
                     break;
                 default:
                     if (TileUtil.AirDrawsSpecial(airTile)) {
-                        if (airTile != TileType.Rocket && (airTile < TileType.RocketEngine || airTile > TileType.PressureSphereThrown)) {
+                        if (airTile != TileType.CRATER_EDGE && (airTile < TileType.VERSE_PORTAL || airTile > TileType.ENERGY_FUNNEL_CHARGED)) {
                             DrawSpecialAirTile(airTile, (int)(drawX + x * scale), (int)(drawY + z * scale), (int)x, (int)z, groundColour, lit);
                         }
                     } else {
@@ -89,13 +89,13 @@ namespace Game {
         
         public static void DrawConnectorGroundTile(Entity entity, byte groundTile, int drawX, int drawY, int x, int z, int actualTileX, short groundColour, bool tileLit) {
             switch (groundTile) {
-                case TileType.Road:
+                case TileType.ROAD:
                     TileDrawUtil.DrawConnector(groundTile, drawX, drawY, groundColour, tileLit, TileUtil.ConnectsRoad(entity.GetGround(actualTileX, z - 1)) || TileUtil.ConnectsRoad(entity.GetAir(actualTileX, z - 1)),
                                                TileUtil.ConnectsRoad(entity.GetGround(actualTileX + 1, z)) || TileUtil.ConnectsRoad(entity.GetAir(actualTileX + 1, z)),
                                                TileUtil.ConnectsRoad(entity.GetGround(actualTileX, z + 1)) || TileUtil.ConnectsRoad(entity.GetAir(actualTileX, z + 1)),
                                                TileUtil.ConnectsRoad(entity.GetGround(actualTileX - 1, z)) || TileUtil.ConnectsRoad(entity.GetAir(actualTileX - 1, z)));
                     break;
-                case TileType.Conduit:
+                case TileType.CONDUIT:
                     TileDrawUtil.DrawConnector(groundTile, drawX, drawY, groundColour, tileLit, TileUtil.ConnectsConduit(entity.GetGround(actualTileX, z - 1)) || TileUtil.ConnectsConduit(entity.GetAir(actualTileX, z - 1)),
                                                TileUtil.ConnectsConduit(entity.GetGround(actualTileX + 1, z)) || TileUtil.ConnectsConduit(entity.GetAir(actualTileX + 1, z)),
                                                TileUtil.ConnectsConduit(entity.GetGround(actualTileX, z + 1)) || TileUtil.ConnectsConduit(entity.GetAir(actualTileX, z + 1)),
@@ -108,7 +108,7 @@ namespace Game {
         }
         
         public static void DrawNormalGroundTile(byte groundTile,int drawX,int drawY,int x,int z, int actualTileX, short dynamicSoilColour,bool tileLit  ) {
-            if (groundTile != TileType.Nothing) {
+            if (groundTile != TileType.SPACE) {
                 // This tile draws nothing at all and will just be skipped. Often,
                 // there's other things at the position and this is expected.
                 short frontColour = (short)15;
@@ -140,7 +140,7 @@ namespace Game {
                 }
                 
                 // The wave tile is a special case
-                if (groundTile == TileType.Wave) {
+                if (groundTile == TileType.LITHROGEN) {
                     if (GameState.waveMap[ actualTileX, z ] == 1 || GameState.waveMap[ actualTileX, z ] == 2) {
                         character = '═';
                     } else if (GameState.waveMap[ actualTileX, z ] == 3 || GameState.waveMap[ actualTileX, z ] == 4) {
@@ -155,7 +155,7 @@ namespace Game {
                 }
                 
                 // The track is a special case
-                if (groundTile == TileType.Track) {
+                if (groundTile == TileType.YARD) {
                     int xPathMod = x % 3;
                     int zPathMod = z % 2;
                     if (xPathMod == 0 && zPathMod == 0) {
@@ -174,9 +174,9 @@ namespace Game {
             short backColour = 16;
             char character = ' ';
             switch (airTile) {
-                case TileType.Air:
-                case TileType.Nothing:
-                case TileType.Nothingness:
+                case TileType.OXORINE_GAS:
+                case TileType.SPACE:
+                case TileType.PART_OF_LARGER_STRUCTURE:
                     // These air tiles draw there ground, not air equivalent.
                     // i.e. every tile above the ground is just that came from
                     // the ground and it doesn't add a new tile.
@@ -189,7 +189,7 @@ namespace Game {
             }
             
             // Air tiles drawn as their ground equivalent draw nothing.
-            if (airTile == TileType.AirAsGround) {
+            if (airTile == TileType.CRATER_EDGE) {
                 character = ' ';
             }
             
@@ -212,8 +212,8 @@ namespace Game {
             short frontColour = 15;
             char character = ' ';
             switch (skyTile) {
-                case TileType.Nothingness:
-                case TileType.Nothing:
+                case TileType.PART_OF_LARGER_STRUCTURE:
+                case TileType.SPACE:
                     // Sky tiles of zero and 15 draw nothing at all.
                     // 15 is not found in tile map data, but can be generated by
                     // design masking without being ORed.
@@ -221,13 +221,13 @@ namespace Game {
                 default:
                     character = Constant.SKY_CHARACTERS[ skyTile ];
                     frontColour = Constant.SKY_FRONT_COLOURS[ skyTile ];
-                    if ( skyTile == TileType.SkyBackingWall && ProgramState.flash ) {
+                    if ( skyTile == TileType.LIGHTNING && ProgramState.flash ) {
                         character = 'v';
                     }
                     break;
             }
             
-            if (skyTile == TileType.RocketShadow) {
+            if (skyTile == TileType.BIRD) {
                 // This tile is not just an arrow.
                 Graphics2D.DrawCharacter(tileLit ? Colour.Brighten(frontColour) : frontColour,'<',drawX-1,drawY);
                 Graphics2D.DrawCharacter((short)1,ProgramState.flash ? 'φ' : 'o',drawX,drawY);
@@ -251,27 +251,27 @@ namespace Game {
             }
 
             switch (airTile) {
-                case TileType.BackingWallTile:
+                case TileType.PLASNON:
                     Graphics2D.DrawCharacter( random.Next(2) == 0 ? (short)15 : (short)11, (short)0, '█', drawX, drawY );
                     break;
 
-                case TileType.ResearchTile:
+                case TileType.POLLUTED_OXORINE_GAS:
                     if ( random.Next( 3 ) == 0 ) {
                         Graphics2D.DrawCharacter( (short)10, (short)5, '░', drawX, drawY );
                     }
                     break;
 
-                case TileType.Dirt:
+                case TileType.RANIUM_ORE:
                     // Draw a normal front and ground tile instead.
                     Graphics2D.DrawCharacter( random.Next(2) == 0 ? (short)10 : (short)2,groundColour, '#', drawX, drawY );
                     break;
 
-                case TileType.Floorspace:
+                case TileType.POWDERED_RANIUM:
                     // Draw a normal front and ground tile instead.
                     Graphics2D.DrawCharacter( random.Next(2) == 0 ? (short)10 : (short)2, groundColour,'▲',drawX,drawY );
                     break;
 				
-				case TileType.RoadTwoLane:
+				case TileType.WORKER:
 					// The back colour is the same as the colour underneath,
 					// unless that is black, in which case it is green.
 					short colourUnder = Graphics2D.screen[ drawX, drawY ].BackColour;
@@ -297,11 +297,11 @@ namespace Game {
 					}
 					break;
                     
-                case TileType.Door:
+                case TileType.DOCK:
                     Graphics2D.DrawCharacter( lit ? (short)7 : (short)8,(short)0, '◘', drawX, drawY );
                     break;
                 
-                case TileType.Design:
+                case TileType.POWER:
 					xPathMod = x % 3;
 					zPathMod = z % 3;
 					if ( (GameState.tileFrame==0 &&
@@ -322,7 +322,7 @@ namespace Game {
 					}
                     break;
                 
-                case TileType.Power1:
+                case TileType.ENRICHED_RANIUM:
                     Graphics2D.DrawCharacter(random.Next(2)==0 ? (short)10 : (short)2, groundColour,'♠',drawX,drawY);
                     if ( random.Next( 10 ) == 0 ) {
                         GameState.phospheneX = drawX + random.Next( 5 ) - 2;
@@ -330,59 +330,59 @@ namespace Game {
                     }
                     break;
                 
-                case TileType.Power2:
+                case TileType.POISON:
                     Graphics2D.DrawCharacter(random.Next(2)==0 ? (short)10 : (short)6, (short)5,'δ',drawX,drawY);
                     break;
                 
-                case TileType.Alarm:
+                case TileType.PLASNON_CANISTER:
                     Graphics2D.DrawCharacter(lit ? (short)7 : (short)8,(random.Next(2)==0 ? (short)1 : (short)11),'◘',drawX,drawY);
                     break;
 
-                case TileType.ShelterMidDisintegratorLeftRight:
+                case TileType.PICKER:
                     Graphics2D.DrawCharacter( (short)0, (ProgramState.flash ? '┼' : 'X'), drawX, drawY );
                     break;
                 
-                case TileType.ShelterMidDisintegratorEnd:
+                case TileType.INCINERATOR:
                     Graphics2D.DrawCharacter(lit ? (short)4 : (short)12, groundColour, (GameState.tileFrame == 0 ? '+' : (GameState.tileFrame == 1 ? '┼' : '╬')), drawX, drawY);
                     break;
                 
-                case TileType.ShelterMidDisintegratorAbove:
+                case TileType.TYTOPOP_HIVE:
                     Graphics2D.DrawCharacter( (short)0, (ProgramState.flash ? 'Ω' : '∩'), drawX, drawY );
                     break;
                 
-                case TileType.ShelterMidDisintegratorBelow:
+                case TileType.REFINERY:
                     Graphics2D.DrawCharacter( (short)5, groundColour, (ProgramState.flash ? 'E' : 'Σ'), drawX, drawY );
                     break;
                 
-                case TileType.ShelterBottomDisintegratorAbove:
+                case TileType.MINE:
                     Graphics2D.DrawCharacter( (short)0, groundColour, (ProgramState.flash ? '¥' : 'Y'), drawX, drawY );
                     break;
                     
-                case TileType.ShelterBottomDisintegratorBelow:
+                case TileType.EXTRACTOR:
                     Graphics2D.DrawCharacter( (short)1, groundColour, (ProgramState.flash ? '±' : '+'), drawX, drawY );
                     break;
                     
-                case TileType.ShelterBottomDisintegratorLeft:
+                case TileType.TYTOPOP:
                     Graphics2D.DrawCharacter( (short)0, groundColour, (ProgramState.flash ? 'A' : 'Å'), drawX, drawY );
                     break;
                     
-                case TileType.ShelterBottomDisintegratorRight:
+                case TileType.PIGELUS:
                     Graphics2D.DrawCharacter( (short)0, groundColour, (ProgramState.flash ? 'n' : 'ñ'), drawX, drawY );
                     break;
                 
-                case TileType.ShelterMidFloor:
+                case TileType.NURSERY:
                     Graphics2D.DrawCharacter( (short)0, (ProgramState.flash ? groundColour : (short)12),(ProgramState.flash ? '◘' : '◙'), drawX, drawY );
                     break;
                 
-                case TileType.ShelterMidPipe:
+                case TileType.HEAT_PUMP:
                     Graphics2D.DrawCharacter( (short)0, groundColour, (ProgramState.flash ? 'ì' : 'í'), drawX, drawY );
                     break;
                 
-                case TileType.ShelterBottom:
+                case TileType.FACTORY:
                     Graphics2D.DrawCharacter( (ProgramState.flash ? (short)5 : (short)4), (short)15,'⌂', drawX, drawY );
                     break;
                 
-                case TileType.RocketEngine:
+                case TileType.VERSE_PORTAL:
                     Graphics2D.DrawCharacter( (short)10, (short)5, '♦', drawX-2, drawY );
                     Graphics2D.DrawCharacter( (short)10, (short)5, '♦', drawX+2, drawY );
                     Graphics2D.DrawCharacter( (short)10, (short)5, '♦', drawX, drawY-2 );
@@ -422,7 +422,7 @@ namespace Game {
                     }
                     break;
                 
-                case TileType.TantalumEngine:
+                case TileType.PARTICLE_ACCELERATOR:
                     Graphics2D.DrawCharacter( (short)11, groundColour, '0', drawX, drawY );
                     switch ( GameState.tileFrame ) {
                         case 0:
@@ -476,7 +476,7 @@ namespace Game {
                     }
                     break;
                 
-                case TileType.FluoridineEngine:
+                case TileType.SHIP_FACTORY:
                     Graphics2D.DrawCharacter( (short)0, (short)15, 'Φ', drawX, drawY );
                     switch ( GameState.tileFrame ) {
                         case 0:
@@ -512,7 +512,7 @@ namespace Game {
                     }
                     break;
                 
-                case TileType.CryolateEngine:
+                case TileType.TERRAFORMER:
                     Graphics2D.DrawCharacter( (short)7, groundColour, (ProgramState.flash ? 'Ä' : 'A'), drawX, drawY );
                     Graphics2D.DrawCharacter( (short)7, groundColour, '█', drawX, drawY-2 );
                     Graphics2D.DrawCharacter( (short)7, groundColour, '█', drawX-1, drawY-1 );
@@ -531,7 +531,7 @@ namespace Game {
                     Graphics2D.DrawCharacter( (short)7, groundColour, '▀', drawX+1, drawY+2 );
                     break;
                 
-                case TileType.PressureSphere:
+                case TileType.ENERGY_FUNNEL:
                     Graphics2D.DrawCharacter( (short)10, (short)0, '±', drawX, drawY );
                     Graphics2D.DrawCharacter( (short)15, groundColour, '▄', drawX-1, drawY-2 );
                     Graphics2D.DrawCharacter( (short)15, groundColour, '▄', drawX, drawY-2 );
@@ -555,7 +555,7 @@ namespace Game {
                     Graphics2D.DrawCharacter( (short)15, groundColour, '▀', drawX+1, drawY+2 );
                     break;
                 
-                case TileType.PressureSphereThrown:
+                case TileType.ENERGY_FUNNEL_CHARGED:
                     Graphics2D.DrawCharacter( (short)10, (short)9, '±', drawX, drawY );
                     Graphics2D.DrawCharacter( (short)15, groundColour, '▄', drawX-1, drawY-2 );
                     Graphics2D.DrawCharacter( (short)15, groundColour, '▄', drawX, drawY-2 );
@@ -579,7 +579,7 @@ namespace Game {
                     Graphics2D.DrawCharacter( (short)15, groundColour, '▀', drawX+1, drawY+2 );
                     break;
                 
-                case TileType.RubbleFlashing:
+                case TileType.PLAN:
                     if ( (drawX%2==0 && drawY%2==0) || (drawX%2==1 && drawY%2==1) ) {
                         if ( ProgramState.flash ) {
                             Graphics2D.DrawCharacter( (short)0, (short)6, 'X', drawX, drawY );
@@ -595,11 +595,11 @@ namespace Game {
                     }
                     break;
                     
-                case TileType.Smoke:
+                case TileType.SANCTUARY:
                     Graphics2D.DrawCharacter(random.Next(2)==0 ? (short)15 : (short)11, (short)0,'◘',drawX,drawY);
                     break;
                     
-                case TileType.CrashedShip:
+                case TileType.CRASHED_SHIP:
                     short colourUnder2 = Constant.CRASHED_SHIP_COLOURS[ (x+z) % Constant.CRASHED_SHIP_COLOURS.Length ];
                     Graphics2D.DrawCharacter( (lit ? Colour.Brighten( colourUnder2 ) : colourUnder2), groundColour, '◄', drawX,drawY );
                     break;
@@ -614,7 +614,7 @@ namespace Game {
             // Converts a bitfield into the correct character to draw from a set of
             // connectors.
             switch (tile) {
-                case TileType.Road:
+                case TileType.ROAD:
                 default: {
                     char conn = '╬';
                     if (n && e && s && w) {
@@ -643,7 +643,7 @@ namespace Game {
                     Graphics2D.DrawCharacter( (short)0, (lit ? Colour.Brighten( groundColour) : groundColour), conn, x, y );
                     break;
                 }
-                case TileType.Conduit: {
+                case TileType.CONDUIT: {
                     char conn = '┼';
                     if (n && e && s && w) {
                         conn = '┼';
@@ -712,7 +712,7 @@ namespace Game {
                             down = ground[ xn, yn+1 ];
                             downAir = air[  xn, yn+1 ];
                         }
-                        if ( groundTile == TileType.Road ) {
+                        if ( groundTile == TileType.ROAD ) {
                             DrawConnector( groundTile,x+yn,y+xn,4, false,
                                            (TileUtil.ConnectsRoad( left ) || TileUtil.ConnectsRoad( leftAir )),
                                            (TileUtil.ConnectsRoad( down ) || TileUtil.ConnectsRoad( downAir )),
@@ -734,7 +734,7 @@ namespace Game {
                     if ( airTile == 0xfe || airTile == 0xff ) {
                         // Nothing on top
                     } else {
-                        if ( airTile == TileType.Design ) {
+                        if ( airTile == TileType.POWER ) {
                             int xPathMod = ( x + xn ) % 3;
                             int zPathMod = ( y + yn ) % 3;
                             if (( GameState.tileFrame == 0 &&
@@ -751,7 +751,7 @@ namespace Game {
                                    ( xPathMod == 2 && zPathMod == 0 ) ) ) ) {
                                 Graphics2D.DrawCharacter( (short)15, (ProgramState.flash ? 'Z' : 'z'), x+yn, y+xn );
                             }
-                        } else if ( airTile == TileType.RoadTwoLane ) {
+                        } else if ( airTile == TileType.WORKER ) {
                             int xPathMod = ( x + xn ) % 3;
                             int zPathMod = ( y + yn ) % 3;
                             if (( GameState.tileFrame == 0 &&
@@ -785,7 +785,7 @@ namespace Game {
                 // Superstructures do not have a tile preview
                 return;
             }
-            if (TileUtil.AirDrawsSpecial(tile) && tile != TileType.Road && tile !=TileType.Conduit) {
+            if (TileUtil.AirDrawsSpecial(tile) && tile != TileType.ROAD && tile !=TileType.CONDUIT) {
                 DrawSpecialAirTile(tile, x, y, 2, 0,soilColour,false);
             } else if (TileUtil.IsGround( tile )) {
                 TileDrawUtil.DrawNormalGroundTile( tile, x, y, 0, 0, 0, soilColour,false);

@@ -1,0 +1,88 @@
+using System.Linq;
+using System.Reflection;
+using Game.MazeBase;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class IdsTests
+    {
+        [Fact]
+        public void EachTileIdIsTheKeyTheLanguageNamesThatTileUnder()
+        {
+            // Ids with no name of their own: the charged funnel shares "Energy funnel", the rest are
+            // the first collectible and sky tiles.
+            string[] unnamed = { "ENERGY_FUNNEL_CHARGED", "COLLECTIBLE", "BIRD", "HIGH_CLOUD_START", "HIGH_CLOUD_MIDDLE", "LIGHTNING" };
+            Language language = new DefaultLanguage();
+
+            foreach (FieldInfo field in typeof(TileType).GetFields().Where(f => !unnamed.Contains(f.Name)))
+            {
+                string shown = language.GetTileName((byte)field.GetValue(null));
+                string name = new string(shown.Where(c => char.IsLetter(c) || c == ' ').ToArray()).ToUpper().Replace(' ', '_');
+                Assert.Equal(field.Name, name);
+            }
+        }
+
+        [Fact]
+        public void SavedEntitiesLoadBackAsTheSameKindOfEntity()
+        {
+            Entity station = Reload(new Entity("Space Dock 1", Entity.TYPE_SPACE_STATION, 0, 200, 1, false, 0, 0, 9));
+            Assert.Equal(9, station.varD);
+            Assert.Equal(32, station.GetWidth());
+            Assert.False(station.CanFlip());
+
+            Entity planet = new Entity("Cattus Prime", Entity.TYPE_PLANET, 2, 80, 0, 15);
+            planet.flipSide = true;
+            planet = Reload(planet);
+            Assert.True(planet.flipSide);
+            Assert.True(planet.HasAtmosphere());
+            Assert.Equal(256, planet.GetWidth());
+
+            Entity rocks = Reload(new Entity("Rocks A", Entity.TYPE_ROCKS, 0, 90, 10, false, 0, 0, 3));
+            Assert.Equal(3, rocks.varD);
+            Assert.Equal(64, rocks.GetWidth());
+        }
+
+        [Fact]
+        public void ThrusterAddonsColourTheTrailsTheShipFactoryListsAsInstalled()
+        {
+            GameState.inventory = new short[30, 2];
+            GameState.engineColour = 0;
+            InventoryUtil.Give(TileType.PINK_THRUSTER_TRAILS);
+
+            ShipUtil.FitAddon(TileType.PINK_THRUSTER_TRAILS);
+
+            // BodyRenderer shows pink trails (147) as installed when the engine colour is 12.
+            Assert.Equal(12, GameState.engineColour);
+            Assert.False(InventoryUtil.Contains(TileType.PINK_THRUSTER_TRAILS));
+        }
+
+        [Fact]
+        public void ANewMazeIsPlayableWithItsPointsAndAKeyForEveryLockedDoor()
+        {
+            Resource.wallTextures = new Texture[91];
+            for (int i = 0; i < Resource.wallTextures.Length; i++)
+            {
+                Resource.wallTextures[i] = new Texture(new short[32, 32]);
+            }
+            MazeBaseGameState.level = 0;
+
+            MazeBaseGenerationUtil.CreateNewMap();
+
+            Entity3D[] entities = MazeBaseGameState.map.entities.Where(e => e != null).ToArray();
+            int lockedDoors = MazeBaseGameState.map.wallTiles.Cast<short>().Count(t => t == MazeBaseConstant.TILE_LOCKED_DOOR);
+            Assert.Equal(MazeBaseConstant.STATE_GAME, MazeBaseGameState.state);
+            Assert.Equal(MazeBaseConstant.POINTS_PER_LEVEL[0], entities.Count(e => e.type == MazeBaseConstant.ENT_POINT));
+            Assert.Equal(lockedDoors, entities.Count(e => e.type == MazeBaseConstant.ENT_KEY));
+            Assert.Equal(1, MazeBaseGameState.map.wallTiles.Cast<short>().Count(t => t == MazeBaseConstant.TILE_GOAL));
+        }
+
+        private static Entity Reload(Entity entity)
+        {
+            string[] lines = entity.Serialise().Split('\n');
+            Entity loaded = new Entity(lines[0].Split(':')[1]);
+            loaded.SetMap(lines[1].Split(':')[1]);
+            return loaded;
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using System.Threading.Tasks;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ProcessorTests
+    {
+        [Fact]
+        public void AKeySkipsOneScreenAtATimeFromTheSplashToTheMenu()
+        {
+            Input input = new Input();
+            Processor processor = new Processor(input, new Beeper());
+            Resource.introSlides = new Slide[] { new Slide(1000) };
+            Resource.introFades = new Fade[0];
+            GameState.introSlide = 0;
+            ProgramState.mode = ProgramMode.SPLASH_SCREEN;
+
+            input.Feed('A', 'a');
+            processor.ProcessFromUnity();
+            Assert.Equal(ProgramMode.INTRO, ProgramState.mode);
+
+            processor.ProcessFromUnity();
+            Assert.Equal(ProgramMode.INTRO, ProgramState.mode);
+
+            input.Feed('A', 'a');
+            processor.ProcessFromUnity();
+            Assert.Equal(ProgramMode.MENU, ProgramState.mode);
+        }
+
+        [Fact]
+        public void TheSavingScreenHandsBackOnceTheSaveHasFinished()
+        {
+            Processor processor = new Processor(new Input(), new Beeper());
+            ProgramState.mode = ProgramMode.SAVING;
+            ProgramState.transitionToMode = ProgramMode.GAME;
+            ProgramState.savingTick = 2;
+            WriteUtil.saveThread = new Task(() => { });
+
+            processor.ProcessFromUnity();
+            Assert.Equal(ProgramMode.SAVING, ProgramState.mode);
+
+            WriteUtil.saveThread = Task.CompletedTask;
+            for (int i = 0; i < 3; i++)
+            {
+                processor.ProcessFromUnity();
+            }
+            Assert.Equal(ProgramMode.GAME, ProgramState.mode);
+        }
+    }
+}
