@@ -5,20 +5,24 @@ namespace Game.Tests
     [Collection("Global state")]
     public class InteriorMapTests
     {
-        // Each room key of the interior menus, and the room that InteriorProcessor.Process dispatches to that room's processor.
+        // The room keys of the interior menus, each with the room that InteriorProcessor.Process dispatches to that room's processor.
         private static readonly (char key, byte room)[] SHIP_ROOMS =
         {
             ('b', 13), ('c', 14), ('e', 15), ('u', 16), ('m', 17), ('o', 0)
         };
         private static readonly (char key, byte room)[] STATION_ROOMS =
         {
-            (' ', 1), ('n', 4), ('y', 6), ('k', 10), ('i', 12), ('b', 13), ('m', 17), ('o', 0)
+            (' ', 1), ('n', 4), ('y', 6), ('k', 10), ('i', 12)
         };
 
+        private static Input input;
+        private static InteriorProcessor processor;
+
         [Fact]
-        public void EveryShipRoomKeyWalksTheWaypointsToThatRoom()
+        public void EveryShipRoomKeyWalksTheWaypointsIntoThatRoom()
         {
             SetUp();
+            GameState.systems = new System[0];
             foreach ((char key, byte room) in SHIP_ROOMS)
             {
                 InteriorUtil.InitialiseShip();
@@ -27,7 +31,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EveryStationRoomKeyWalksTheWaypointsToThatRoomInAllThreeLayouts()
+        public void EveryRoomKeyWalksTheWaypointsIntoThatRoomInAllThreeStationLayouts()
         {
             SetUp();
             foreach (byte stationType in new byte[] { 0, 3, 1 }) // StationTemplate1, 2, 3
@@ -38,15 +42,18 @@ namespace Game.Tests
                     InteriorUtil.InitialiseStation(stationType);
                     Assert.Equal(room, WalkFromTheAirlock(key));
                 }
-                Dock(stationType, true);
+                foreach ((char key, byte room) in SHIP_ROOMS)
+                {
+                    InteriorUtil.InitialiseStation(stationType);
+                    Assert.Equal(room, WalkFromTheAirlock(key));
+                }
+
+                Dock(stationType, true); // the pirate door opens in pirate ports
                 GameState.collectibles = new byte[] { 253 }; // the pirate shop's collectible is already found
                 InteriorUtil.InitialiseStation(stationType);
-                Assert.Equal(8, WalkFromTheAirlock('t')); // pirate shop, behind the door that opens in pirate ports
+                Assert.Equal(8, WalkFromTheAirlock('t'));
             }
         }
-
-        private static Input input;
-        private static InteriorProcessor processor;
 
         private static void SetUp()
         {
@@ -58,7 +65,6 @@ namespace Game.Tests
             input = new Input();
             Sdars.input = input;
             processor = new InteriorProcessor(input, new Beeper());
-            GameState.systems = new System[0];
             GameState.inSystem = GameState.inEntity = 0;
         }
 
@@ -66,14 +72,14 @@ namespace Game.Tests
         {
             System system = new System("Test", 1, 0, piratePort ? 100 : 0, 0);
             Entity station = new Entity("Station", 7, 0, 200, 1, false, 0, 0, stationType);
+            station.SetGroundRaw(1, 1, 104); // the docking port the ship lies at
             system.entities = new Entity[] { station };
             GameState.systems = new System[] { system };
             GameState.zoom = 500;
             GameState.transientPlayerTileX = GameState.transientPlayerTileZ = 1;
-            station.SetGroundRaw(1, 1, 104); // the docking port the ship lies at
         }
 
-        // Stands at the airlock as after docking, presses the key once and lets the camera follow the walk; returns the room entered.
+        // Stands in the ship at the airlock, presses the key once and lets the camera keep up with each step; returns the room entered.
         private static byte WalkFromTheAirlock(char key)
         {
             GameState.room = GameState.lastRoom = 5;
@@ -92,7 +98,6 @@ namespace Game.Tests
                 InteriorUtil.UpdateCamera();
                 processor.Process();
             }
-            global::System.Console.WriteLine("DBG " + key + " room " + GameState.room + " at " + GameState.player3dX + "," + GameState.player3dZ + " to " + GameState.roomToPathTo + " wp " + GameState.waypointToMoveTo);
             return GameState.room;
         }
     }

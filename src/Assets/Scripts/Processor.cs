@@ -17,6 +17,7 @@ namespace Game
         private GameProcessor gameProcessor;
         private IntroProcessor introProcessor;
         private CutsceneProcessor cutsceneProcessor;
+        private TutorialProcessor tutorialProcessor;
         private SdarsProcessor sdarsProcessor;
         private Thread thread;
 
@@ -31,6 +32,7 @@ namespace Game
             menuProcessor = new MenuProcessor(input, beeper);
             introProcessor = new IntroProcessor(input, beeper);
             cutsceneProcessor = new CutsceneProcessor(input);
+            tutorialProcessor = new TutorialProcessor(input, beeper);
             sdarsProcessor = new SdarsProcessor();
         }
 
@@ -88,7 +90,7 @@ namespace Game
                 case ProgramMode.MENU: menuProcessor.Process(); break;
                 case ProgramMode.GAME: gameProcessor.Process(); break;
                 case ProgramMode.CUTSCENE: cutsceneProcessor.Process(); break;
-                case ProgramMode.TUTORIAL: break; // the tutorial's processing goes here
+                case ProgramMode.TUTORIAL: tutorialProcessor.Process(); break;
             }
             sdarsProcessor.Process();
 

@@ -7,12 +7,12 @@ namespace Game
     // Unity's TerminalHandler calls StartFromUnity and Stop.
     internal static class Program
     {
-        // Screen size in characters that the layouts are drawn for (drawn positions reach x = 103, y = 45)
-        private const short SCREEN_WIDTH = 104;
-        private const short SCREEN_HEIGHT = 46;
+        // Screen size in characters (Graphics2D's screen buffer)
+        private const short SCREEN_WIDTH = Graphics2D.CHARACTERS_WIDE;
+        private const short SCREEN_HEIGHT = Graphics2D.CHARACTERS_HIGH;
 
         // Width of the screen in tiles of a body's surface (one character per tile)
-        public const int SCREEN_TILE_WIDTH = SCREEN_WIDTH;
+        public const int SCREEN_TILE_WIDTH = Graphics2D.CHARACTERS_WIDE;
 
         public static Input input;
         public static Beeper beeper;

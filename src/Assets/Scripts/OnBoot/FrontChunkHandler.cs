@@ -32,6 +32,7 @@ public class FrontChunkHandler : MonoBehaviour
 
     static FrontChunkHandler()
     {
+        Encoding.RegisterProvider(CodePagesEncodingProvider.Instance); // code page 437 is not built into .NET
         asciiEncoding = Encoding.GetEncoding(437);
     }
 

@@ -117,8 +117,8 @@ namespace Game
                 {
                     GameState.showInfoForCrew = - 1;
                 }
-                Sdars.availableActions[Sdars.ACTION_DISMISS_CREW] = GameState.selectedCrewMember > 0 && GameState.crew[GameState.selectedCrewMember, Constant.CREW_FIRSTNAME] > Constant.NONE;
-                Sdars.availableActions[Sdars.ACTION_INFO] = GameState.crew[GameState.selectedCrewMember, Constant.CREW_FIRSTNAME] > Constant.NONE;
+                Sdars.availableActions[Sdars.ACTION_DISMISS_CREW] = GameState.selectedCrewMember > 0 && GameState.crew[GameState.selectedCrewMember, Constant.CREW_SPECIES] > Constant.NONE;
+                Sdars.availableActions[Sdars.ACTION_INFO] = GameState.crew[GameState.selectedCrewMember, Constant.CREW_SPECIES] > Constant.NONE;
                 switch (Sdars.GetAction(Sdars.QUARTERS_CONTEXT_MENU))
                 {
                     case Sdars.ACTION_INFO:
@@ -127,7 +127,7 @@ namespace Game
                         break;
                     case Sdars.ACTION_DISMISS_CREW:
                         beeper.BeepAcknowledge();
-                        ProgramUtil.Message(ProgramState.language.GetText("dismissed", CrewUtil.GetName(GameState.crew[GameState.selectedCrewMember, Constant.CREW_FIRSTNAME], GameState.crew[GameState.selectedCrewMember, Constant.CREW_SURNAME])));
+                        ProgramUtil.Message(ProgramState.language.GetText("dismissed", CrewUtil.GetName(GameState.crew[GameState.selectedCrewMember, Constant.CREW_SPECIES], GameState.crew[GameState.selectedCrewMember, Constant.CREW_SURNAME])));
                         CrewUtil.Remove(GameState.selectedCrewMember);
                         InteriorUtil.UpdateInteriorQuarters();
                         GameState.showInfoForCrew = -1;

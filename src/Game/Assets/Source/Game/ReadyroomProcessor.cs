@@ -133,11 +133,11 @@ namespace Game
                 {
                     GameState.showInfoForTile = -1;
                 }
-                Sdars.availableActions[Sdars.ACTION_INFO] = AttributeUtil.Contains(GameState.collectibles, (byte)(Constant.COLLECTIBLE_CYBEROYSTER + GameState.lookingAtCollectible));
+                Sdars.availableActions[Sdars.ACTION_INFO] = AttributeUtil.Contains(GameState.collectibles, (byte)(TileType.COLLECTIBLE + GameState.lookingAtCollectible));
                 switch(Sdars.GetAction(Sdars.READYROOM_CONTEXT_MENU)) {
                     case Sdars.ACTION_INFO:
                         beeper.BeepAcknowledge();
-                        GameState.showInfoForTile = (short)(Constant.COLLECTIBLE_CYBEROYSTER + GameState.lookingAtCollectible);
+                        GameState.showInfoForTile = (short)(TileType.COLLECTIBLE + GameState.lookingAtCollectible);
                         break;
                 }
             }

@@ -20,6 +20,8 @@ namespace Game
             {
                 ProgramState.mode = ProgramMode.GAME;
                 GameState.cutsceneIndex = 0;
+                frameCount = 0;
+                return;
             }
 
             long millis = ProgramUtil.GetMillis();

@@ -1,0 +1,166 @@
+using System.IO;
+using System.Reflection;
+using EdiTools;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class UnityTests
+    {
+        [Fact]
+        public void TerminalHandlerMapsUnityKeysIntoTheGamesInput()
+        {
+            Input previousInput = Program.input;
+            Program.input = new Input();
+            ProgramState.forceQwerty = false;
+            ProgramState.typing = false;
+            TerminalHandler handler = new GameObject("Terminal").AddComponent<TerminalHandler>();
+            handler.keyRepeat = 0.05f;
+            handler.keyRepeatWait = 0.4f;
+            UnityEngine.Time.deltaTime = 0.25f;
+
+            UnityEngine.Input.inputString = "a";
+            UnityEngine.Input.SetKey(KeyCode.F5, true);
+            UnityEngine.Input.SetKey(KeyCode.BackQuote, true);
+            Frame(handler);
+            Assert.True(Program.input.aKey);
+            Assert.True(Program.input.f5Key);
+            Assert.True(Program.input.gravKey);
+
+            // a held arrow: once, then again once held longer than keyRepeatWait
+            UnityEngine.Input.SetKey(KeyCode.LeftArrow, true);
+            bool[] left = new bool[4];
+            for (int i = 0; i < left.Length; i++)
+            {
+                Program.input.Clear();
+                Frame(handler);
+                left[i] = Program.input.leftKey;
+            }
+            Assert.Equal(new bool[] { true, false, false, true }, left);
+            Assert.False(Program.input.f5Key); // F5 only when it goes down
+
+            // forcing QWERTY, the letter comes from the key pressed, not from the text typed
+            ProgramState.forceQwerty = true;
+            UnityEngine.Input.SetKey(KeyCode.B, true);
+            Program.input.Clear();
+            Frame(handler);
+            Assert.True(Program.input.bKey);
+            ProgramState.forceQwerty = false;
+
+            UnityEngine.Input.Reset();
+            Program.input = previousInput;
+        }
+
+        [Fact]
+        public void TextureDrawerSavesImagesThatLoadImageReadsAndLoadsThemBack()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), "startron-unity-tests");
+            Directory.CreateDirectory(Path.Combine(directory, "res"));
+            string previousResourcePath = ProgramState.resourcePath;
+            ProgramState.resourcePath = directory + "/";
+            (EdiToolsHandler ediTools, TextureHandler texture) = EdiToolsScene();
+
+            // 3 wide, 2 high: the top right tile yellow (14), the rest filled transparent (16)
+            ediTools.ChooseTextureDrawer();
+            ediTools.xField.text = "3";
+            ediTools.yField.text = "2";
+            ediTools.ChooseResize();
+            Texture(ediTools, texture, 2, 1, wheelFrames: 14, leftButton: true, fill: false);
+            Texture(ediTools, texture, 0, 0, wheelFrames: 2, leftButton: false, fill: true);
+
+            short[,] expected = { { 16, 16 }, { 16, 16 }, { 14, 16 } }; // [x, y], y down from the top
+            ediTools.ChooseSaveBitmapTexture();
+            string bitmap = ediTools.textureDataField.text;
+            File.WriteAllText(Path.Combine(directory, "res", "bitmap.img"), bitmap);
+            Assert.Equal(expected, ReadUtil.LoadImage("bitmap"));
+            ediTools.ChooseSaveRleTexture();
+            string rle = ediTools.textureDataField.text;
+            File.WriteAllText(Path.Combine(directory, "res", "rle.img"), rle);
+            Assert.Equal(expected, ReadUtil.LoadImage("rle"));
+
+            foreach (string saved in new string[] { bitmap, rle })
+            {
+                ediTools.ChooseClear();
+                Assert.Equal(0, texture.GetTile(2, 1));
+                ediTools.textureDataField.text = saved;
+                ediTools.ChooseLoadTexture();
+                Assert.Equal(14, texture.GetTile(2, 1));
+                Assert.Equal(16, texture.GetTile(0, 0));
+                Assert.Equal(16, texture.GetTile(2, 0));
+            }
+
+            UnityEngine.Input.Reset();
+            Physics.hostHit = null;
+            ProgramState.resourcePath = previousResourcePath;
+        }
+
+        // One Unity frame of TerminalHandler's key mapping
+        private static void Frame(TerminalHandler handler)
+        {
+            typeof(TerminalHandler).GetMethod("HandleInputMapping", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(handler, null);
+            UnityEngine.Input.NextFrame();
+        }
+
+        // The wheel turned down so many frames (the next colours), then a frame over tile (x, z): paint or fill
+        private static void Texture(EdiToolsHandler ediTools, TextureHandler texture, int x, int z, int wheelFrames, bool leftButton, bool fill)
+        {
+            Physics.hostHit = new RaycastHit(new Vector3(x + 0.5f, 0, z + 0.5f), texture.GetComponent<Collider>());
+            UnityEngine.Input.SetAxis("Mouse ScrollWheel", -0.1f);
+            for (int i = 0; i < wheelFrames; i++)
+            {
+                Call(ediTools, "Update");
+                UnityEngine.Input.NextFrame();
+            }
+            UnityEngine.Input.SetAxis("Mouse ScrollWheel", 0);
+            UnityEngine.Input.SetMouseButton(0, leftButton);
+            UnityEngine.Input.SetKey(KeyCode.F, fill);
+            Call(ediTools, "Update");
+            UnityEngine.Input.Reset();
+        }
+
+        // The objects EdiToolsHandler finds by name, and its own fields as the inspector sets them
+        private static (EdiToolsHandler, TextureHandler) EdiToolsScene()
+        {
+            Camera.main = new GameObject("Main Camera").AddComponent<Camera>();
+            new GameObject("TextureDrawerProps");
+            new GameObject("MapEditorProps");
+            new GameObject("ObjectMarker");
+            GameObject textureObject = new GameObject("TextureHandler");
+            textureObject.AddComponent<MeshFilter>();
+            textureObject.AddComponent<Collider>();
+            TextureHandler texture = textureObject.AddComponent<TextureHandler>();
+            texture.tilesAcrossTexture = 16;
+            texture.tilesUpTexture = 2;
+            GameObject showerObject = new GameObject("TextureShower");
+            showerObject.AddComponent<MeshFilter>();
+            TextureShower shower = showerObject.AddComponent<TextureShower>();
+            shower.tilesAcrossTexture = 16;
+            shower.tilesUpTexture = 2;
+            foreach (string name in new string[] { "GeometryMapHandler", "FloorMapHandler", "CeilingMapHandler", "TextureMapHandler" })
+            {
+                new GameObject(name).AddComponent<MapHandler>();
+            }
+
+            EdiToolsHandler ediTools = new GameObject("EdiTools").AddComponent<EdiToolsHandler>();
+            ediTools.menu = new GameObject("Menu");
+            ediTools.postCreator = new GameObject("PostCreator");
+            ediTools.postSanitiser = new GameObject("PostSanitiser");
+            ediTools.textureDrawer = new GameObject("TextureDrawer");
+            ediTools.mapEditor = new GameObject("MapEditor");
+            ediTools.textureDataField = new GameObject("TextureDataField").AddComponent<InputField>();
+            ediTools.xField = new GameObject("XField").AddComponent<InputField>();
+            ediTools.yField = new GameObject("YField").AddComponent<InputField>();
+            Call(texture, "Start");
+            Call(shower, "Start");
+            Call(ediTools, "Start");
+            return (ediTools, texture);
+        }
+
+        private static void Call(object target, string message)
+        {
+            target.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
+        }
+    }
+}
