@@ -81,6 +81,7 @@ namespace Game.Tests
             new CargoBayProcessor(Press('m'), new Beeper()).Process();
             Assert.Equal(0, GameState.pickedUpCargo);
             Assert.Equal(2, ActionUtil.GetCrewMemberWhoCanPerform(ActionUtil.ACTION_REPAIR)); // maintenance needs the engineer
+            ProgramState.keyLock = false; // moving cargo locks the keys until the next tick
         }
     }
 }

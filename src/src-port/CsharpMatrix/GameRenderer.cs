@@ -149,7 +149,7 @@ namespace Game
 
                 case 12:
                     DrawInteriorView();
-                    DrawAdministration(ProgramState.midScreenX - 30, ProgramState.midScreenY - 8);
+                    DrawAdministration(ProgramState.midScreenX - 35, ProgramState.midScreenY - 8);
                     break;
 
                 case 13:
@@ -233,9 +233,13 @@ namespace Game
         {
             if (GameState.headline != null)
             {
-                int tvHeight = Resource.tv == null ? 0 : (Resource.tv.GetLength(1) + 1) / 2;
-                ImageDrawUtil.DrawImage(Resource.tv, ProgramState.midScreenX - (Resource.tv == null ? 0 : Resource.tv.GetLength(0) / 2), 1);
-                Graphics2D.DrawCentreText(GameState.headline, ProgramState.midScreenX, 2 + tvHeight);
+                int headlineY = 2;
+                if (Resource.tv != null)
+                {
+                    ImageDrawUtil.DrawImage(Resource.tv, ProgramState.midScreenX - Resource.tv.GetLength(0) / 2, 1);
+                    headlineY += (Resource.tv.GetLength(1) + 1) / 2;
+                }
+                Graphics2D.DrawCentreText(GameState.headline, ProgramState.midScreenX, headlineY);
             }
 
             if (GameState.conversation == null)
@@ -253,9 +257,23 @@ namespace Game
         // work to hand in ('h'), else 't' talks to another patron; elsewhere any of L, Space, Enter, Esc ends it.
         private void DrawConversation(bool atBar)
         {
+            string talk = null;
+            string handIn = null;
+            if (atBar)
+            {
+                talk = GameState.conversationCanBeRecruited
+                    ? ProgramState.language.GetText("recruit", Constant.RECRUIT_ORACOTS[GameState.conversationRecruitPosition])
+                    : ProgramState.language.GetText("talk");
+                if (GameState.jobIndex > -1)
+                {
+                    handIn = ProgramState.language.GetText("handIn");
+                }
+            }
+            string leave = ProgramState.language.GetText("leave");
+
             Transmission conversation = GameState.conversation;
             string[] lines = conversation.text.Split("<br/>");
-            int width = 30;
+            int width = (talk == null ? 0 : talk.Length + 2) + (handIn == null ? 0 : handIn.Length + 2) + leave.Length;
             foreach (string line in lines)
             {
                 if (line.Length > width)
@@ -272,27 +290,21 @@ namespace Game
             ImageDrawUtil.DrawCharacterFrame(conversation.frame, x + 2, y + 1);
             Graphics2D.DrawMultilineText(conversation.text, x + 10, y + 1);
 
-            if (!ProgramState.showUi)
+            if (ProgramState.showUi)
             {
-                return;
-            }
-
-            int keysX = x + 10;
-            if (atBar)
-            {
-                string talk = GameState.conversationCanBeRecruited
-                    ? ProgramState.language.GetText("recruit", Constant.RECRUIT_ORACOTS[GameState.conversationRecruitPosition])
-                    : ProgramState.language.GetText("talk");
-                Graphics2D.DrawText(talk, keysX, bottom - 1, GameState.conversationCanBeRecruited ? 'e' : 't');
-                keysX += talk.Length + 2;
-
-                if (GameState.jobIndex > -1)
+                int keysX = x + 10;
+                if (talk != null)
                 {
-                    Graphics2D.DrawText(ProgramState.language.GetText("handIn"), keysX, bottom - 1, 'h');
-                    keysX += ProgramState.language.GetText("handIn").Length + 2;
+                    Graphics2D.DrawText(talk, keysX, bottom - 1, GameState.conversationCanBeRecruited ? 'e' : 't');
+                    keysX += talk.Length + 2;
                 }
+                if (handIn != null)
+                {
+                    Graphics2D.DrawText(handIn, keysX, bottom - 1, 'h');
+                    keysX += handIn.Length + 2;
+                }
+                Graphics2D.DrawText(leave, keysX, bottom - 1, 'l');
             }
-            Graphics2D.DrawText(ProgramState.language.GetText("leave"), keysX, bottom - 1, 'l');
         }
 
         // Room 10: what the player carries and has banked, and the amount BankProcessor moves at a time.
@@ -322,8 +334,8 @@ namespace Game
         // ships with a bounty on them, the chosen one marked.
         private void DrawAdministration(int x, int y)
         {
-            Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, x, y, x + 60, y + 16);
-            Graphics2D.DrawRoundedBox(Colour.BLACK, x + 1, y + 1, x + 9, y + 5);
+            Graphics2D.DrawRoundedBox(ProgramState.neutralInterfaceColour, x, y, x + 70, y + 16);
+            Graphics2D.DrawRoundedBox(Colour.BLACK, x + 1, y + 1, x + 69, y + 15);
             ImageDrawUtil.DrawCharacterFrame(GameState.doggos ? (byte)31 : (byte)26, x + 2, y + 1);
             Graphics2D.DrawText(ProgramState.language.GetText("administration"), x + 11, y + 1);
 

@@ -70,41 +70,47 @@ namespace Game
             }
         }
 
-        // The menu planet's surface (with the clouds and waves MenuProcessor moves) orbits the menu system's centre,
-        // both scaled by the menu zoom
+        // The menu planet's surface, with the waves and clouds MenuProcessor moves on it, orbits the menu system's
+        // centre, both scaled by the menu zoom
         private void DrawMenuSystem()
         {
             if (GameState.menuPlanet != null)
             {
                 float scale = ProgramState.menuZoom;
                 Entity planet = GameState.menuPlanet;
+                bool lit = SystemUtil.HasLightSource(GameState.menuSystem);
+                int x = (int)((planet.x - planet.GetEditableWidth() / 2) * scale + ProgramState.midScreenX);
+                int y = (int)((planet.z - planet.GetEditableDepth() / 2) * scale + ProgramState.midScreenY);
 
-                SpaceDrawUtil.DrawCentre(GameState.menuSystem.type, ProgramState.midScreenX, ProgramState.midScreenY, true, scale);
-                SpaceDrawUtil.DrawScaledRoundEntity(
-                    planet,
-                    (int)((planet.x - planet.GetEditableWidth() / 2) * scale + ProgramState.midScreenX),
-                    (int)((planet.z - planet.GetEditableDepth() / 2) * scale + ProgramState.midScreenY),
-                    SystemUtil.HasLightSource(GameState.menuSystem),
-                    scale
-                );
+                SpaceDrawUtil.DrawCentre(GameState.menuSystem.type, ProgramState.midScreenX, ProgramState.midScreenY, lit, scale);
+                SpaceDrawUtil.DrawScaledRoundEntity(planet, x, y, lit, scale);
+
+                float step = scale >= 1f ? 1f : 1f / scale;
+
+                for (float z = 0; z < planet.GetEditableDepth(); z += step)
+                {
+                    for (float tileX = 0; tileX < planet.GetEditableWidth(); tileX += step)
+                    {
+                        byte sky = planet.GetSkyRaw((int)tileX, (int)z);
+
+                        if (sky != TileType.SPACE && sky != TileType.PART_OF_LARGER_STRUCTURE)
+                        {
+                            TileDrawUtil.DrawSkyTile(sky, (int)(x + tileX * scale), (int)(y + z * scale), lit);
+                        }
+                    }
+                }
             }
         }
 
         private void DrawMenuBar()
         {
-            int width = 0;
-
-            foreach (SdarsButton button in Sdars.MAIN_MENU)
-            {
-                width += SdarsButton.GetWidth(button);
-            }
-
-            SdarsDrawUtil.DrawMenu(Sdars.MAIN_MENU, ProgramState.midScreenX - width / 2, (int)ProgramState.menuButtonPosition);
+            // a column of buttons standing on the row menuButtonPosition
+            SdarsDrawUtil.DrawMenu(Sdars.MAIN_MENU, ProgramState.midScreenX - Sdars.GetMenuWidth(Sdars.MAIN_MENU) / 2, (int)ProgramState.menuButtonPosition);
 
             if (GameState.displayMenuHelp)
             {
                 string help = ProgramState.language.GetText("menuHelp");
-                UiDrawUtil.DrawButton(help, ProgramState.neutralInterfaceColour, ProgramState.midScreenX - help.Length / 2 - 1, (int)ProgramState.menuButtonPosition - 3);
+                UiDrawUtil.DrawButton(help, ProgramState.neutralInterfaceColour, ProgramState.midScreenX - help.Length / 2 - 1, (int)ProgramState.menuButtonPosition - Sdars.MAIN_MENU.Length - 4);
             }
         }
 
@@ -137,7 +143,7 @@ namespace Game
 
                     if (i == GameState.highlightedCosmos)
                     {
-                        Graphics2D.DrawHorizontalLine(' ', ProgramState.actionInterfaceColour, ProgramState.actionInterfaceColour, left - 1, y, right + 1);
+                        Graphics2D.DrawHorizontalLine(' ', ProgramState.actionInterfaceColour, ProgramState.actionInterfaceColour, left - 1, y, right + 2);
                     }
 
                     Graphics2D.DrawText(cosmosInfo.PrettyName, left, y);
@@ -177,7 +183,7 @@ namespace Game
             string cattos = ProgramState.language.GetText("cattos");
             int cattosX = left + doggos.Length + 4;
             Graphics2D.DrawHorizontalLine(' ', ProgramState.actionInterfaceColour, ProgramState.actionInterfaceColour,
-                GameState.doggos ? left - 1 : cattosX - 1, top + 9, GameState.doggos ? left + doggos.Length : cattosX + cattos.Length);
+                GameState.doggos ? left - 1 : cattosX - 1, top + 9, GameState.doggos ? left + doggos.Length + 1 : cattosX + cattos.Length + 1);
             Graphics2D.DrawText(doggos, left, top + 9, 'd');
             Graphics2D.DrawText(cattos, cattosX, top + 9, 'c');
 
@@ -190,11 +196,11 @@ namespace Game
 
                 string[] messages = CosmosGenerator.GetMessages();
 
-                for (int i = 0; messages != null && i < messages.Length && top + 5 + i < bottom - 1; i++)
+                for (int i = 0; messages != null && i < messages.Length && top + 7 + i < bottom - 1; i++)
                 {
                     if (messages[i] != null)
                     {
-                        Graphics2D.DrawColouredText(messages[i], i == 0 ? (short)15 : (short)7, column, top + 5 + i);
+                        Graphics2D.DrawColouredText(messages[i], i == 0 ? Colour.WHITE : Colour.LIGHT_GREY, column, top + 7 + i);
                     }
                 }
             }
@@ -242,7 +248,7 @@ namespace Game
 
                 if (i == ProgramState.optionsChoice)
                 {
-                    Graphics2D.DrawHorizontalLine(' ', ProgramState.actionInterfaceColour, ProgramState.actionInterfaceColour, left - 1, y, right + 1);
+                    Graphics2D.DrawHorizontalLine(' ', ProgramState.actionInterfaceColour, ProgramState.actionInterfaceColour, left - 1, y, right + 2);
                 }
 
                 Graphics2D.DrawText(ProgramState.language.GetText(GetOptionTextKey(options[i])), left, y);
@@ -304,7 +310,7 @@ namespace Game
             }
 
             int left = ProgramState.midScreenX - WINDOW_HALF_WIDTH + 4;
-            SdarsDrawUtil.DrawMenu(Sdars.CREDITS_MENU, left, bottom - 2);
+            SdarsDrawUtil.DrawMenu(Sdars.CREDITS_MENU, left, bottom - 1);
             DrawKeys(ProgramState.midScreenX + WINDOW_HALF_WIDTH - 4 - ProgramState.language.GetText("leave").Length, bottom - 2, new string[] { "leave" }, new char[] { 'l' });
         }
 

@@ -9,7 +9,7 @@ public class InputWrapper : MonoBehaviour
 {
     public static  string         InputBuffer            { get; private set; }
 
-    private static bool capsLock = Console.CapsLock; // Note: There are some lags, this is a best effort solution (only Windows can tell)
+    private static bool capsLock = OperatingSystem.IsWindows() && Console.CapsLock; // Note: There are some lags, this is a best effort solution (only Windows can tell)
     private static float lastKeyPressTime;
     private static KeyCode lastCharacterPressed = KeyCode.None;
 

@@ -150,8 +150,8 @@ namespace Game
         // Resource.cutscenes: 0 is the ship blowing up
         public const byte CUTSCENE_DESTRUCT_SHIP = 0;
 
-        // The 3D ship/station map is 64 by 64 tiles (InteriorUtil)
-        public const int MAP_GRID_LENGTH = 64;
+        // A new game starts at (LENGTH / 2 + 1, DEPTH / 2): the ship's docking spot (21, 32), as TwiddleUtil puts it
+        public const int MAP_GRID_LENGTH = 40;
         public const int MAP_GRID_DEPTH = 64;
 
         // Wall textures that flash while the self-destruct counts down (InteriorUtil.UpdateInteriorCountdownReadout)
