@@ -86,7 +86,8 @@ namespace Game
             return null;
         }
 
-        public const byte VIEW_PERSPECTIVE = 101; // GAP
+        // GameState.perspective inside the ship or a docked station (0 is the view of space)
+        public const byte VIEW_PERSPECTIVE = 1;
     }
 
 }

@@ -75,6 +75,7 @@ namespace Game.Tests
             if (Resource.database == null)
             {
                 Resource.Load(); // as the Renderer does at start-up; entering a cosmos resets the database pages
+                Constant.BUILDING_IMAGES.Clear(); // filled by Resource.Load, which must find it empty if run again
             }
 
             Press('g');

@@ -19,6 +19,7 @@ namespace Game {
 				this.lowColour = this.colour;
 			}
 		}
-		public const byte FALLOFF = 101; // GAP
+		// Directions 0-7 move the particle; FALLOFF stays put and darkens as it runs out (BodyRenderer, SystemRenderer)
+		public const byte FALLOFF = 8;
 	}
 }
