@@ -30,7 +30,14 @@ namespace Game.Tests
             WriteUtil.saveThread = new Task(() => { });
             ProgramState.screenWidth = Graphics2D.CHARACTERS_WIDE;
             ProgramState.screenHeight = Graphics2D.CHARACTERS_HIGH;
-            new Renderer(); // as at start-up: the screen's middle, the stars, the resources
+            ProgramState.midScreenX = (short)(ProgramState.screenWidth / 2);
+            ProgramState.midScreenY = (short)(ProgramState.screenHeight / 2);
+            ProgramState.halfMidScreenX = (short)(ProgramState.midScreenX / 2);
+            ProgramState.halfMidScreenY = (short)(ProgramState.midScreenY / 2);
+            if (Resource.database == null)
+            {
+                Resource.Load(); // as the Renderer does at start-up
+            }
         }
 
         public void Dispose()
