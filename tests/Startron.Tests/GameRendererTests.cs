@@ -26,6 +26,7 @@ namespace Game.Tests
             ProgramState.typing = false;
             ProgramState.keyLock = false;
             ProgramState.savingTick = 0;
+            GameState.systems = null; // no cosmos yet, as at start-up
             WriteUtil.generationThread = new Task(CosmosGenerator.Start);
             WriteUtil.saveThread = new Task(() => { });
             ProgramState.screenWidth = Graphics2D.CHARACTERS_WIDE;

@@ -35,6 +35,7 @@ namespace Game.Tests
             ProgramState.messageTick = 0;
             WriteUtil.generationThread = new Task(CosmosGenerator.Start);
             WriteUtil.saveThread = new Task(() => { });
+            GameState.systems = null; // no cosmos yet, as at start-up
 
             input = new Input();
             Sdars.input = input;

@@ -9,7 +9,7 @@ namespace Game
         private const byte MODE_ANIMATED = 2;
         private const byte MODE_SIDE_BY_SIDE = 3;
 
-        private const int SIDE_BY_SIDE_GAP = 4;
+        private const int SIDE_BY_SIDE_SPACING = 4;
         // rows left under the images for the text
         private const int TEXT_ROWS = 10;
 
@@ -40,9 +40,9 @@ namespace Game
                 case MODE_SIDE_BY_SIDE:
                     int width1 = slide.image1 == null ? 0 : slide.image1.GetLength(0);
                     int width2 = slide.image2 == null ? 0 : slide.image2.GetLength(0);
-                    int left = ProgramState.midScreenX - (width1 + SIDE_BY_SIDE_GAP + width2) / 2;
+                    int left = ProgramState.midScreenX - (width1 + SIDE_BY_SIDE_SPACING + width2) / 2;
                     DrawCentredImage(slide.image1, left + width1 / 2, imageY);
-                    DrawCentredImage(slide.image2, left + width1 + SIDE_BY_SIDE_GAP + width2 / 2, imageY);
+                    DrawCentredImage(slide.image2, left + width1 + SIDE_BY_SIDE_SPACING + width2 / 2, imageY);
                     break;
 
                 default:
