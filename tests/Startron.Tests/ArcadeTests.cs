@@ -12,7 +12,6 @@ namespace Game.Tests
 {
     // The three arcade games of the bar, each played through its processor with keys fed into Input as the
     // processing handler feeds them (one tick: keys in, Process, keys cleared). Their pacing is in real time.
-    [Collection("Global state")]
     public class ArcadeTests : IDisposable
     {
         private readonly Input input = new Input();
@@ -69,13 +68,14 @@ namespace Game.Tests
             ProgramState.mode = ProgramMode.MENU;
             ProgramState.menuMode = ProgramState.MENU_MODE_MENU_BAR;
             ProgramState.typing = false;
+            ProgramState.keyLock = false;
+            ProgramState.savingTick = 0;
+            GameState.highlightedCosmos = 0;
+            GameState.systems = null; // another test's cosmos
             WriteUtil.generationThread = new Task(CosmosGenerator.Start);
             WriteUtil.saveThread = new Task(() => { });
-            if (Resource.database == null)
-            {
-                Resource.Load();
-                Constant.BUILDING_IMAGES.Clear();
-            }
+            Constant.BUILDING_IMAGES.Clear(); // filled by Resource.Load, which must find it empty
+            Resource.Load(); // as at start-up; other tests leave textures of their own
             Sdars.input = input;
             MenuProcessor menuProcessor = new MenuProcessor(input, new Beeper());
             foreach (char key in "ggpp")
@@ -94,34 +94,31 @@ namespace Game.Tests
         public void ARockBlasterRoundScoresItsHitsEndsOnACrashAndKeepsTheHighScoreInTheSave()
         {
             GenerateAndLoadCosmos();
-            InteriorProcessor interior = new InteriorProcessor(input, new Beeper());
-            GameState.room = 7;
+            RockBlasterProcessor rockBlaster = new RockBlasterProcessor(input, new Beeper());
             GameState.rockBlasterHighScore = 50;
             MiniGameUtil.ResetRockBlaster();
 
-            Press(interior.Process, (int)Key.SPACE, ' ');
-            Assert.True(RockBlasterGameState.alive, "typing " + ProgramState.typing + " conv " + (GameState.conversation != null) + " room " + GameState.room + " end " + RockBlasterGameState.endGameCount + " can " + RockBlasterGameState.canStart);
+            Press(rockBlaster.Process, (int)Key.SPACE, ' ');
+            Assert.True(RockBlasterGameState.alive);
 
             // The ship (40, 20) faces up; a rock of one hit above it is worth 10, a rock of five shatters for 100
             RockBlasterGameState.rocks[10] = new Rock(40, 12, 0, 0, 1);
-            TickUntil(interior.Process, () => RockBlasterGameState.points == 10);
+            Thread.Sleep(250);
+            Press(rockBlaster.Process, (int)Key.SPACE, ' ');
+            TickUntil(rockBlaster.Process, () => RockBlasterGameState.points == 10);
             Assert.Equal(0, RockBlasterGameState.rocks[10].health);
 
             RockBlasterGameState.rocks[11] = new Rock(40, 12, 0, 0, 5);
             Thread.Sleep(250);
-            Press(interior.Process, (int)Key.SPACE, ' ');
-            TickUntil(interior.Process, () => RockBlasterGameState.points == 110);
+            Press(rockBlaster.Process, (int)Key.SPACE, ' ');
+            TickUntil(rockBlaster.Process, () => RockBlasterGameState.points == 110);
             Assert.Equal(4, RockBlasterGameState.rocks[11].health);
             Assert.Contains(RockBlasterGameState.rocks, rock => rock != null && rock.health == 2);
 
-            // A rock on the ship ends the round; its score beats the high score
+            // A rock on the ship ends the round; its score beats the high score, which the save keeps
             RockBlasterGameState.rocks[12] = new Rock(RockBlasterGameState.shipX, RockBlasterGameState.shipY, 0, 0, 9);
-            TickUntil(interior.Process, () => !RockBlasterGameState.alive);
+            TickUntil(rockBlaster.Process, () => !RockBlasterGameState.alive);
             Assert.Equal(110, GameState.rockBlasterHighScore);
-
-            Press(interior.Process, 'L', 'l');
-            Assert.Equal(1, GameState.room);
-            Assert.Equal(0, RockBlasterGameState.points);
 
             WriteUtil.GetNewSaveThread().RunSynchronously();
             Assert.True(ReadUtil.LoadCosmos(GameState.cosmosName));

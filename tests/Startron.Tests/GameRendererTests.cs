@@ -50,6 +50,8 @@ namespace Game.Tests
             ProgramState.message = null;
             GameState.perspective = 0;
             GameState.room = 5;
+            ProgramState.screenWidth = ProgramState.screenHeight = 0;
+            ProgramState.midScreenX = ProgramState.midScreenY = ProgramState.halfMidScreenX = ProgramState.halfMidScreenY = 0;
             ProgramState.languages.Clear();
             ProgramState.availableLanguages.Clear();
             InitialisationUtil.ResetSettings();
@@ -69,7 +71,7 @@ namespace Game.Tests
                 menuProcessor.Process();
                 input.Clear();
             }
-            WriteUtil.generationThread.Wait();
+            Assert.True(WriteUtil.generationThread.Wait(TimeSpan.FromMinutes(1)));
             Assert.True(WriteUtil.saveThread.Wait(TimeSpan.FromMinutes(1)));
             foreach (char key in "pp")
             {

@@ -50,6 +50,8 @@ namespace Game.Tests
             ProgramState.warning = null;
             ProgramState.message = null;
             ProgramState.messageTick = 0;
+            ProgramState.savingTick = 0; // set by a generation; the menu only generates again once it is 0
+            GameState.doggos = false;
             ProgramState.languages.Clear();
             ProgramState.availableLanguages.Clear();
             InitialisationUtil.ResetSettings();
@@ -86,7 +88,7 @@ namespace Game.Tests
             Press('d');
             Task generation = WriteUtil.generationThread;
             Press('g');
-            generation.Wait();
+            Assert.True(generation.Wait(TimeSpan.FromMinutes(1)));
             Assert.True(WriteUtil.saveThread.Wait(TimeSpan.FromMinutes(1)));
             Assert.True(File.Exists(directory + "sav/" + name + ".cms"));
 

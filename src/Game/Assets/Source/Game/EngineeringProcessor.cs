@@ -164,7 +164,7 @@ namespace Game
                 {
                     case Sdars.ACTION_INFO:
                         beeper.BeepMessage();
-                        GameState.showInfoForTile = (byte)(GameState.addons[GameState.componentChoice - Constant.EMPTY_SECTION_SHIP_COMPONENTS] - 1);
+                        GameState.showInfoForTile = (byte)(GameState.addons[GameState.componentChoice - Constant.EMPTY_SECTION_SHIP_COMPONENTS]);
                         break;
                     case Sdars.ACTION_UPGRADE_PETROOP_STORAGE:
                         if (ActionUtil.CanPerform(ActionUtil.ACTION_UPGRADE))
