@@ -113,6 +113,10 @@ namespace Game
             for (int i = 0; i < map.lastNode; i++)
             {
                 Node3D node = map.nodes[i];
+                if (node == null)
+                {
+                    continue; // removed, as MazeBaseProcessor.RemoveEntity does with a collected entity
+                }
                 double dx = node.x - cameraX;
                 double dz = node.z - cameraZ;
                 nodeAcross[i] = dx * cos - dz * sin;
@@ -141,6 +145,10 @@ namespace Game
             for (int i = 0; i < map.lastFace; i++)
             {
                 Face3D face = map.faces[i];
+                if (face == null)
+                {
+                    continue;
+                }
                 double acrossA;
                 double aheadA;
                 double acrossB;

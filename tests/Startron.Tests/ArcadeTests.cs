@@ -28,6 +28,7 @@ namespace Game.Tests
                 ProgramState.menuMode = ProgramState.MENU_MODE_MENU_BAR;
                 ProgramState.warning = null;
                 ProgramState.message = null;
+                ProgramState.savingTick = 0;
                 ProgramState.languages.Clear();
                 ProgramState.availableLanguages.Clear();
                 InitialisationUtil.ResetSettings();
@@ -83,7 +84,7 @@ namespace Game.Tests
                 Press(menuProcessor.Process, char.ToUpper(key), key);
                 if (key == 'g' && WriteUtil.generationThread.Status != TaskStatus.Created)
                 {
-                    WriteUtil.generationThread.Wait();
+                    Assert.True(WriteUtil.generationThread.Wait(TimeSpan.FromMinutes(1)));
                     Assert.True(WriteUtil.saveThread.Wait(TimeSpan.FromMinutes(1)));
                 }
             }
