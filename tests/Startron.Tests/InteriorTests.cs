@@ -31,6 +31,7 @@ namespace Game.Tests
             ProgramState.menuMode = ProgramState.MENU_MODE_MENU_BAR;
             ProgramState.typing = false;
             ProgramState.keyLock = false;
+            ProgramState.savingTick = 0;
 
             Input input = new Input();
             Sdars.input = input;
@@ -41,8 +42,8 @@ namespace Game.Tests
                 menuProcessor.Process();
                 input.Clear();
             }
-            WriteUtil.generationThread.Wait();
-            WriteUtil.saveThread.Wait(TimeSpan.FromMinutes(1));
+            Assert.True(WriteUtil.generationThread.Wait(TimeSpan.FromMinutes(1)));
+            Assert.True(WriteUtil.saveThread.Wait(TimeSpan.FromMinutes(1)));
         }
 
         public void Dispose()
@@ -152,6 +153,68 @@ namespace Game.Tests
             processor.ProcessFromUnity();
         }
 
+        private static string Text(string key)
+        {
+            return ProgramState.language.GetText(key);
+        }
+
+        // Flies the ship (as a set-up) to the body view of the first entity of a system where other ships are
+        private Ship FlyToShips()
+        {
+            for (int index = 1; index < GameState.systemCount; index++)
+            {
+                System system = GameState.systems[index];
+                if (system == null || system.entities.Length == 0 || system.entities[0] == null)
+                {
+                    continue;
+                }
+                foreach (Ship ship in GameState.ships)
+                {
+                    if (ship != null && ship.faction != Constant.FACTION_NINIAN && ship.faction != 5 && ship.cosmosX == system.x && ship.cosmosZ == system.z)
+                    {
+                        GameState.inSystem = index;
+                        GameState.inEntity = GameState.targetEntity = 0;
+                        GameState.cosmosPosX = system.x;
+                        GameState.cosmosPosZ = system.z;
+                        return ship;
+                    }
+                }
+            }
+            Assert.Fail("no system with ships");
+            return null;
+        }
+
+        // Flies the ship (as a set-up) above the docking port of a station and docks ('i'): the station's corridor
+        private void Dock(int systemIndex, int entityIndex)
+        {
+            System system = GameState.systems[systemIndex];
+            Entity station = system.entities[entityIndex];
+            GameState.inSystem = systemIndex;
+            GameState.inEntity = GameState.targetEntity = entityIndex;
+            GameState.cosmosPosX = system.x;
+            GameState.cosmosPosZ = system.z;
+            for (int x = 0; x < station.GetWidth(); x++)
+            {
+                for (int z = 0; z < station.GetEditableDepth(); z++)
+                {
+                    if (station.GetGround(x, z) == TileType.DOCK)
+                    {
+                        GameState.bodyPosX = x - 16; // the ship lies at (16, 8) from the view's corner on a station
+                        GameState.bodyPosZ = z - 8;
+                    }
+                }
+            }
+            Press('i');
+            Assert.Equal(1, GameState.perspective);
+            Assert.Equal(5, GameState.room);
+            Assert.True(EntityUtil.CanDockAt(station));
+        }
+
+        private void DockAtSpaceDock()
+        {
+            Dock(0, 1); // Space Dock 1, beside the home planet
+        }
+
         [Fact]
         public void TheOverviewLeadsIntoTheShipAndEveryRoomIsWalkedToAndLeft()
         {
@@ -194,11 +257,6 @@ namespace Game.Tests
                 Press('l');
             }
         }
-    
-        private static string Text(string key)
-        {
-            return ProgramState.language.GetText(key);
-        }
 
         [Fact]
         public void TheBridgeSwitchesTabsActsAndCountsDownToSelfDestructUntilAborted()
@@ -240,32 +298,6 @@ namespace Game.Tests
             Assert.Equal(Text("warnNoQualification"), ProgramState.warning);
             Press('v');
             Assert.Equal(0, GameState.perspective);
-        }
-    
-        // Flies the ship (as a set-up) to the body view of the first entity of a system where other ships are
-        private Ship FlyToShips()
-        {
-            for (int index = 1; index < GameState.systemCount; index++)
-            {
-                System system = GameState.systems[index];
-                if (system == null || system.entities.Length == 0 || system.entities[0] == null)
-                {
-                    continue;
-                }
-                foreach (Ship ship in GameState.ships)
-                {
-                    if (ship != null && ship.faction != Constant.FACTION_NINIAN && ship.faction != 5 && ship.cosmosX == system.x && ship.cosmosZ == system.z)
-                    {
-                        GameState.inSystem = index;
-                        GameState.inEntity = GameState.targetEntity = 0;
-                        GameState.cosmosPosX = system.x;
-                        GameState.cosmosPosZ = system.z;
-                        return ship;
-                    }
-                }
-            }
-            Assert.Fail("no system with ships");
-            return null;
         }
 
         [Fact]
@@ -313,7 +345,7 @@ namespace Game.Tests
             Assert.False(ship.warnings);
             Assert.False(ship.active);
         }
-    
+
         [Fact]
         public void CargoIsSelectedInspectedMovedJettisonedAndAnAddonFittedBesideAShipFactory()
         {
@@ -356,7 +388,7 @@ namespace Game.Tests
             Assert.Equal(Colour.PINK, GameState.engineColour);
             Assert.Equal(0, GameState.inventory[0, 0]);
         }
-    
+
         [Fact]
         public void EngineeringRepairsUpgradesTogglesConversionAndShowsAndRemovesAnAddon()
         {
@@ -396,7 +428,7 @@ namespace Game.Tests
             Press('m');
             Assert.Equal(0, GameState.addons[0]);
         }
-    
+
         [Fact]
         public void TheQuartersShowACrewMembersDutiesAndDismissAnyoneButTheCommander()
         {
@@ -471,37 +503,6 @@ namespace Game.Tests
             Assert.Equal(5, GameState.room);
             Assert.Same(root, GameState.currentDatabasePage);
         }
-    
-        // Flies the ship (as a set-up) above the docking port of a station and docks ('i'): the station's corridor
-        private void Dock(int systemIndex, int entityIndex)
-        {
-            System system = GameState.systems[systemIndex];
-            Entity station = system.entities[entityIndex];
-            GameState.inSystem = systemIndex;
-            GameState.inEntity = GameState.targetEntity = entityIndex;
-            GameState.cosmosPosX = system.x;
-            GameState.cosmosPosZ = system.z;
-            for (int x = 0; x < station.GetWidth(); x++)
-            {
-                for (int z = 0; z < station.GetEditableDepth(); z++)
-                {
-                    if (station.GetGround(x, z) == TileType.DOCK)
-                    {
-                        GameState.bodyPosX = x - 16; // the ship lies at (16, 8) from the view's corner on a station
-                        GameState.bodyPosZ = z - 8;
-                    }
-                }
-            }
-            Press('i');
-            Assert.Equal(1, GameState.perspective);
-            Assert.Equal(5, GameState.room);
-            Assert.True(EntityUtil.CanDockAt(station));
-        }
-
-        private void DockAtSpaceDock()
-        {
-            Dock(0, 1); // Space Dock 1, beside the home planet
-        }
 
         [Fact]
         public void AtTheBarDrinksAreTradedPatronsTalkJoinTheCrewAndGiveWork()
@@ -564,7 +565,7 @@ namespace Game.Tests
             Press('l'); // and out
             Assert.Equal(0, GameState.perspective);
         }
-    
+
         [Fact]
         public void TheShopsBuyAndSellOneOrAllAndThePirateShopGivesItsCollectible()
         {
@@ -599,16 +600,9 @@ namespace Game.Tests
             Press('l', 'l', 'l', 'l'); // out of the shop, to the airlock and out
             Assert.Equal(0, GameState.perspective);
 
-            for (int systemIndex = 0; systemIndex < GameState.systemCount; systemIndex++)
-            {
-                System system = GameState.systems[systemIndex];
-                int station = Array.FindIndex(system.entities, entity => EntityUtil.IsPiratePort(system, entity));
-                if (station > -1)
-                {
-                    Dock(systemIndex, station);
-                    break;
-                }
-            }
+            int piratePort = Array.FindIndex(GameState.systems, system => system != null && Array.Exists(system.entities, entity => EntityUtil.IsPiratePort(system, entity)));
+            Assert.True(piratePort > -1);
+            Dock(piratePort, Array.FindIndex(GameState.systems[piratePort].entities, entity => EntityUtil.IsPiratePort(GameState.systems[piratePort], entity)));
             Assert.False(AttributeUtil.Contains(GameState.collectibles, 253));
             Press('t', 't');
             Assert.Equal(8, GameState.room);
@@ -617,7 +611,7 @@ namespace Game.Tests
             Press('↓', '↓', '↓', '↓', '↓', ' '); // fuel
             Assert.Equal(Text("eventPirate") + PlayerUtil.GetCurrentEntity().name, GameState.headline);
         }
-    
+
         [Fact]
         public void TheBankTakesAndGivesChitsAndAFineIsPaidFromBothBeforeUndockingOrTheShipIsSentAway()
         {
@@ -637,7 +631,7 @@ namespace Game.Tests
             Press('↓', '←', '←', '←');
             Assert.Equal(3000, GameState.chits);
             Assert.Equal(2000, GameState.bankChits);
-            Press('l');
+            Press('\u001b');
             Assert.Equal(5, GameState.room);
 
             GameState.fine = 8000; // for zapping a drengelus

@@ -331,6 +331,7 @@ namespace Game
                         AddConsoleKey((int)Key.ENTER, '\r', false);
                         break;
                     case 27: AddConsoleKey((int)Key.ESCAPE, '☺', false); break;
+                    case 0: AddConsoleKey(' ', ' ', true); break; // ctrl + space
                     case CURSES_KEY_B2: AddConsoleKey((int)Key.NUMPAD_5, '☺', false); break;
                     case '+':
                     case '=':
