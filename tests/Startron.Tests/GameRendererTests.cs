@@ -35,10 +35,8 @@ namespace Game.Tests
             ProgramState.midScreenY = (short)(ProgramState.screenHeight / 2);
             ProgramState.halfMidScreenX = (short)(ProgramState.midScreenX / 2);
             ProgramState.halfMidScreenY = (short)(ProgramState.midScreenY / 2);
-            if (Resource.database == null)
-            {
-                Resource.Load(); // as the Renderer does at start-up
-            }
+            Constant.BUILDING_IMAGES.Clear(); // filled by Resource.Load, which must find it empty
+            Resource.Load(); // as the Renderer does at start-up; other tests leave textures of their own
         }
 
         public void Dispose()

@@ -20,11 +20,8 @@ namespace Game.Tests
             ProgramState.isWindows = false;
             InitialisationUtil.ResetSettings();
             ReadUtil.LoadLanguages();
-            if (Resource.database == null)
-            {
-                Resource.Load(); // as the Renderer does at start-up
-                Constant.BUILDING_IMAGES.Clear(); // filled by Resource.Load, which must find it empty if run again
-            }
+            Constant.BUILDING_IMAGES.Clear(); // filled by Resource.Load, which must find it empty
+            Resource.Load(); // as the Renderer does at start-up; other tests leave textures of their own
             WriteUtil.generationThread = new Task(CosmosGenerator.Start);
             WriteUtil.saveThread = new Task(() => { });
             ProgramState.mode = ProgramMode.MENU;

@@ -75,11 +75,8 @@ namespace Game.Tests
         [Fact]
         public void AGeneratedCosmosIsSavedListedAndLoadedIntoTheGame()
         {
-            if (Resource.database == null)
-            {
-                Resource.Load(); // as the Renderer does at start-up; entering a cosmos resets the database pages
-                Constant.BUILDING_IMAGES.Clear(); // filled by Resource.Load, which must find it empty if run again
-            }
+            Constant.BUILDING_IMAGES.Clear(); // filled by Resource.Load, which must find it empty
+            Resource.Load(); // as the Renderer does at start-up; other tests leave textures of their own
 
             Press('g');
             Assert.Equal(ProgramState.MENU_MODE_GENERATE, ProgramState.menuMode);
