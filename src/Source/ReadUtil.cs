@@ -413,7 +413,7 @@ namespace Game
                     string[] parts;
                     if (GameState.playerDataObfuscated && !(inputtedLine.StartsWith("system") || inputtedLine.StartsWith("entity") || inputtedLine.StartsWith("entityMap") || inputtedLine.StartsWith("entityInventory") || inputtedLine.StartsWith("doggos") || inputtedLine.StartsWith("playerDataObfuscated")))
                     {
-                        parts = ObfuscationUtil.Deobfuscate(inputtedLine).Split(':');
+                        parts = ObfuscationUtil.Expand(ObfuscationUtil.Deobfuscate(currentLine)).Split(':');
                     }
                     else
                     {
