@@ -68,11 +68,13 @@ namespace Game.Tests
             {
                 ProgramState.resourcePath = generatingIn + attempt + "/";
                 ProgramState.menuMode = ProgramState.MENU_MODE_MENU_BAR;
-                ProgramState.savingTick = 0;
+                ProgramState.savingTick = 0; // a player waits for the menu to count it down after a generation
                 WriteUtil.generationThread = new Task(CosmosGenerator.Start);
+                WriteUtil.saveThread = new Task(() => { });
                 Press('g');
                 Task generation = WriteUtil.generationThread;
                 Press('g');
+                Assert.NotEqual(TaskStatus.Created, generation.Status);
                 generation.Wait();
                 Assert.True(WriteUtil.saveThread.Wait(TimeSpan.FromMinutes(1)));
 

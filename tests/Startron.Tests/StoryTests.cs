@@ -66,7 +66,8 @@ namespace Game.Tests
             Assert.DoesNotContain(true, GameState.shipComponents);
             GameState.cosmosClock = 4999; // wear and tear every 5000
             Assert.True(game.TickUntil(() => Array.IndexOf(GameState.shipComponents, true) > -1, 3000));
-            Assert.StartsWith(ProgramState.language.GetText("damagedUseCosmosDrive").Substring(0, 5), ProgramState.warning);
+            string component = new string[] { "CosmosDrive", "SystemDrive", "Communications", "Telepopper", "MiningLaser" }[Array.IndexOf(GameState.shipComponents, true)];
+            Assert.Equal(ProgramState.language.GetText("damagedUse" + component), ProgramState.warning);
         }
     }
 }
