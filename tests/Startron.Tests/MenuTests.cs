@@ -187,6 +187,38 @@ namespace Game.Tests
             Assert.Same(ProgramState.defaultLanguage, ProgramState.language);
         }
 
+        // The shipped English file beside a language file of the user's: the language option reaches both, and the
+        // choice is kept in the config file for the next start
+        [Fact]
+        public void TheLanguageOptionSwitchesToAnAddedLanguageAndBackToTheShippedEnglish()
+        {
+            Directory.CreateDirectory(directory + "lng/");
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "lng", "en-gb.lng"), directory + "lng/en-gb.lng");
+            File.WriteAllLines(directory + "lng/xx.lng", new string[] { "text:", "sdarsPlay: \"Spielen\"", "end" });
+            File.WriteAllLines(directory + "startron.cfg", new string[] { "language:en-gb" });
+            StartAgain();
+
+            Press('o');
+            Press('d');
+            Press('o');
+            StartAgain();
+            Assert.Equal("Spielen", ProgramState.language.GetText("sdarsPlay"));
+
+            Press('o');
+            Press('d');
+            Assert.Equal("en-gb", ProgramState.languageName);
+            Assert.Equal("Play", ProgramState.language.GetText("sdarsPlay"));
+        }
+
+        // The languages, then the config file, as at start-up
+        private static void StartAgain()
+        {
+            ProgramState.languages.Clear();
+            ProgramState.availableLanguages.Clear();
+            ReadUtil.LoadLanguages();
+            ReadUtil.LoadConfig();
+        }
+
         [Fact]
         public void ALanguageFileIsLoadedWithTheMissingTextsTakenFromTheDefaultOrDroppedIfInvalid()
         {

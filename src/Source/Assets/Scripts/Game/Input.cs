@@ -322,14 +322,14 @@ namespace Game
                     case CURSES_KEY_RIGHT: AddConsoleKey((int)Key.RIGHT_ARROW, '☺', false); break;
                     case CURSES_KEY_BACKSPACE:
                     case 127:
-                    case 8:
                         AddConsoleKey((int)Key.BACKSPACE, '\b', false);
                         break;
+                    case 8: AddConsoleKey((int)Key.BACKSPACE, '\b', true); break; // ctrl + backspace
                     case CURSES_KEY_ENTER:
                     case 13:
-                    case 10:
                         AddConsoleKey((int)Key.ENTER, '\r', false);
                         break;
+                    case 10: AddConsoleKey('J', '☺', true); break; // ctrl + j (nonl: enter comes as 13)
                     case 27: AddConsoleKey((int)Key.ESCAPE, '☺', false); break;
                     case 0: AddConsoleKey(' ', ' ', true); break; // ctrl + space
                     case CURSES_KEY_B2: AddConsoleKey((int)Key.NUMPAD_5, '☺', false); break;
