@@ -8,11 +8,12 @@ using UnityEngine;
 namespace Examples
 {
     // Unity's part, on the UnityEngine stand-in: the scene's terminal with the values of the inspector, then
-    // Start and an Update a frame (as Unity calls them, by reflection) for the terminal and its chunks.
+    // Start and an Update a frame (as Unity calls them, by reflection) for the terminal and its chunks, until the game
+    // asks to quit.
     // Run from the repository root: the root stands for StreamingAssets (res/, lng/, sav/, startron.cfg).
     internal static class UnityGame
     {
-        private const int FRAMES = 240;
+        private const int FRAMES = 300;
 
         private static void Main()
         {
@@ -48,7 +49,7 @@ namespace Examples
             terminalHandler.musics = new AudioClip[7];
             for (int i = 0; i < terminalHandler.musics.Length; i++)
             {
-                terminalHandler.musics[i] = new AudioClip { name = "music" + i };
+                terminalHandler.musics[i] = new AudioClip { name = "music" + i, length = 120 };
             }
 
             Call(terminalHandler, "Start");
@@ -58,9 +59,9 @@ namespace Examples
                 Call(chunk, "Start");
             }
 
-            for (int frame = 0; frame < FRAMES; frame++)
+            for (int frame = 0; frame < FRAMES && !Application.quitRequested; frame++)
             {
-                // a key skips the splash screen, another the intro; in the menu, D opens the Discord link
+                // a key skips the splash screen, another the intro; in the menu, D opens the Discord link, Q quits
                 if (frame == 60 || frame == 120)
                 {
                     Input.inputString = " ";
@@ -68,6 +69,10 @@ namespace Examples
                 if (frame == 200)
                 {
                     Input.inputString = "d";
+                }
+                if (frame == 220)
+                {
+                    Input.inputString = "q";
                 }
                 Input.SetKey(KeyCode.D, frame == 200);
                 Time.deltaTime = 1f / 60;
@@ -88,6 +93,7 @@ namespace Examples
             }
 
             Console.WriteLine("--- link opened: " + Application.lastOpenedURL);
+            Console.WriteLine("--- quit asked for: " + Application.quitRequested);
             terminalHandler.OnDestroy();
         }
 

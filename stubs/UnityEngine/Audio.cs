@@ -4,14 +4,19 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
+        // Host-set: how long the clip plays, in seconds.
+        public float length { get; set; }
     }
 
-    // Plays nothing: records the last clip and reports playing until Stop.
+    // Plays nothing: records the last clip and reports playing from PlayOneShot until the clip's length has passed
+    // (on Time.time), or until Stop.
     public class AudioSource : Behaviour
     {
+        private float playingUntil = float.MinValue;
+
         public float volume { get; set; } = 1f;
 
-        public bool isPlaying { get; private set; }
+        public bool isPlaying => Time.time < playingUntil;
 
         // Host: the last clip given to PlayOneShot.
         public AudioClip lastClip { get; private set; }
@@ -19,12 +24,12 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip)
         {
             lastClip = clip;
-            isPlaying = true;
+            playingUntil = Time.time + clip.length;
         }
 
         public void Stop()
         {
-            isPlaying = false;
+            playingUntil = float.MinValue;
         }
     }
 }

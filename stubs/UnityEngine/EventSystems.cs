@@ -4,8 +4,8 @@ namespace UnityEngine.EventSystems
 {
     public class EventSystem : MonoBehaviour
     {
-        // Host-settable; there is always one.
-        public static EventSystem current { get; set; } = new EventSystem();
+        // There is always one.
+        public static EventSystem current { get; } = new EventSystem();
 
         // No UI under the pointer here.
         public bool IsPointerOverGameObject()

@@ -35,19 +35,14 @@ namespace UnityEngine
         }
     }
 
-    // Records the last SetResolution.
+    // Records the last SetResolution's full screen.
     public static class Screen
     {
-        public static int width { get; private set; }
-
-        public static int height { get; private set; }
-
+        // Host: what the last SetResolution asked for.
         public static bool fullScreen { get; private set; }
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
-            Screen.width = width;
-            Screen.height = height;
             fullScreen = fullscreen;
         }
     }

@@ -53,6 +53,41 @@ namespace Game.Tests
             Program.input = previousInput;
         }
 
+        // Cycle music: a track plays its clip's length, then the next one starts
+        [Fact]
+        public void CycleMusicMovesOnToTheNextTrackOnceAClipHasPlayedItsLength()
+        {
+            TerminalHandler handler = new GameObject("Terminal").AddComponent<TerminalHandler>();
+            handler.musicPlayer = new GameObject("MusicPlayer").AddComponent<AudioSource>();
+            handler.musics = new AudioClip[7];
+            for (int i = 0; i < handler.musics.Length; i++)
+            {
+                handler.musics[i] = new AudioClip { name = "music" + i, length = 10 };
+            }
+            ProgramState.mode = ProgramMode.MENU;
+            ProgramState.musicMode = ProgramState.lastMusicMode = 1;
+            ProgramState.musicTrack = 2;
+            GameState.inSystem = -1;
+            GameState.room = 5;
+
+            UnityEngine.Time.time = 0;
+            Music(handler);
+            UnityEngine.Time.time = 9;
+            Music(handler);
+            Assert.Equal("music2", handler.musicPlayer.lastClip.name);
+
+            UnityEngine.Time.time = 11;
+            Music(handler);
+            Music(handler);
+            Assert.Equal("music3", handler.musicPlayer.lastClip.name);
+
+            UnityEngine.Time.time = 0;
+            InitialisationUtil.ResetSettings();
+            ProgramState.lastMusicMode = 0;
+            ProgramState.musicTrack = 0;
+            ProgramState.lastMusicTrack = -1;
+        }
+
         [Fact]
         public void TextureDrawerSavesImagesThatLoadImageReadsAndLoadsThemBack()
         {
@@ -94,6 +129,11 @@ namespace Game.Tests
             UnityEngine.Input.Reset();
             Physics.hostHit = null;
             ProgramState.resourcePath = previousResourcePath;
+        }
+
+        private static void Music(TerminalHandler handler)
+        {
+            typeof(TerminalHandler).GetMethod("HandleMusic", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(handler, null);
         }
 
         // One Unity frame of TerminalHandler's key mapping

@@ -60,6 +60,7 @@ namespace Game
 
             UnityConsole.SetupProgram();
             LoadSettings();
+            ProgramState.lastMusicMode = ProgramState.musicMode; // the music is on from the start: track 0, the intro's
             UnityConsole.SetupConsole(SCREEN_WIDTH, SCREEN_HEIGHT);
 
             // TerminalHandler runs the processing each frame; the drawing runs on its own thread
