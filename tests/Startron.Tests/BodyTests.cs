@@ -189,11 +189,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AChargedEnergyFunnelIsAimedAtAnotherEntityAndDestroysIt()
+        public void AnEnergyFunnelBuiltPartByPartIsChargedAimedAtAnotherEntityAndDestroysIt()
         {
             Entity planet = game.LandOnAPlanet();
             System home = Playing.HomeSystem;
-            (int x, int z) = game.Under(TileType.ROCK, TileType.ENERGY_FUNNEL);
+            (int x, int z) = BuildEnergyFunnel(planet);
+            Assert.Equal(TileType.ENERGY_FUNNEL, planet.GetAirRaw(x, z));
             planet.ratingScience = 0;
             game.Press('i');
             Assert.Equal(2, GameState.userInterface);
@@ -224,6 +225,62 @@ namespace Game.Tests
             Assert.Equal(0, GameState.userInterface);
         }
 
+        // Its blueprint's parts built from the build menu (as with /unlimited) on plain rock, the ship moved over each
+        // tile with the arrows: the conduits on the ground, then the absorbers, the chamber and the injector above them.
+        // Returns the funnel's centre, where the ship ends.
+        private (int x, int z) BuildEnergyFunnel(Entity planet)
+        {
+            GameState.unlimitedMode = true;
+            int left = GameState.transientPlayerTileX - 2;
+            int top = GameState.transientPlayerTileZ - 2;
+            for (int row = 0; row < 5; row++)
+            {
+                for (int column = 0; column < 5; column++)
+                {
+                    planet.SetGroundRaw(left + column, top + row, TileType.ROCK);
+                    planet.SetAirRaw(left + column, top + row, planet.GetClearTile());
+                }
+            }
+            game.Press('u');
+            foreach (byte[,] layer in new[] { Constant.SUPER_STRUCTURE_ENERGY_FUNNEL_GROUND, Constant.SUPER_STRUCTURE_ENERGY_FUNNEL_AIR })
+            {
+                for (int row = 0; row < 5; row++)
+                {
+                    for (int column = 0; column < 5; column++)
+                    {
+                        MoveTo(left + column, top + row);
+                        if (layer[row, column] < 254)
+                        {
+                            while (Constant.BUILD_MENU[GameState.buildChoice].tile != layer[row, column])
+                            {
+                                game.PressWithCtrl(Key.DOWN_ARROW);
+                            }
+                            game.Press(' ');
+                        }
+                    }
+                }
+            }
+            game.Press('u');
+            game.Tick();
+            GameState.unlimitedMode = false;
+            MoveTo(left + 2, top + 2);
+            return (left + 2, top + 2);
+        }
+
+        private void MoveTo(int x, int z)
+        {
+            while (GameState.transientPlayerTileX != x)
+            {
+                game.Press(GameState.transientPlayerTileX < x ? Key.RIGHT_ARROW : Key.LEFT_ARROW);
+                game.Tick(); // the body view finds the ship's tile
+            }
+            while (GameState.transientPlayerTileZ != z)
+            {
+                game.Press(GameState.transientPlayerTileZ < z ? Key.DOWN_ARROW : Key.UP_ARROW);
+                game.Tick();
+            }
+        }
+
         [Fact]
         public void TheShipFactoryCommissionsAShipForACaptainAndFitsAddOns()
         {
@@ -237,7 +294,7 @@ namespace Game.Tests
             Assert.Same(Constant.SHIP_FACTORY_MENU, GameState.currentMenu);
             game.Press(' ');
             Assert.Equal(ProgramState.language.GetText("noFunds"), ProgramState.warning);
-            GameState.chits = Constant.SHIP_FACTORY_MENU[0].BuyPrice;
+            GameState.chits = Constant.SHIP_FACTORY_MENU[0].BuyPrice + 5000;
             game.Press(' ');
             Assert.Equal(ProgramState.language.GetText("shipFactoryNoCrew"), ProgramState.warning);
             Assert.Equal(ships, GameState.shipCount);
@@ -246,6 +303,7 @@ namespace Game.Tests
             int captain = CrewUtil.GetIndexOfType(CrewKind.CAPTAIN);
             game.Press(' ');
             Assert.Equal(ships + 1, GameState.shipCount);
+            Assert.Equal(5000, GameState.chits);
             Assert.Equal(0, GameState.crew[captain, 0]); // the captain left with the ship
 
             game.Press('s');

@@ -667,7 +667,7 @@ namespace Game.Tests
 
             int systemIndex = CosmosUtil.FindSystemIndex(pirate.cosmosX, pirate.cosmosZ); // fly to it
             GameState.inSystem = systemIndex;
-            GameState.inEntity = Array.FindIndex(GameState.systems[systemIndex].entities, entity => entity != null);
+            GameState.inEntity = Array.FindIndex(GameState.systems[systemIndex].entities, entity => entity != null && entity.GetMap() != null); // a body to be over
             GameState.cosmosPosX = pirate.cosmosX;
             GameState.cosmosPosZ = pirate.cosmosZ;
             Press('b', 't', 't');

@@ -33,7 +33,7 @@ namespace Game
                 UiDrawUtil.DrawLoadingSpinner(ProgramState.midScreenX - 2, ProgramState.midScreenY + 5);
             }
 
-            DrawCredits();
+            SavingRenderer.DrawCredits();
         }
 
         // The star field drifts sideways as MenuProcessor advances menuStarsX
@@ -443,15 +443,6 @@ namespace Game
                 case "jp": return Resource.jp;
                 default: return null;
             }
-        }
-
-        private void DrawCredits()
-        {
-            string copywriteText = ProgramState.language.GetText("credits1") + " " + ProgramState.language.GetText("credits2");
-            Graphics2D.DrawRoundedBox(0, 0, ProgramState.screenHeight - 1, "v0.135".Length - 1, ProgramState.screenHeight - 1);
-            Graphics2D.DrawRoundedBox(0, ProgramState.screenWidth - copywriteText.Length, ProgramState.screenHeight - 1, ProgramState.screenWidth - 1, ProgramState.screenHeight - 1);
-            Graphics2D.DrawRightText(copywriteText, ProgramState.screenWidth - 1, ProgramState.screenHeight - 1);
-            Graphics2D.DrawText("v0.135", 0, ProgramState.screenHeight - 1);
         }
     }
 }

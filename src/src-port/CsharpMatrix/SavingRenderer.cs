@@ -14,7 +14,7 @@ namespace Game
             DrawCredits();
         }
 
-        private void DrawCredits()
+        public static void DrawCredits()
         {
             string copywriteText = ProgramState.language.GetText("credits1") + " " + ProgramState.language.GetText("credits2");
             Graphics2D.DrawRoundedBox(0, 0, ProgramState.screenHeight-1, "v0.135".Length - 1, ProgramState.screenHeight - 1);

@@ -515,6 +515,12 @@ namespace Game {
 		public const byte TYPE_WRECK = 11;
 		public const byte TYPE_COMET = 12;
 		public const byte TYPE_SPORES = 13;
+
+		// The factions a system's ratings stand for, in the system view's colours (Constant.FACTION_*)
+		public const int FACTION_SCIENCE = Constant.FACTION_KESTREL;
+		public const int FACTION_TOURISM = Constant.FACTION_ARACHNID;
+		public const int FACTION_PRODUCTION = Constant.FACTION_NAKRIAN;
+		public const int FACTION_PIRATE = Constant.FACTION_PIRATE;
 	}
 
 }

@@ -539,7 +539,7 @@ namespace Game {
           );
           for (short i = 0; i < 255; i += 10) {
             Graphics2D.DrawCharacter(
-              ShipUtil.GetFactionColour(5),
+              ShipUtil.GetFactionColour(Entity.FACTION_PIRATE),
               Colour.BLACK,
               '■',
               x + 13 + (i / 10),
@@ -585,7 +585,7 @@ namespace Game {
           );
           for (short i = 0; i < entity.ratingScience; i += 10) {
             Graphics2D.DrawCharacter(
-              ShipUtil.GetFactionColour(0),
+              ShipUtil.GetFactionColour(Entity.FACTION_SCIENCE),
               Colour.BLACK,
               '■',
               x + 13 + (i / 10),
@@ -594,7 +594,7 @@ namespace Game {
           }
           for (short i = 0; i < entity.ratingTourism; i += 10) {
             Graphics2D.DrawCharacter(
-              ShipUtil.GetFactionColour(1),
+              ShipUtil.GetFactionColour(Entity.FACTION_TOURISM),
               Colour.BLACK,
               '■',
               x + 13 + (i / 10),
@@ -603,7 +603,7 @@ namespace Game {
           }
           for (short i = 0; i < entity.ratingProduction; i += 10) {
             Graphics2D.DrawCharacter(
-              ShipUtil.GetFactionColour(2),
+              ShipUtil.GetFactionColour(Entity.FACTION_PRODUCTION),
               Colour.BLACK,
               '■',
               x + 13 + (i / 10),

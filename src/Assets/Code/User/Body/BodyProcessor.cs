@@ -1162,7 +1162,7 @@ namespace Game {
             InteriorUtil.UpdateCamera();
             GameState.roomToPathTo     = 255;
             GameState.waypointToMoveTo = null;
-            GameUtil.Transition(GameState.zoom, 1, 5);
+            GameUtil.Transition(GameState.zoom, PlayerUtil.VIEW_PERSPECTIVE, Constant.ROOM_NONE);
             ProgramState.keyLock = true;
         }
 
@@ -1712,6 +1712,7 @@ namespace Game {
                 
                 if(!GameState.unlimitedMode) {
                     CrewUtil.Remove(index);
+                    GameState.chits -= GameState.currentMenu[GameState.menuChoice].BuyPrice;
                 }
 
                 ProgramUtil.Message(

@@ -102,6 +102,7 @@ namespace Game
         public const int FACTION_NAKRIAN = 2;
         public const int FACTION_ALIEN = 3;
         public const int FACTION_NINIAN = 4;
+        public const int FACTION_PIRATE = 5;
 
         // Order types, order[4] (Ship.ExecuteCurrentOrder: 1 pick up, 2 deliver, 3 clear cargo; the bridge cycles 0-4)
         public const int ORDER_LOAD = 1;
@@ -315,11 +316,12 @@ namespace Game
             { 255, 255, 255, 255, 255 }
         };
 
-        // The energy funnel's blueprint lacks the resonant injector (the page's correction says where it goes)
+        // The energy funnel's blueprint lacks the resonant injector (the page's correction says where it goes); the
+        // chamber and the injector stand on plain ground, as every building does
         public static readonly byte[,] DATABASE_ENERGY_FUNNEL_GROUND = {
             { 254, 254, 254, 254, 254 },
-            { 254, 196, 196, 196, 254 },
-            { 254, 196, 196, 196, 254 },
+            { 254, 196, 196, 254, 254 },
+            { 254, 196, 254, 196, 254 },
             { 254, 196, 196, 196, 254 },
             { 254, 254, 254, 254, 254 }
         };
@@ -398,8 +400,8 @@ namespace Game
             { 255, 255, 122, 255, 255 }
         };
 
-        // 16 sunlight absorbers, 9 conduits, 1 explosion chamber, and a resonant injector in the north east corner of
-        // the conduit square
+        // 16 sunlight absorbers, 7 conduits, 1 explosion chamber in their middle, and a resonant injector in the north
+        // east corner of the conduit square
         public const int ENERGY_FUNNEL_SIZE = 5;
         public static readonly byte[,] SUPER_STRUCTURE_ENERGY_FUNNEL_GROUND = DATABASE_ENERGY_FUNNEL_GROUND;
         public static readonly byte[,] SUPER_STRUCTURE_ENERGY_FUNNEL_AIR = {
@@ -485,8 +487,8 @@ namespace Game
             new BuildTemplate(TileType.PARTICLE_ACCELERATOR, new byte[,] { { 134, 14 }, { 38, 2 }, { 139, 1 }, { 132, 2 }, { 144, 2 } }),
             new BuildTemplate(TileType.SHIP_FACTORY, new byte[,] { { 134, 12 }, { 38, 8 }, { 132, 9 }, { 135, 8 } }),
             new BuildTemplate(TileType.TERRAFORMER, new byte[,] { { 139, 16 }, { 96, 10 }, { 132, 8 } }),
-            new BuildTemplate(TileType.ENERGY_FUNNEL, new byte[,] { { 136, 32 }, { 139, 32 }, { 135, 26 }, { 131, 1 }, { 130, 2 }, { 144, 2 } }),
-            new BuildTemplate(TileType.ENERGY_FUNNEL_CHARGED, new byte[,] { { 136, 32 }, { 139, 32 }, { 135, 26 }, { 131, 1 }, { 130, 2 }, { 144, 2 } })
+            new BuildTemplate(TileType.ENERGY_FUNNEL, new byte[,] { { 136, 32 }, { 139, 32 }, { 135, 24 }, { 131, 1 }, { 130, 2 }, { 144, 2 } }),
+            new BuildTemplate(TileType.ENERGY_FUNNEL_CHARGED, new byte[,] { { 136, 32 }, { 139, 32 }, { 135, 24 }, { 131, 1 }, { 130, 2 }, { 144, 2 } })
         };
 
         // A plan marks a tile to build on later and costs nothing
