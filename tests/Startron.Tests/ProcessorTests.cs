@@ -1,3 +1,4 @@
+using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -25,6 +26,35 @@ namespace Game.Tests
             input.Feed('A', 'a');
             processor.ProcessFromUnity();
             Assert.Equal(ProgramMode.MENU, ProgramState.mode);
+        }
+
+        [Fact]
+        public void TheSplashMovesOnToTheIntroAndTheIntroEndsAtTheMenuByThemselves()
+        {
+            Processor processor = new Processor(new Input(), new Beeper());
+            Resource.introSlides = new Slide[] { new Slide(5), new Slide(5) };
+            Resource.introFades = new Fade[0];
+            GameState.introSlide = 0;
+            short screenWidth = ProgramState.screenWidth;
+            ProgramState.screenWidth = Graphics2D.CHARACTERS_WIDE;
+            ProgramState.creditsSplashPosition = ProgramState.screenWidth - 3; // the credits have slid nearly across
+            ProgramState.mode = ProgramMode.SPLASH_SCREEN;
+
+            // no key: a tick every few milliseconds, as the front ends run them, for at most two seconds
+            foreach (int nextMode in new int[] { ProgramMode.INTRO, ProgramMode.MENU })
+            {
+                int mode = ProgramState.mode;
+                long end = ProgramUtil.GetMillis() + 2000;
+                while (ProgramState.mode == mode && ProgramUtil.GetMillis() < end)
+                {
+                    processor.ProcessFromUnity();
+                    Thread.Sleep(2);
+                }
+                Assert.Equal(nextMode, ProgramState.mode);
+            }
+            Assert.Equal(2, GameState.introSlide); // both slides were shown
+
+            ProgramState.screenWidth = screenWidth;
         }
 
         [Fact]
