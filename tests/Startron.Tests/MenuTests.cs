@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
@@ -83,21 +85,60 @@ namespace Game.Tests
             string name = GameState.desiredCosmosName;
 
             Press('d');
+            Assert.True(GameState.doggos);
+            Press('c'); // cattos after all
             Task generation = WriteUtil.generationThread;
             Press('g');
             Assert.True(generation.Wait(TimeSpan.FromMinutes(1)));
             Assert.True(WriteUtil.saveThread.Wait(TimeSpan.FromMinutes(1)));
-            Assert.True(File.Exists(directory + "sav/" + name + ".cms"));
+            Assert.Contains("doggos:False", File.ReadAllLines(directory + "sav/" + name + ".cms"));
 
             Press('p');
             Assert.Equal(ProgramState.MENU_MODE_CHOOSE_COSMOS, ProgramState.menuMode);
             Assert.Single(GameState.cosmosInfos);
             Assert.Equal(name, GameState.cosmosInfos[0].PrettyName);
-            Assert.True(GameState.cosmosInfos[0].Doggos);
+            Assert.False(GameState.cosmosInfos[0].Doggos);
 
             Press('p');
             Assert.Equal(ProgramMode.GAME, ProgramState.mode);
             Assert.Equal(name, GameState.cosmosName);
+        }
+
+        [Fact]
+        public void RGivesANewRandomNameThatNoSavedCosmosHas()
+        {
+            // every name the generation screen makes is saved already, but those of one galaxy type
+            foreach (string prefix in GenerationConstant.COSMOS_NAME_PREFIXES)
+            {
+                foreach (string suffix in GenerationConstant.COSMOS_NAME_SUFFIXES)
+                {
+                    foreach (string type in GenerationConstant.GALAXY_TYPE_NAMES[1..])
+                    {
+                        WriteCosmosHeader(Regex.Replace(prefix + suffix, "([a-z])\\1\\1", "$1$1") + " " + type); // no letter thrice
+                    }
+                }
+            }
+            string free = " " + GenerationConstant.GALAXY_TYPE_NAMES[0];
+
+            Press('g');
+            string[] names = new string[4]; // each of the free type, and not all the same
+
+            for (int i = 0; i < names.Length; i++)
+            {
+                Press('r');
+                names[i] = GameState.desiredCosmosName;
+            }
+            Assert.All(names, name => Assert.EndsWith(free, name));
+            Assert.NotEqual(1, names.Distinct().Count());
+        }
+
+        [Fact]
+        public void COpensTheCreditsAndALeaveKeyClosesThem()
+        {
+            Press('c');
+            Assert.Equal(ProgramState.MENU_MODE_CREDITS, ProgramState.menuMode);
+            Press('l');
+            Assert.Equal(ProgramState.MENU_MODE_MENU_BAR, ProgramState.menuMode);
         }
 
         [Fact]
