@@ -112,6 +112,8 @@ namespace Game.Tests
             GameState.room = 5;
             GameState.userInterface = 0;
             GameState.panningView = false;
+            GameState.captainsLogOpen = false; // loading a cosmos leaves the log as it was
+            GameState.captainsLogLine = 0;
             ProgramState.languages.Clear();
             ProgramState.availableLanguages.Clear();
             InitialisationUtil.ResetSettings();

@@ -3,8 +3,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // What happens while playing (jobs.md G8): the story's transmissions (StoryProcessor) and the events of the cosmos
-    // clock (EventsProcessor), which ticks once a second, on a generated cosmos played from the start.
+    // What happens while playing (jobs.md G4-G8): the captain's log and the commands typed into it, the transmissions,
+    // the story's transmissions (StoryProcessor) and the events of the cosmos clock (EventsProcessor), which ticks once
+    // a second, on a generated cosmos played from the start.
     [Collection("Global state")]
     public class StoryTests : IDisposable
     {
@@ -13,6 +14,67 @@ namespace Game.Tests
         public void Dispose()
         {
             game.Dispose();
+        }
+
+        [Fact]
+        public void TheCaptainsLogIsWrittenLineByLineAndKeptWhenClosedAndOpenedAgain()
+        {
+            game.Press('`');
+            Assert.True(GameState.captainsLogOpen);
+            game.Type("Landed");
+            game.Press(Key.DOWN_ARROW);
+            game.Type("Found rock");
+            game.Press(Key.ENTER); // the third line
+            game.Press(Key.UP_ARROW);
+            Assert.Equal("Found rock", ProgramState.typedString);
+            game.Type(" and ice");
+            game.Press('`');
+            Assert.False(GameState.captainsLogOpen);
+            Assert.False(ProgramState.typing);
+
+            game.Press('`'); // on the line it was closed on
+            Assert.Equal("Found rock and ice", ProgramState.typedString);
+            game.Press(Key.UP_ARROW);
+            Assert.Equal("Landed", ProgramState.typedString);
+            Assert.Equal(new string[] { "Landed", "Found rock and ice", "" }, GameState.captainsLog[0..3]);
+        }
+
+        [Fact]
+        public void ACommandTypedIntoTheLogRunsOnClosingItAndABadOneIsWarnedOf()
+        {
+            int rock = InventoryUtil.GetAmount(TileType.ROCK);
+            game.Press('`');
+            game.Type("/give " + TileType.ROCK + " 5");
+            game.Press('`');
+            Assert.Equal(rock + 5, InventoryUtil.GetAmount(TileType.ROCK));
+            game.Press('`');
+            Assert.Equal("", ProgramState.typedString); // the log's line: the command was not written into it
+            game.Type("/give abc");
+            game.Press('`');
+            Assert.Equal(ProgramState.language.GetText("errorInvalidCommand"), ProgramState.warning);
+        }
+
+        [Fact]
+        public void RShowsTheTransmissionsAndCtrlUpAndDownPageThroughThemRoundAndRound()
+        {
+            foreach (string text in new string[] { "One", "Two", "Three" })
+            {
+                TransmissionUtil.Send(0, text); // received earlier
+            }
+            game.Press('r');
+            Assert.True(GameState.transmissionsOpen);
+            Assert.Equal("Three", TransmissionUtil.GetCurrent().text); // the latest
+            Assert.True(TransmissionUtil.GetCurrent().seen);
+
+            game.PressWithCtrl(Key.DOWN_ARROW);
+            Assert.Equal("One", TransmissionUtil.GetCurrent().text);
+            game.PressWithCtrl(Key.UP_ARROW);
+            Assert.Equal("Three", TransmissionUtil.GetCurrent().text);
+            game.PressWithCtrl(Key.UP_ARROW);
+            Assert.Equal("Two", TransmissionUtil.GetCurrent().text);
+
+            game.Press('r');
+            Assert.False(GameState.transmissionsOpen);
         }
 
         [Fact]
