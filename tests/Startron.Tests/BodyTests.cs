@@ -154,6 +154,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EscCancelsTheSignBeingTypedWithoutPuttingItUp()
+        {
+            game.LandOnAPlanet();
+            int signs = GameState.signCount;
+
+            game.Press('n');
+            game.Type("Keep out");
+            game.Press(Key.ESCAPE);
+            Assert.False(GameState.placingSign);
+            Assert.False(ProgramState.typing);
+            Assert.Equal("", ProgramState.typedString);
+            game.Press(Key.ENTER); // nothing left to put up
+            Assert.Equal(signs, GameState.signCount);
+        }
+
+        [Fact]
         public void TileInfoIsAboutTheBuildingOrElseTheGround()
         {
             game.LandOnAPlanet();
@@ -164,6 +180,17 @@ namespace Game.Tests
             game.Under(TileType.SOIL, TileType.REFINERY);
             game.Press('i');
             Assert.Equal(TileType.REFINERY, GameState.showInfoForTile);
+        }
+
+        [Fact]
+        public void GTurnsABuildingOffAndOnAgain()
+        {
+            Entity planet = game.LandOnAPlanet();
+            (int x, int z) = game.Under(TileType.ROCK, TileType.MINE);
+            game.Press('g');
+            Assert.Equal(89, planet.GetAirRaw(x, z)); // the mine, turned off
+            game.Press('g');
+            Assert.Equal(TileType.MINE, planet.GetAirRaw(x, z));
         }
 
         [Fact]
