@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
@@ -71,6 +72,12 @@ namespace Game.Tests
             ProgramState.warning = null;
             ProgramState.message = null;
             WriteUtil.saveThread = Task.CompletedTask;
+            ProgramState.screenWidth = Graphics2D.CHARACTERS_WIDE; // as the front ends set it up at start-up
+            ProgramState.screenHeight = Graphics2D.CHARACTERS_HIGH;
+            ProgramState.midScreenX = (short)(ProgramState.screenWidth / 2);
+            ProgramState.midScreenY = (short)(ProgramState.screenHeight / 2);
+            ProgramState.halfMidScreenX = (short)(ProgramState.midScreenX / 2);
+            ProgramState.halfMidScreenY = (short)(ProgramState.midScreenY / 2);
 
             Program.input = new Input();
             Program.beeper = new Beeper();
@@ -90,6 +97,8 @@ namespace Game.Tests
             GameState.perspective = 0;
             GameState.room = 5;
             GameState.conversation = null;
+            ProgramState.screenWidth = ProgramState.screenHeight = 0;
+            ProgramState.midScreenX = ProgramState.midScreenY = ProgramState.halfMidScreenX = ProgramState.halfMidScreenY = 0;
             ProgramState.languages.Clear();
             ProgramState.availableLanguages.Clear();
             InitialisationUtil.ResetSettings();
@@ -148,6 +157,14 @@ namespace Game.Tests
                 Program.input.Feed(char.ToUpper(character), character);
             }
             processor.ProcessFromUnity();
+        }
+
+        // A frame as GameRenderer draws it
+        private static ColouredChar[,] Drawn(GameRenderer renderer)
+        {
+            Graphics2D.ClearScreenBuffer();
+            renderer.Draw();
+            return (ColouredChar[,])Graphics2D.screen.Clone();
         }
 
         private static string Text(string key)
@@ -216,7 +233,7 @@ namespace Game.Tests
         public void TheOverviewLeadsIntoTheShipAndEveryRoomIsWalkedToAndLeft()
         {
             Assert.Equal(0, GameState.perspective);
-            Press('b');
+            Press('b'); // with the transition cinematics "zoom", the default, straight into the room
             Assert.Equal(1, GameState.perspective);
             Assert.Equal(13, GameState.room);
 
@@ -253,6 +270,43 @@ namespace Game.Tests
                 Press('b');
                 Press('l');
             }
+        }
+
+        [Fact]
+        public void WithTheDoorsTheTransitionClosesThemOverTheOverviewAndOpensThemInTheRoom()
+        {
+            ProgramState.transitionCinematicsMode = 1; // "doors"
+            Press('b');
+            Assert.True(ProgramState.transitionDoor > 0);
+            Assert.Equal(0, GameState.perspective);
+
+            Wait(1500);
+            Assert.Equal((0, 0), (ProgramState.transitionStage, ProgramState.transitionDoor));
+            Assert.Equal((1, 13), (GameState.perspective, GameState.room));
+        }
+
+        [Fact]
+        public void TheRenderModeAndTheFogChangeWhatTheWalkDraws()
+        {
+            DockAtSpaceDock();
+            for (int turn = 0; turn < 4; turn++) // to look down the station's corridor
+            {
+                Press('→');
+                Wait(400);
+            }
+            GameRenderer renderer = new GameRenderer();
+            ColouredChar[,] normal = Drawn(renderer); // normal, with fog: the default options
+            Assert.Equal(normal, Drawn(renderer)); // the same frame each time it is drawn
+
+            ProgramState.fogOn3d = false;
+            Assert.NotEqual(normal, Drawn(renderer));
+            ProgramState.fogOn3d = true;
+
+            ProgramState.renderMode3d = Constant3d.RENDER_MODE_3D_CHUNKY;
+            Assert.NotEqual(normal, Drawn(renderer));
+            ProgramState.renderMode3d = Constant3d.RENDER_MODE_3D_ANTI_ALIASED;
+            Assert.DoesNotContain(normal.Cast<ColouredChar>(), cell => cell.Character == '▒');
+            Assert.Contains(Drawn(renderer).Cast<ColouredChar>(), cell => cell.Character == '▒'); // two colours in a cell
         }
 
         [Fact]
