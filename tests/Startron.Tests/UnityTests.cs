@@ -96,6 +96,74 @@ namespace Game.Tests
             ProgramState.resourcePath = previousResourcePath;
         }
 
+        [Fact]
+        public void PostCreatorMakesAForumPostOfTheChangelog()
+        {
+            (EdiToolsHandler ediTools, _) = EdiToolsScene();
+            ediTools.ChoosePostCreator();
+            ediTools.creatorField.text = "// 0.136\n" +
+                "// DONE: Shops restock every day [Twiddle]\n" +
+                "// DONE: The scrapyard no longer hangs [Bug]\n" +
+                "// DONE: Added the give command [Command]";
+            ediTools.ChooseCreate();
+
+            string[] post = ediTools.creatorField.text.Split('\n');
+            Assert.Contains("[size=40pt]Update 0.136[/size]", post[0]);
+            Assert.Equal(new string[] { "[font=Consolas]Tweaks & updates:[/font]", " :handjoystick: Shops restock every day" }, post[2..4]);
+            Assert.Equal(new string[] { "[font=Consolas]Bugs fixed in this version:[/font]", " :handanykey: The scrapyard no longer hangs" }, post[6..8]);
+            Assert.Equal(new string[] { "[font=Consolas]Dev stuff:[/font]", " :ninja: Added the give command" }, post[10..12]);
+        }
+
+        [Fact]
+        public void PostSanitiserMakesTheAnnouncementOfAForumPost()
+        {
+            (EdiToolsHandler ediTools, _) = EdiToolsScene();
+            ediTools.ChoosePostSanitiser();
+            ediTools.sanitiserField.text = "[font=Lucida Console][size=5pt][color=blue][glow=gray,100,100][size=40pt]Update 0.136[/size][/glow][/color][/size]\n" +
+                "[hr]\n" +
+                " :handjoystick: Shops restock every day\n" +
+                " :handanykey: The scrapyard no longer hangs\n" +
+                " :ninja: Added the give command";
+            ediTools.ChooseSanitise();
+
+            Assert.Equal("**Startron 0.136 has been released!**\n" +
+                "https://downloads.example/download\n" +
+                "@Startron Updates\n" +
+                "\n" +
+                "**Tweaks & updates**\n" +
+                " :joystick: Shops restock every day\n" +
+                "\n" +
+                "**Bugs fixed in this version**\n" +
+                " :keyboard: The scrapyard no longer hangs", ediTools.sanitiserField.text);
+        }
+
+        [Fact]
+        public void MapEditorPaintsATileSavesTheMapAndLoadsItBack()
+        {
+            (EdiToolsHandler ediTools, TextureHandler texture) = EdiToolsScene();
+            MapHandler floors = GameObject.Find("FloorMapHandler").GetComponent<MapHandler>();
+
+            // matting (floor 3) on tile (2, 1) of the 3 x 2 floor map
+            ediTools.ChooseMapEditor();
+            ediTools.ChooseMapEditorMode(EdiToolsHandler.MAP_EDITOR_MODE_FLOOR);
+            Texture(ediTools, texture, 2, 1, wheelFrames: 3, leftButton: true, fill: false);
+            Assert.Equal("Drawing floors: Matting", ediTools.readout.text);
+            Assert.Equal(3, floors.GetTile(2, 1));
+
+            ediTools.ChooseSaveMap();
+            string saved = ediTools.mapDataField.text;
+            Assert.Equal("0,0,3,\n0,0,0,", saved); // the top row first
+            UnityEngine.Input.SetKey(KeyCode.L, true); // clears the map
+            Call(ediTools, "Update");
+            UnityEngine.Input.Reset();
+            Assert.Equal(0, floors.GetTile(2, 1));
+            ediTools.mapDataField.text = saved;
+            ediTools.ChooseLoadMap();
+            Assert.Equal(3, floors.GetTile(2, 1));
+
+            Physics.hostHit = null;
+        }
+
         // One Unity frame of TerminalHandler's key mapping
         private static void Frame(TerminalHandler handler)
         {
@@ -140,7 +208,10 @@ namespace Game.Tests
             shower.tilesUpTexture = 2;
             foreach (string name in new string[] { "GeometryMapHandler", "FloorMapHandler", "CeilingMapHandler", "TextureMapHandler" })
             {
-                new GameObject(name).AddComponent<MapHandler>();
+                MapHandler map = new GameObject(name).AddComponent<MapHandler>();
+                map.width = 3;
+                map.height = 2;
+                Call(map, "Start");
             }
 
             EdiToolsHandler ediTools = new GameObject("EdiTools").AddComponent<EdiToolsHandler>();
@@ -149,9 +220,14 @@ namespace Game.Tests
             ediTools.postSanitiser = new GameObject("PostSanitiser");
             ediTools.textureDrawer = new GameObject("TextureDrawer");
             ediTools.mapEditor = new GameObject("MapEditor");
+            ediTools.creatorField = new GameObject("CreatorField").AddComponent<InputField>();
+            ediTools.sanitiserField = new GameObject("SanitiserField").AddComponent<InputField>();
             ediTools.textureDataField = new GameObject("TextureDataField").AddComponent<InputField>();
             ediTools.xField = new GameObject("XField").AddComponent<InputField>();
             ediTools.yField = new GameObject("YField").AddComponent<InputField>();
+            ediTools.mapDataField = new GameObject("MapDataField").AddComponent<InputField>();
+            ediTools.readout = new GameObject("Readout").AddComponent<Text>();
+            ediTools.coordinates = new GameObject("Coordinates").AddComponent<Text>();
             Call(texture, "Start");
             Call(shower, "Start");
             Call(ediTools, "Start");
