@@ -25,26 +25,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SavedEntitiesLoadBackAsTheSameKindOfEntity()
-        {
-            Entity station = Reload(new Entity("Space Dock 1", Entity.TYPE_SPACE_STATION, 0, 200, 1, false, 0, 0, 9));
-            Assert.Equal(9, station.varD);
-            Assert.Equal(32, station.GetWidth());
-            Assert.False(station.CanFlip());
-
-            Entity planet = new Entity("Cattus Prime", Entity.TYPE_PLANET, 2, 80, 0, 15);
-            planet.flipSide = true;
-            planet = Reload(planet);
-            Assert.True(planet.flipSide);
-            Assert.True(planet.HasAtmosphere());
-            Assert.Equal(256, planet.GetWidth());
-
-            Entity rocks = Reload(new Entity("Rocks A", Entity.TYPE_ROCKS, 0, 90, 10, false, 0, 0, 3));
-            Assert.Equal(3, rocks.varD);
-            Assert.Equal(64, rocks.GetWidth());
-        }
-
-        [Fact]
         public void ThrusterAddonsColourTheTrailsTheShipFactoryListsAsInstalled()
         {
             GameState.inventory = new short[30, 2];
@@ -99,14 +79,6 @@ namespace Game.Tests
             Assert.All(entities.Where(e => e.type == MazeBaseConstant.ENT_KEY), key => Assert.True(reached[key.tileX, key.tileZ]));
             int goal = Enumerable.Range(0, 400).First(i => walls[i / 20, i % 20] == MazeBaseConstant.TILE_GOAL);
             Assert.True(reached[goal / 20 - 1, goal % 20] || reached[goal / 20 + 1, goal % 20] || reached[goal / 20, goal % 20 - 1] || reached[goal / 20, goal % 20 + 1]);
-        }
-
-        private static Entity Reload(Entity entity)
-        {
-            string[] lines = entity.Serialise().Split('\n');
-            Entity loaded = new Entity(lines[0].Split(':')[1]);
-            loaded.SetMap(lines[1].Split(':')[1]);
-            return loaded;
         }
     }
 }

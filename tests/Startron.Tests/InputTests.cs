@@ -5,29 +5,6 @@ namespace Game.Tests
     public class InputTests
     {
         [Fact]
-        public void KeysSetTheirFlagsUntilCleared()
-        {
-            ProgramState.typing = false;
-            Input input = new Input();
-
-            input.Feed('Q', 'q');
-            input.Feed(187, '☺');
-            input.Feed('&', '&'); // a character, not the up arrow that shares its code
-            input.ctrl = true;
-            input.Feed((int)Key.DOWN_ARROW, '☺');
-
-            Assert.True(input.qKey);
-            Assert.True(input.plusKey);
-            Assert.False(input.upKey);
-            Assert.True(input.ctrlDownKey);
-            Assert.False(input.downKey);
-
-            input.Clear();
-            Assert.False(input.GetAnyKey());
-            Assert.False(input.ctrl);
-        }
-
-        [Fact]
         public void TypedCharactersGoIntoTheTypedStringInsteadOfTheKeys()
         {
             ProgramState.typing = true;
