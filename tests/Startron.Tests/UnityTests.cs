@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Threading.Tasks;
 using System.Reflection;
 using EdiTools;
 using UnityEngine;
@@ -51,6 +53,69 @@ namespace Game.Tests
 
             UnityEngine.Input.Reset();
             Program.input = previousInput;
+        }
+
+        // The menu on Unity asks the host for what only it does: full screen (the option), the Discord link (D on the menu
+        // bar), the website (S in the credits) and quitting (q)
+        [Fact]
+        public void TheMenuAsksTheHostForFullScreenTheLinksAndQuitting()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), "startron-unity-menu-" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(directory);
+            ProgramState.resourcePath = directory;
+            ProgramState.isUnity = ProgramState.isWindows = true;
+            InitialisationUtil.ResetSettings();
+            ReadUtil.LoadLanguages();
+            ProgramState.mode = ProgramMode.MENU;
+            ProgramState.menuMode = ProgramState.MENU_MODE_MENU_BAR;
+            ProgramState.optionsChoice = 0;
+            ProgramState.fullScreen = false; // as the window starts
+            WriteUtil.saveThread = new Task(() => { });
+            Program.input = new Input();
+            Program.beeper = new Beeper();
+            ProgramState.processingHandler = new Processor(Program.input, Program.beeper);
+            GameObject terminal = new GameObject("Terminal");
+            TerminalHandler handler = terminal.AddComponent<TerminalHandler>();
+            handler.acknowledgeBeep = new AudioClip();
+            typeof(TerminalHandler).GetField("beeper", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(handler, terminal.AddComponent<AudioSource>()); // as Start finds it
+            UnityConsole.terminalHandler = handler;
+
+            Key(handler, 'o');
+            for (int i = 0; i < Array.IndexOf(Constant.UNITY_OPTIONS, Constant.FULL_SCREEN); i++)
+            {
+                Key(handler, 's');
+            }
+            Key(handler, 'd');
+            Assert.True(Screen.fullScreen);
+            Key(handler, 'o');
+
+            Key(handler, 'd');
+            Assert.Equal(ProgramState.language.GetText("discordLink"), Application.lastOpenedURL);
+            Key(handler, 'c');
+            Key(handler, 's');
+            Assert.Equal(ProgramState.language.GetText("websiteLink"), Application.lastOpenedURL);
+            Key(handler, 'l');
+            Key(handler, 'q');
+            Key(handler, ' ');
+            Assert.True(Application.quitRequested);
+
+            ProgramState.isUnity = ProgramState.isWindows = false;
+            ProgramState.mode = ProgramMode.MENU;
+            ProgramState.resourcePath = "";
+            InitialisationUtil.ResetSettings();
+            Directory.Delete(directory, true);
+        }
+
+        // One Unity frame of TerminalHandler with a key typed: its keys, the processing and the window
+        private static void Key(TerminalHandler handler, char key)
+        {
+            UnityEngine.Input.inputString = key.ToString();
+            UnityEngine.Input.SetKey((KeyCode)key, true);
+            foreach (string method in new string[] { "HandleInputMapping", "HandleProcessing", "HandleWindow" })
+            {
+                typeof(TerminalHandler).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(handler, null);
+            }
+            UnityEngine.Input.Reset();
         }
 
         // Cycle music: a track plays its clip's length, then the next one starts
