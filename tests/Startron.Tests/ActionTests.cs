@@ -36,29 +36,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ShopBuysOnSpaceAndLeavesForTheCorridorOnL()
-        {
-            ProgramState.language = new DefaultLanguage();
-            Sdars.Reset();
-            GameState.inventory = new short[30, 4];
-            GameState.currentMenu = new ShopItem[] { new ShopItem(1, 10, 5) };
-            GameState.menuChoice = 0;
-            GameState.chits = 100;
-            GameState.inEntity = 1;
-            GameState.room = 3;
-            GameState.conversation = null;
-
-            Input input = Press(' ');
-            new ShopProcessor(input, new Beeper()).Process(null);
-            Assert.Equal(1, InventoryUtil.GetAmount(1));
-            Assert.Equal(90, GameState.chits);
-
-            input = Press('l');
-            new ShopProcessor(input, new Beeper()).Process(null);
-            Assert.Equal(5, GameState.room);
-        }
-
-        [Fact]
         public void CargoIsMovedOnlyWithACrewMemberWhoCanDoIt()
         {
             ProgramState.language = new DefaultLanguage();

@@ -59,22 +59,8 @@ namespace Game.Tests
         // A cosmos generated and loaded through the main menu ('g' twice, 'p' twice), saved under a temporary directory
         private void GenerateAndLoadCosmos()
         {
-            directory = Path.Combine(Path.GetTempPath(), "startron-arcade-" + Guid.NewGuid().ToString("N")) + "/";
-            Directory.CreateDirectory(directory + "sav/");
-            ProgramState.resourcePath = directory;
-            ProgramState.isUnity = false;
-            ProgramState.isWindows = false;
-            InitialisationUtil.ResetSettings();
-            ReadUtil.LoadLanguages();
-            ProgramState.mode = ProgramMode.MENU;
-            ProgramState.menuMode = ProgramState.MENU_MODE_MENU_BAR;
-            ProgramState.typing = false;
-            ProgramState.keyLock = false;
-            ProgramState.savingTick = 0;
+            directory = StartUp.InTemporaryDirectory("arcade");
             GameState.highlightedCosmos = 0;
-            GameState.systems = null; // another test's cosmos
-            WriteUtil.generationThread = new Task(CosmosGenerator.Start);
-            WriteUtil.saveThread = new Task(() => { });
             Constant.BUILDING_IMAGES.Clear(); // filled by Resource.Load, which must find it empty
             Resource.Load(); // as at start-up; other tests leave textures of their own
             Sdars.input = input;

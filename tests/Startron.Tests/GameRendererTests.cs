@@ -14,21 +14,7 @@ namespace Game.Tests
 
         public GameRendererTests()
         {
-            directory = Path.Combine(Path.GetTempPath(), "startron-game-" + Guid.NewGuid().ToString("N")) + "/";
-            Directory.CreateDirectory(directory + "sav/");
-            ProgramState.resourcePath = directory;
-            ProgramState.isUnity = false;
-            ProgramState.isWindows = false;
-            InitialisationUtil.ResetSettings();
-            ReadUtil.LoadLanguages();
-            ProgramState.mode = ProgramMode.MENU;
-            ProgramState.menuMode = ProgramState.MENU_MODE_MENU_BAR;
-            ProgramState.typing = false;
-            ProgramState.keyLock = false;
-            ProgramState.savingTick = 0;
-            GameState.systems = null; // no cosmos yet, as at start-up
-            WriteUtil.generationThread = new Task(CosmosGenerator.Start);
-            WriteUtil.saveThread = new Task(() => { });
+            directory = StartUp.InTemporaryDirectory("game");
             ProgramState.screenWidth = Graphics2D.CHARACTERS_WIDE;
             ProgramState.screenHeight = Graphics2D.CHARACTERS_HIGH;
             ProgramState.midScreenX = (short)(ProgramState.screenWidth / 2);

@@ -14,22 +14,9 @@ namespace Game.Tests
 
         public GeneratedCosmos()
         {
-            directory = Path.Combine(Path.GetTempPath(), "startron-interior-" + Guid.NewGuid().ToString("N")) + "/";
-            Directory.CreateDirectory(directory + "sav/");
-            ProgramState.resourcePath = directory;
-            ProgramState.isUnity = false;
-            ProgramState.isWindows = false;
-            InitialisationUtil.ResetSettings();
-            ReadUtil.LoadLanguages();
+            directory = StartUp.InTemporaryDirectory("interior");
             Constant.BUILDING_IMAGES.Clear(); // filled by Resource.Load, which must find it empty
             Resource.Load(); // as the Renderer does at start-up; other tests leave textures of their own
-            WriteUtil.generationThread = new Task(CosmosGenerator.Start);
-            WriteUtil.saveThread = new Task(() => { });
-            ProgramState.mode = ProgramMode.MENU;
-            ProgramState.menuMode = ProgramState.MENU_MODE_MENU_BAR;
-            ProgramState.typing = false;
-            ProgramState.keyLock = false;
-            ProgramState.savingTick = 0;
 
             Input input = new Input();
             Sdars.input = input;

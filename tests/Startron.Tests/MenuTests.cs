@@ -19,25 +19,11 @@ namespace Game.Tests
 
         public MenuTests()
         {
-            directory = Path.Combine(Path.GetTempPath(), "startron-menu-" + Guid.NewGuid().ToString("N")) + "/";
-            Directory.CreateDirectory(directory + "sav/");
-            ProgramState.resourcePath = directory;
-            ProgramState.isUnity = false;
-            ProgramState.isWindows = false;
-            InitialisationUtil.ResetSettings();
-            ReadUtil.LoadLanguages();
-            ProgramState.mode = ProgramMode.MENU;
-            ProgramState.menuMode = ProgramState.MENU_MODE_MENU_BAR;
+            directory = StartUp.InTemporaryDirectory("menu");
             ProgramState.optionsChoice = 0;
-            ProgramState.typing = false;
-            ProgramState.keyLock = false;
-            ProgramState.savingTick = 0;
             ProgramState.warning = null;
             ProgramState.message = null;
             ProgramState.messageTick = 0;
-            WriteUtil.generationThread = new Task(CosmosGenerator.Start);
-            WriteUtil.saveThread = new Task(() => { });
-            GameState.systems = null; // no cosmos yet, as at start-up
 
             input = new Input();
             Sdars.input = input;

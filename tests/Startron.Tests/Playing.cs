@@ -22,24 +22,10 @@ namespace Game.Tests
 
         public Playing()
         {
-            directory = Path.Combine(Path.GetTempPath(), "startron-playing-" + Guid.NewGuid().ToString("N")) + "/";
-            Directory.CreateDirectory(directory + "sav/");
-            ProgramState.resourcePath = directory;
-            ProgramState.isUnity = false;
-            ProgramState.isWindows = false;
-            InitialisationUtil.ResetSettings();
-            ReadUtil.LoadLanguages();
-            ProgramState.mode = ProgramMode.MENU;
-            ProgramState.menuMode = ProgramState.MENU_MODE_MENU_BAR;
-            ProgramState.typing = false;
+            directory = StartUp.InTemporaryDirectory("playing");
             ProgramState.typedString = "";
-            ProgramState.keyLock = false;
-            ProgramState.savingTick = 0;
             ProgramState.warning = null;
             ProgramState.message = null;
-            GameState.systems = null; // no cosmos yet, as at start-up
-            WriteUtil.generationThread = new Task(CosmosGenerator.Start);
-            WriteUtil.saveThread = new Task(() => { });
             Constant.BUILDING_IMAGES.Clear(); // filled by Resource.Load, which must find it empty
             Resource.Load(); // as the Renderer does at start-up
 

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Threading.Tasks;
 using System.Reflection;
 using EdiTools;
 using UnityEngine;
@@ -60,17 +59,10 @@ namespace Game.Tests
         [Fact]
         public void TheMenuAsksTheHostForFullScreenTheLinksAndQuitting()
         {
-            string directory = Path.Combine(Path.GetTempPath(), "startron-unity-menu-" + Guid.NewGuid().ToString("N")) + "/";
-            Directory.CreateDirectory(directory);
-            ProgramState.resourcePath = directory;
+            string directory = StartUp.InTemporaryDirectory("unity-menu");
             ProgramState.isUnity = ProgramState.isWindows = true;
-            InitialisationUtil.ResetSettings();
-            ReadUtil.LoadLanguages();
-            ProgramState.mode = ProgramMode.MENU;
-            ProgramState.menuMode = ProgramState.MENU_MODE_MENU_BAR;
             ProgramState.optionsChoice = 0;
             ProgramState.fullScreen = false; // as the window starts
-            WriteUtil.saveThread = new Task(() => { });
             Program.input = new Input();
             Program.beeper = new Beeper();
             ProgramState.processingHandler = new Processor(Program.input, Program.beeper);
