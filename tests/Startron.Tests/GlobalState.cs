@@ -16,11 +16,19 @@ namespace Game.Tests
     internal static class StartUp
     {
         // The program as it starts, with its files (res/, lng/, sav/, startron.cfg) in a temporary directory of its own,
-        // which is returned: the default settings, the languages, the menu bar, no cosmos, no generation or save begun
+        // which is returned
         public static string InTemporaryDirectory(string name)
         {
             string directory = Path.Combine(Path.GetTempPath(), "startron-" + name + "-" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(directory + "sav/");
+            In(directory);
+            return directory;
+        }
+
+        // The program as it starts with its files in the directory: the default settings, the languages, the menu bar,
+        // no cosmos, no generation or save begun
+        public static void In(string directory)
+        {
             ProgramState.resourcePath = directory;
             ProgramState.isUnity = false;
             ProgramState.isWindows = false;
@@ -34,7 +42,6 @@ namespace Game.Tests
             GameState.systems = null;
             WriteUtil.generationThread = new Task(CosmosGenerator.Start);
             WriteUtil.saveThread = new Task(() => { });
-            return directory;
         }
     }
 }

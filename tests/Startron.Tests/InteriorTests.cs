@@ -47,15 +47,7 @@ namespace Game.Tests
 
         public InteriorTests(GeneratedCosmos cosmos)
         {
-            ProgramState.resourcePath = cosmos.directory;
-            ProgramState.isUnity = false;
-            ProgramState.isWindows = false;
-            InitialisationUtil.ResetSettings();
-            ReadUtil.LoadLanguages();
-            ProgramState.mode = ProgramMode.MENU;
-            ProgramState.menuMode = ProgramState.MENU_MODE_MENU_BAR;
-            ProgramState.typing = false;
-            ProgramState.keyLock = false;
+            StartUp.In(cosmos.directory);
             ProgramState.warning = null;
             ProgramState.message = null;
             WriteUtil.saveThread = Task.CompletedTask;
