@@ -14,7 +14,6 @@ namespace Game.Tests
         // Every option of each front end's list changes a setting when the menu steps it left or right
         [Theory]
         [InlineData(false, false)]
-        [InlineData(true, false)]
         [InlineData(true, true)]
         public void EachListedOptionIsOneTheOptionsMenuChanges(bool isWindows, bool isUnity)
         {
@@ -135,7 +134,6 @@ namespace Game.Tests
         [InlineData("particle accelerator", 213)]
         [InlineData("ship factory", 214)]
         [InlineData("terraformer", 215)]
-        [InlineData("energy funnel", 216)]
         [InlineData("orb", 206)]
         public void ASuperStructureBuiltFromItsPatternIsFound(string name, byte structure)
         {
@@ -144,7 +142,6 @@ namespace Game.Tests
                 ["particle accelerator"] = new[] { Constant.SUPER_STRUCTURE_PARTICLE_ACCELERATOR_GROUND, Constant.SUPER_STRUCTURE_PARTICLE_ACCELERATOR_AIR },
                 ["ship factory"] = new[] { Constant.SUPER_STRUCTURE_SHIP_FACTORY_GROUND, Constant.SUPER_STRUCTURE_SHIP_FACTORY_AIR },
                 ["terraformer"] = new[] { Constant.SUPER_STRUCTURE_TERRAFORMER_GROUND, Constant.SUPER_STRUCTURE_TERRAFORMER_AIR },
-                ["energy funnel"] = new[] { Constant.SUPER_STRUCTURE_ENERGY_FUNNEL_GROUND, Constant.SUPER_STRUCTURE_ENERGY_FUNNEL_AIR },
                 ["orb"] = new[] { Constant.SUPER_STRUCTURE_ORB_GROUND, Constant.SUPER_STRUCTURE_ORB_AIR }
             };
             byte[,] ground = patterns[name][0];

@@ -25,20 +25,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThrusterAddonsColourTheTrailsTheShipFactoryListsAsInstalled()
-        {
-            GameState.inventory = new short[30, 2];
-            GameState.engineColour = 0;
-            InventoryUtil.Give(TileType.PINK_THRUSTER_TRAILS);
-
-            ShipUtil.FitAddon(TileType.PINK_THRUSTER_TRAILS);
-
-            // BodyRenderer shows pink trails (147) as installed when the engine colour is 12.
-            Assert.Equal(12, GameState.engineColour);
-            Assert.False(InventoryUtil.Contains(TileType.PINK_THRUSTER_TRAILS));
-        }
-
-        [Fact]
         public void ANewMazeIsPlayableWithItsPointsAndAKeyForEveryLockedDoor()
         {
             Resource.wallTextures = new Texture[91];

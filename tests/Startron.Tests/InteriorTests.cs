@@ -146,6 +146,19 @@ namespace Game.Tests
             return (ColouredChar[,])Graphics2D.screen.Clone();
         }
 
+        // Whether the colour is the clear one darkened by one step or more
+        private static bool IsDarkerThan(short colour, short clear)
+        {
+            for (short darker = Colour.Darken(clear); darker != clear; clear = darker, darker = Colour.Darken(darker))
+            {
+                if (darker == colour)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         private static string Text(string key)
         {
             return ProgramState.language.GetText(key);
@@ -278,7 +291,10 @@ namespace Game.Tests
             Assert.Equal(normal, Drawn(renderer)); // the same frame each time it is drawn
 
             ProgramState.fogOn3d = false;
-            Assert.NotEqual(normal, Drawn(renderer));
+            ColouredChar[,] clear = Drawn(renderer);
+            var fogged = normal.Cast<ColouredChar>().Zip(clear.Cast<ColouredChar>()).Where(cells => !cells.First.Equals(cells.Second)).ToList();
+            Assert.NotEmpty(fogged);
+            Assert.All(fogged, cells => Assert.True(IsDarkerThan(cells.First.FrontColour, cells.Second.FrontColour))); // the distance darkened
             ProgramState.fogOn3d = true;
 
             ProgramState.renderMode3d = Constant3d.RENDER_MODE_3D_CHUNKY;
@@ -572,7 +588,8 @@ namespace Game.Tests
             Assert.Equal(position, GameState.crew[3, Constant.CREW_SURNAME]);
 
             Press('o'); // work
-            WorkOrder work = Constant.WORK_TYPES[GameState.jobIndex];
+            int job = GameState.jobIndex;
+            WorkOrder work = Constant.WORK_TYPES[job];
             Assert.NotNull(GameState.conversation);
             Press('h');
             Assert.Equal(Text("cannotHandIn"), ProgramState.warning);
@@ -583,7 +600,7 @@ namespace Game.Tests
             Assert.Equal(0, InventoryUtil.GetAmount(work.Resource));
             Assert.Null(GameState.conversation);
             Press('o');
-            Assert.NotSame(work, Constant.WORK_TYPES[GameState.jobIndex]); // the station wants something else next
+            Assert.Equal((job + 1) % Constant.WORK_TYPES.Length, GameState.jobIndex); // the station wants the next work
 
             Press('l');
             Assert.Null(GameState.conversation);

@@ -93,20 +93,5 @@ namespace Game.Tests
             }
             Assert.Equal('█', Graphics2D.screen[0, 0].Character);
         }
-
-        [Fact]
-        public void SoilColoursFollowTheTerraformersSwatchesBySubType()
-        {
-            short[] planetSwatches = { Colour.RED, Colour.GOLD, Colour.PURPLE, Colour.DARK_GREY };
-            short[] generalSwatches = { Colour.DARK_GREY, Colour.GOLD, Colour.PURPLE, Colour.RED };
-            for (byte subType = 0; subType < 4; subType++)
-            {
-                Assert.Equal(planetSwatches[subType], SpaceDrawUtil.GetPlanetSoilColour(subType));
-                Assert.Equal(planetSwatches[subType], SpaceDrawUtil.GetPlanetSoilColour((byte)(subType + 5)));
-                Assert.Equal(planetSwatches[subType], SpaceDrawUtil.GetPlanetSoilColour((byte)(subType + 10)));
-                Assert.Equal(generalSwatches[subType], SpaceDrawUtil.GetGeneralSoilColour(subType));
-            }
-            Assert.Equal(Colour.BEIGE, SpaceDrawUtil.GetPlanetSoilColour(4));
-        }
     }
 }

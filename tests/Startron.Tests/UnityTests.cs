@@ -186,6 +186,7 @@ namespace Game.Tests
             UnityEngine.Input.Reset();
             Physics.hostHit = null;
             ProgramState.resourcePath = previousResourcePath;
+            Directory.Delete(directory, true);
         }
 
         [Fact]

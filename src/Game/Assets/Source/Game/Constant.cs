@@ -727,6 +727,7 @@ namespace Game
             (106, 'Ω', Colour.WHITE, Colour.TRANSPARENT),   // extractor
             (107, 'π', Colour.WHITE, Colour.TRANSPARENT),   // refinery
             (108, 'Σ', Colour.WHITE, Colour.TRANSPARENT),   // factory
+            (109, '▒', Colour.LIGHT_GREY, Colour.TRANSPARENT), // yard
             (110, '≡', Colour.CYAN, Colour.WHITE),          // sunlight absorber
             (111, '☼', Colour.RED, Colour.TRANSPARENT),     // explosion chamber
             (112, '▲', Colour.RED, Colour.TRANSPARENT),     // incinerator
@@ -778,10 +779,13 @@ namespace Game
             (158, '·', Colour.CYAN, Colour.TRANSPARENT),    // bubble seed
             (159, ',', Colour.GREEN, Colour.TRANSPARENT),   // bubble sprout
             (160, '♣', Colour.CYAN, Colour.TRANSPARENT),    // mature bubble plant
+            (161, '≡', Colour.GOLD, Colour.TRANSPARENT),    // seed tray
             (162, '+', Colour.DARK_GREY, Colour.TRANSPARENT), // engineering hardening
             (163, '+', Colour.WHITE, Colour.TRANSPARENT),   // long range scanner
             (164, '+', Colour.MAGENTA, Colour.TRANSPARENT), // unlimited petroop
             (165, '+', Colour.PURPLE, Colour.TRANSPARENT),  // unlimited wormholes
+            (192, '╬', Colour.WHITE, Colour.TRANSPARENT),   // road
+            (196, '┼', Colour.GOLD, Colour.TRANSPARENT),    // conduit
             (204, '☻', Colour.GOLD, Colour.TRANSPARENT),    // tytopop
             (206, 'o', Colour.LIGHT_GREY, Colour.TRANSPARENT), // grey orb
             (207, 'o', Colour.BLUE, Colour.TRANSPARENT),    // blue orb
