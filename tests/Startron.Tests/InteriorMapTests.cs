@@ -93,7 +93,8 @@ namespace Game.Tests
             input.Feed(char.ToUpper(key), key);
             processor.Process();
             input.Clear();
-            for (int step = 0; step < 100 && GameState.room == 5; step++)
+            long end = ProgramUtil.GetMillis() + 5000; // the processor's movement timer frees the camera every 50 ms
+            while (GameState.room == 5 && ProgramUtil.GetMillis() < end)
             {
                 InteriorUtil.UpdateCamera();
                 processor.Process();
