@@ -665,8 +665,11 @@ namespace Game
             (102, '░', Colour.WHITE, Colour.CYAN),          // ice
             (104, '▒', Colour.LIGHT_GREY, Colour.DARK_GREY), // dock
             (109, '▒', Colour.LIGHT_GREY, SOIL),            // yard
+            (110, '≡', Colour.CYAN, Colour.WHITE),          // sunlight absorber
             (126, 'Φ', Colour.MAGENTA, SOIL),               // petroop pump
+            (130, '▓', Colour.DARK_GREY, SOIL),             // hard plating
             (134, '░', Colour.LIGHT_GREY, Colour.DARK_GREY), // plating
+            (139, '░', Colour.CYAN, SOIL),                  // glass
             (161, '≡', Colour.GOLD, SOIL),                  // seed tray
             (192, '╬', Colour.WHITE, SOIL),                 // road
             (196, '┼', Colour.GOLD, SOIL),                  // conduit
@@ -722,6 +725,7 @@ namespace Game
             (95, '█', Colour.LIGHT_GREY, Colour.TRANSPARENT), // wall
             (96, '%', Colour.GREEN, Colour.TRANSPARENT),    // organics
             (97, '☺', Colour.WHITE, Colour.TRANSPARENT),    // worker
+            (102, '░', Colour.WHITE, Colour.CYAN),          // ice
             (103, '⌂', Colour.LIGHT_GREY, Colour.TRANSPARENT), // dwelling
             (105, '¥', Colour.WHITE, Colour.TRANSPARENT),   // mine
             (106, 'Ω', Colour.WHITE, Colour.TRANSPARENT),   // extractor
