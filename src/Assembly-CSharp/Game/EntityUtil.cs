@@ -19,6 +19,7 @@ namespace Game
 			int depth = entity.GetEditableDepth();
 			for ( int z = 0; z < depth; z ++ )
 			{
+				byte firstSky = entity.GetSkyRaw ( 0, z );
 				for ( int x = 0; x < width; x ++ )
 				{
 					// Move clouds along.
@@ -29,9 +30,9 @@ namespace Game
 						int offsetZ = random.Next ( 3 ) - 1;
 						if ( z + offsetZ >= 0 && z + offsetZ < depth && entity.GetSkyRaw ( width - 1, z ) == 0 && entity.GetSkyRaw ( width - 1, z + offsetZ ) == 0 )
 						{
-							entity.SetSkyRaw ( width - 1, z + offsetZ, entity.GetSkyRaw ( 0, z ) );
+							entity.SetSkyRaw ( width - 1, z + offsetZ, firstSky );
 						} else {
-							entity.SetSkyRaw ( width - 1, z, entity.GetSkyRaw ( 0, z ) );
+							entity.SetSkyRaw ( width - 1, z, firstSky );
 						}
 					}
 
