@@ -116,7 +116,7 @@ namespace Game
 			if ( ProgramState.recursion >= 5000 )
 			{
 				ProgramUtil.Warn ( ProgramState.language.GetText ( "errorRecursion" ) );
-				ProgramState.recursion = 0;
+				ProgramState.recursion --;
 
 				return;
 			}
@@ -177,7 +177,7 @@ namespace Game
 			if ( ProgramState.recursion >= 5000 )
 			{
 				ProgramUtil.Warn ( ProgramState.language.GetText ( "errorRecursion" ) );
-				ProgramState.recursion = 0;
+				ProgramState.recursion --;
 
 				return;
 			}
