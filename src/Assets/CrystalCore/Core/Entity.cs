@@ -429,7 +429,7 @@ namespace Game {
 					}
 				}
 				transientOxorineConversionPercentage = (int)(100f * ((float)numberOfOxorineTiles / (float)(GetEditableWidth() * GetEditableDepth())));
-				varB = (byte)(numberOfOxorineTiles > (GetEditableWidth() * GetEditableDepth()) ? 15 : 0);
+				varB = (byte)(numberOfOxorineTiles >= (GetEditableWidth() * GetEditableDepth()) ? 15 : 0);
 				if (numberOfSoilTiles < GetEditableWidth() * GetEditableDepth()) {
 					if (subType == (byte)10) {
 						subType = 0;
