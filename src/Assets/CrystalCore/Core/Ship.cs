@@ -90,6 +90,9 @@ namespace Game {
 				int targetSystem = order[0];
 				System system = GameState.systems[targetSystem];
 				int targetEntity = order[1];
+				if (targetEntity < system.entities.Length && system.entities[targetEntity] == null) { // entity has been removed
+					targetEntity = -1;
+				}
 				foreach (int i in system.entityRemovals) {
 					if (i != targetEntity && i < targetEntity) {
 						targetEntity--;
@@ -271,8 +274,8 @@ namespace Game {
 				}
 				if (TileUtil.IsCargo(tile2)) {
 					if (tile2 != 97 || (tile2 == 97 && tile != 192)) { // text cargo on a platform is unmovable
+						cargoAmount = (cargoType == tile2 && cargoAmount > 0) ? cargoAmount + 1 : 1;
 						cargoType = tile2;
-						cargoAmount = 1;
 						entity.SetAirRaw(x, z, entity.GetClearTile());
 						return;
 					}
@@ -325,6 +328,8 @@ namespace Game {
 								if (ActiveTileUtil.AirTileTypeIsActive((byte) cargoType)) {
 									GameState.activeTilesDirty = true;
 								}
+								cargoType = 0;
+								cargoAmount = 0;
 							} else {
 								if (warnings) {
 									if (faction == 4 || ProgramState.showDebug) {
