@@ -457,21 +457,30 @@ namespace EdiTools
         void Fill(int x, int y, int replace, int replaceWith)
         {
 
-            // If we're replacing with the same thing or we're outside the area, abort
-            if ( replace == replaceWith || x < 0 || x >= textureHandler.width || y < 0 || y >= textureHandler.height || textureHandler.GetTile(x, y) != replace ) {
+            Stack<(int x, int y)> pending = new Stack<(int x, int y)>();
+            pending.Push((x, y));
 
-                return;
+            while (pending.Count > 0) {
+
+                (int x, int y) p = pending.Pop();
+
+                // If we're replacing with the same thing or we're outside the area, skip
+                if ( replace == replaceWith || p.x < 0 || p.x >= textureHandler.width || p.y < 0 || p.y >= textureHandler.height || textureHandler.GetTile(p.x, p.y) != replace ) {
+
+                    continue;
+
+                }
+
+                // Replace at this point
+                textureHandler.UpdateTile(p.x, p.y, replaceWith);
+
+                // Continue in each direction
+                pending.Push((p.x -1, p.y));
+                pending.Push((p.x +1, p.y));
+                pending.Push((p.x, p.y -1));
+                pending.Push((p.x, p.y +1));
 
             }
-
-            // Replace at this point
-            textureHandler.UpdateTile(x, y, replaceWith);
-
-            // Recurse in each direction
-            Fill(x -1, y, replace, replaceWith);
-            Fill(x +1, y, replace, replaceWith);
-            Fill(x, y -1, replace, replaceWith);
-            Fill(x, y +1, replace, replaceWith);
 
         }
 
@@ -593,7 +602,7 @@ namespace EdiTools
 
                     }
                     
-                } else {
+                } else if (trimmed.Length >= 3) {
 
                     version = trimmed.Substring(3);
 
