@@ -902,7 +902,7 @@ namespace Game
                     }
                     else
                     {
-                        int force = (system.type == 1 || system.type == 2 ? 100 : 200) - distance;
+                        int force = Math.Max(0, (system.type == 1 || system.type == 2 ? 100 : 200) - distance);
                         int angleS = (int)MathsUtil.ATanFull(GameState.systemRealX, GameState.systemRealZ);
                         if (system.type == 1 || system.type == 2 || system.type == 3 || system.type == 17)
                         {
