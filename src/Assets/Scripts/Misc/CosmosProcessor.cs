@@ -300,7 +300,7 @@ namespace Game {
                                 break;
                         }
 
-                        if (input.plusKey) {
+                        if (input.plusKey && GameState.systemAvailable) {
                             Sdars.lastAction = 26;
 
                             beeper.BeepMessage();
@@ -345,12 +345,16 @@ namespace Game {
                 }
             }
 
+            bool newlyVisited = !system.visited;
+
             system.visited = true;
 
-            GameState.visitedSystems++;
+            if (newlyVisited) {
+                GameState.visitedSystems++;
 
-            if (GameState.visitedSystems == 64) {
-                GameState.headline = ProgramState.language.GetText("eventGrogReveal");
+                if (GameState.visitedSystems == 64) {
+                    GameState.headline = ProgramState.language.GetText("eventGrogReveal");
+                }
             }
         }
 
