@@ -87,6 +87,11 @@ namespace Game
 
             if (GameState.currentDatabasePage.open && GameState.currentDatabasePage.pages != null)
             {
+                if (GameState.currentDatabasePage.navigation > GameState.currentDatabasePage.pages.Length - 1)
+                {
+                    GameState.currentDatabasePage.navigation = GameState.currentDatabasePage.pages.Length - 1;
+                }
+
                 int maxWidth = 1;
                 int minPageIndex;
                 int maxPageIndex;
