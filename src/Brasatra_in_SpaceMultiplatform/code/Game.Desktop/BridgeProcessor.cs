@@ -613,6 +613,7 @@ namespace Game
 				byte lastThreshold = 0;
 				for (int i = 0; i < 4; i++)
 				{
+					lastThreshold = 0;
 					int roll = random.Next(100);
 					for (int j = 0; j < Constant.MATERIAL_LOOT_TABLE.GetLength(0); j++)
 					{
