@@ -150,7 +150,13 @@ namespace Game.MazeBase {
                 }
             }
 
+            var placementPasses = 0;
             while (!goalPlaced || placedPoints < MazeBaseConstant.POINTS_PER_LEVEL[MazeBaseGameState.level] || placedKeys < placedDoors) {
+                    if (placementPasses++ == 10) {
+                        // this layout cannot hold everything, generate a new one
+                        CreateNewMap();
+                        return;
+                    }
                     for (int i = 1; i < 19; i++) {
                     for (int k = 1; k < 19; k++) {
                         if (i != GameState.player3dX && k != GameState.player3dZ) {
