@@ -63,6 +63,7 @@ namespace Game {
 
 		private bool FaceExists(int nodeA, int nodeB) {
 			for (int i = 0; i < lastFace; i++) {
+				if (faces[i].nodeIndexB == -1) continue;
 				if ((NodesMatch(faces[i].nodeIndexA, nodeA) && NodesMatch(faces[i].nodeIndexB, nodeB)) ||
 						(NodesMatch(faces[i].nodeIndexA, nodeB) && NodesMatch(faces[i].nodeIndexB, nodeA))) {
 					RemoveFace(i);
