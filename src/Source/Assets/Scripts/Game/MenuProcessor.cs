@@ -56,8 +56,19 @@ namespace Game
                 startTime = ProgramUtil.GetMillis();
             }
 
+            bool wasInSubmenu = ProgramState.menuMode == ProgramState.MENU_MODE_CHOOSE_COSMOS ||
+                ProgramState.menuMode == ProgramState.MENU_MODE_GENERATE ||
+                ProgramState.menuMode == ProgramState.MENU_MODE_OPTIONS ||
+                ProgramState.menuMode == ProgramState.MENU_MODE_CREDITS ||
+                ProgramState.menuMode == ProgramState.MENU_MODE_CONFIRM_DELETE;
+
             ProcessMenuInput();
-            ProcessGeneralInput();
+
+            if (!wasInSubmenu)
+            {
+                ProcessGeneralInput();
+            }
+
             ProcessTimers();
         }
 
