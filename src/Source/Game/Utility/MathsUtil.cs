@@ -70,7 +70,7 @@ namespace Game
 			{
 				string[] versionNumbers = previousVersion.TrimStart('v').Split('.');
 				string[] newVersionNumbers = newVersion.TrimStart('v').Split('.');
-				return int.Parse(versionNumbers[0]) < int.Parse(newVersionNumbers[0]) || int.Parse(versionNumbers[1]) < int.Parse(newVersionNumbers[1]);
+				return int.Parse(versionNumbers[0]) < int.Parse(newVersionNumbers[0]) || (int.Parse(versionNumbers[0]) == int.Parse(newVersionNumbers[0]) && int.Parse(versionNumbers[1]) < int.Parse(newVersionNumbers[1]));
 			}
 			catch (global::System.Exception)
 			{
