@@ -53,7 +53,7 @@ namespace Game
             
             try
             {
-                using StreamWriter outputFile = new (ProgramState.resourcePath + "sav/" + GameState.cosmosName + ".cms");
+                using StreamWriter outputFile = new (ProgramState.resourcePath + "sav/" + GameState.cosmosName + ".cms.tmp");
                 outputFile.WriteLine("version:v0.135");
                 outputFile.WriteLine("originalVersion:" + (GameState.originalVersion ?? "v0.135"));
 				outputFile.WriteLine("saved:" + ProgramUtil.GetUnixTimestamp());
@@ -175,6 +175,9 @@ namespace Game
 				foreach (var ship in GameState.ships)
 	                if (ship != null)
 	                    ObfuscateLine(outputFile, ship.Serialise());
+
+				outputFile.Close();
+				File.Move(ProgramState.resourcePath + "sav/" + GameState.cosmosName + ".cms.tmp", ProgramState.resourcePath + "sav/" + GameState.cosmosName + ".cms", true);
             }
             catch (ArgumentOutOfRangeException)
             {
