@@ -411,7 +411,7 @@ namespace Game {
 			ProgramState.recursion ++;
 			if (ProgramState.recursion >= 5000) {
 				ProgramUtil.Warn(ProgramState.language.GetText("errorRecursion"));
-				ProgramState.recursion = 0;
+				ProgramState.recursion --;
 				return;
 			}
 			System thisSystem = systems[systemIndex];

@@ -105,7 +105,7 @@ namespace Game
 			if (ProgramState.recursion >= 5000)
 			{
                 ProgramUtil.Warn(ProgramState.language.GetText("errorRecursion"));
-                ProgramState.recursion = 0;
+                ProgramState.recursion--;
 				return;
 			}
 
