@@ -44,6 +44,9 @@ namespace Game {
 		public string Serialise() {
 			int index = entityIndex;
 			if (systemIndex > -1 && entityIndex > -1) {
+				if (entityIndex < GameState.systems[systemIndex].entities.Length && GameState.systems[systemIndex].entities[entityIndex] == null) { // entity has been removed
+					index = -1;
+				}
 				foreach (int removedIndex in GameState.systems[systemIndex].entityRemovals) {
 					if (removedIndex != index && removedIndex < index) {
 						index--;
