@@ -37,7 +37,7 @@ namespace Game.Tests
             GameState.cosmosClock = 9; // the story's first transmission comes at ten
             Assert.True(game.TickUntil(() => GameState.transmissions.Count > 0, 3000));
             game.Press(Key.MINUS);
-            Assert.True(game.TickUntil(() => GameState.zoom == 1));
+            Assert.True(game.TickUntil(() => GameState.zoom == 1 && GameState.systemAvailable));
             Assert.Equal(-1, GameState.inEntity);
 
             game.Press('i');
