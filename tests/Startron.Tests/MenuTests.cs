@@ -125,6 +125,11 @@ namespace Game.Tests
             Assert.Equal(ProgramState.MENU_MODE_CREDITS, ProgramState.menuMode);
             Press('l');
             Assert.Equal(ProgramState.MENU_MODE_MENU_BAR, ProgramState.menuMode);
+
+            Press('c');
+            Press('q'); // leaves the credits only; at the menu bar it quits
+            Assert.Equal(ProgramState.MENU_MODE_MENU_BAR, ProgramState.menuMode);
+            Assert.Equal(ProgramMode.MENU, ProgramState.mode);
         }
 
         [Fact]

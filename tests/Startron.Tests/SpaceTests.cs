@@ -40,10 +40,12 @@ namespace Game.Tests
             Assert.True(game.TickUntil(() => GameState.zoom == 1 && GameState.systemAvailable));
             Assert.Equal(-1, GameState.inEntity);
 
+            int visitedSystems = GameState.visitedSystems;
             game.Press('i');
             Assert.True(game.TickUntil(() => GameState.zoom == 100));
             Assert.Equal(0, GameState.inSystem);
             Assert.True(Playing.HomeSystem.visited);
+            Assert.Equal(visitedSystems, GameState.visitedSystems); // visited from the start, so not counted again
         }
 
         [Fact]
@@ -60,6 +62,7 @@ namespace Game.Tests
             Assert.Equal(petroop - 1, GameState.petroop);
             Assert.False(GameState.systemAvailable);
             game.Press('i');
+            game.Press(Key.PLUS);
             Assert.Equal(1, GameState.targetZoom); // not before arriving
             Assert.True(game.TickUntil(() => GameState.systemAvailable));
             Assert.Equal((GameState.systems[neighbour].x, GameState.systems[neighbour].z), (GameState.cosmosPosX, GameState.cosmosPosZ));
@@ -164,6 +167,34 @@ namespace Game.Tests
             Assert.True(game.TickUntil(() => GameState.zoom == 500));
             Assert.Same(home.entities[chosen], PlayerUtil.GetCurrentEntity());
             Assert.True(home.entities[chosen].visited);
+        }
+
+        // A ship's orders, one carried out each time the ship is processed, here along a row of the home planet: a
+        // piece picked up adds to a load of its kind, and a single piece put down off a resource yard leaves the hold
+        [Fact]
+        public void AShipsPickUpAddsToItsLoadAndASinglePieceIsPutDownOnlyOnce()
+        {
+            Entity planet = PlayerUtil.GetCurrentEntity();
+            byte cargo = 5;
+            int z = 2;
+            for (int x = 2; x < 7; x++)
+            {
+                planet.SetGroundRaw(x, z, 98);
+                planet.SetAirRaw(x, z, x == 3 || x == 4 ? planet.GetClearTile() : cargo);
+            }
+            Ship ship = new Ship("Hauler", Constant.FACTION_NINIAN, 0, 0, Playing.HomeSystem.x, Playing.HomeSystem.z, planet.x, planet.z, 2, z, true);
+            foreach (int[] order in new int[][] { new int[] { 2, 1 }, new int[] { 3, 2 }, new int[] { 4, 2 }, new int[] { 5, 1 }, new int[] { 6, 1 } })
+            {
+                ship.AddOrder(0, GameState.inEntity, order[0], z, order[1]);
+            }
+
+            for (int i = 0; i < 5; i++)
+            {
+                ship.Process();
+            }
+            Assert.Equal(cargo, planet.GetAirRaw(3, z));
+            Assert.Equal(planet.GetClearTile(), planet.GetAirRaw(4, z));
+            Assert.Equal((cargo, 2), (ship.cargoType, ship.cargoAmount));
         }
 
         private static double Distance(Entity entity)
