@@ -698,9 +698,10 @@ namespace Game
         {
             int width = ProgramState.screenWidth * 2;
             int height = ProgramState.screenHeight;
-            if (detailBuffer == null || detailSystem != system || detailBuffer.GetLength(0) != width || detailBuffer.GetLength(1) != height)
+            byte[,] stars = detailBuffer; // the processing thread clears the buffer on zooming in
+            if (stars == null || detailSystem != system || stars.GetLength(0) != width || stars.GetLength(1) != height)
             {
-                detailBuffer = InitialisationUtil.GenerateStarField(width, height, system.x * 1000 + system.z);
+                stars = detailBuffer = InitialisationUtil.GenerateStarField(width, height, system.x * 1000 + system.z);
                 detailSystem = system;
             }
 
@@ -708,7 +709,7 @@ namespace Game
             {
                 for (int y = 0; y < height; y++)
                 {
-                    byte star = detailBuffer[x, y];
+                    byte star = stars[x, y];
                     if (star > 0)
                     {
                         int starX = ((x - offsetX) % width + width) % width;
