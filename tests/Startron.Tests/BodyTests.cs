@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Playing on a planet's surface (jobs.md O9-O19, BodyProcessor): the ship lands on a planet of the home system of a
+    // Playing on a planet's surface (BodyProcessor): the ship lands on a planet of the home system of a
     // generated cosmos, and the keys of the body view and of the buildings' interfaces are pressed there.
     [Collection("Global state")]
     public class BodyTests : IDisposable

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Saving while playing (jobs.md G1-G3) and what the save keeps: quick save (F5), autosave, q to the menu and back
+    // Saving while playing, and what the save keeps: quick save (F5), autosave, q to the menu and back
     // into the cosmos, and the save file itself (WriteUtil.SaveCosmos, ReadUtil.LoadCosmos), plain or obfuscated.
     [Collection("Global state")]
     public class SavingTests : IDisposable

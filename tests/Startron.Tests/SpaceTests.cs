@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Playing in space (jobs.md 3.5): the cosmos map (CosmosProcessor) and a system's view (SystemProcessor), driven
+    // Playing in space: the cosmos map (CosmosProcessor) and a system's view (SystemProcessor), driven
     // with keys from the start of a generated cosmos, the ship on the home planet's surface.
     [Collection("Global state")]
     public class SpaceTests : IDisposable

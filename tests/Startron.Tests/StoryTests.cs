@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // What happens while playing (jobs.md G4-G8): the captain's log and the commands typed into it, the transmissions,
+    // What happens while playing: the captain's log and the commands typed into it, the transmissions,
     // the story's transmissions (StoryProcessor) and the events of the cosmos clock (EventsProcessor), which ticks once
     // a second, on a generated cosmos played from the start.
     [Collection("Global state")]
