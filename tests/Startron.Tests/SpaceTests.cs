@@ -175,11 +175,11 @@ namespace Game.Tests
         public void AShipsPickUpAddsToItsLoadAndASinglePieceIsPutDownOnlyOnce()
         {
             Entity planet = PlayerUtil.GetCurrentEntity();
-            byte cargo = 5;
+            byte cargo = TileType.ORACOT_FRUIT;
             int z = 2;
             for (int x = 2; x < 7; x++)
             {
-                planet.SetGroundRaw(x, z, 98);
+                planet.SetGroundRaw(x, z, TileType.ROCK);
                 planet.SetAirRaw(x, z, x == 3 || x == 4 ? planet.GetClearTile() : cargo);
             }
             Ship ship = new Ship("Hauler", Constant.FACTION_NINIAN, 0, 0, Playing.HomeSystem.x, Playing.HomeSystem.z, planet.x, planet.z, 2, z, true);
