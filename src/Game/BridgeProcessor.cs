@@ -610,10 +610,9 @@ namespace Game
 					break;
 				}
 				string receivedText = "";
-				byte lastThreshold = 0;
 				for (int i = 0; i < 4; i++)
 				{
-					lastThreshold = 0;
+					byte lastThreshold = 0;
 					int roll = random.Next(100);
 					for (int j = 0; j < Constant.MATERIAL_LOOT_TABLE.GetLength(0); j++)
 					{
