@@ -197,7 +197,7 @@ namespace Game.Tests
             ediTools.creatorField.text = "// 0.136\n" +
                 "// DONE: Shops restock every day [Twiddle]\n" +
                 "// DONE: The scrapyard no longer hangs [Bug]\n" +
-                "// DONE: Added the give command [Command]";
+                "// DONE: Added the give command [Command]\n"; // pasted with the last line's break
             ediTools.ChooseCreate();
 
             string[] post = ediTools.creatorField.text.Split('\n');
