@@ -183,7 +183,8 @@ namespace Game.Tests
                 planet.SetAirRaw(x, z, x == 3 || x == 4 ? planet.GetClearTile() : cargo);
             }
             Ship ship = new Ship("Hauler", Constant.FACTION_NINIAN, 0, 0, Playing.HomeSystem.x, Playing.HomeSystem.z, planet.x, planet.z, 2, z, true);
-            foreach (int[] order in new int[][] { new int[] { 2, 1 }, new int[] { 3, 2 }, new int[] { 4, 2 }, new int[] { 5, 1 }, new int[] { 6, 1 } })
+            foreach (int[] order in new int[][] { new int[] { 2, Constant.ORDER_LOAD }, new int[] { 3, Constant.ORDER_UNLOAD }, new int[] { 4, Constant.ORDER_UNLOAD },
+                new int[] { 5, Constant.ORDER_LOAD }, new int[] { 6, Constant.ORDER_LOAD } })
             {
                 ship.AddOrder(0, GameState.inEntity, order[0], z, order[1]);
             }
