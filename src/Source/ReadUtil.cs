@@ -200,7 +200,6 @@ namespace Game
                 Language language = new Language();
                 string mode = "nothing";
                 string[] languageLines = File.ReadAllLines(fileName);
-                List<string> future100Database = new List<string>();
                 List<string> orangesDatabase = new List<string>();
                 for (int i = 0; i < languageLines.Length; i++, lineIndex++)
                 {
@@ -281,7 +280,7 @@ namespace Game
                                         language.text.Add(key, value);
                                         break;
                                     case "database":
-                                        future100Database.Add(value);
+                                        language.text.Add("database page " + key, value);
                                         break;
                                     case "pirateDatabase":
                                         orangesDatabase.Add(value);

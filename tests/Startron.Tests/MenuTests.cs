@@ -254,7 +254,7 @@ namespace Game.Tests
         [Fact]
         public void ALanguageFileIsLoadedWithTheMissingTextsTakenFromTheDefaultOrDroppedIfInvalid()
         {
-            File.WriteAllLines(directory + "fr.lng", new string[] { "// menu", "text:", "play: \"Jouer\"", "end" });
+            File.WriteAllLines(directory + "fr.lng", new string[] { "// menu", "text:", "play: \"Jouer\"", "end", "database:", "Cosmos: \"Le cosmos\"", "end" });
             File.WriteAllLines(directory + "bad.lng", new string[] { "texts:", "play: \"Jouer\"", "end" });
 
             ReadUtil.LoadLanguage(directory + "fr.lng", "fr");
@@ -262,6 +262,7 @@ namespace Game.Tests
 
             Assert.Equal(new string[] { "fr" }, ProgramState.availableLanguages.ToArray());
             Assert.Equal("Jouer", ProgramState.languages["fr"].GetText("play"));
+            Assert.Equal("Le cosmos", ProgramState.languages["fr"].GetText("database page Cosmos"));
             Assert.Equal(ProgramState.defaultLanguage.GetText("options"), ProgramState.languages["fr"].GetText("options"));
             Assert.NotNull(ProgramState.warning);
         }
