@@ -161,12 +161,11 @@ namespace Game.Tests
             Assert.Equal(0, GameState.inEntity);
             game.Press('g');
             Assert.Equal(chosen, GameState.inEntity);
-            Assert.True(game.TickUntil(() => GameState.bodyAvailable, 20000));
+            Assert.True(game.TickUntil(() => GameState.bodyAvailable && home.entities[chosen].visited, 20000)); // the body may orbit into reach between the ship's moves
 
             game.Press('i');
             Assert.True(game.TickUntil(() => GameState.zoom == 500));
             Assert.Same(home.entities[chosen], PlayerUtil.GetCurrentEntity());
-            Assert.True(home.entities[chosen].visited);
         }
 
         // A ship's orders, one carried out each time the ship is processed, here along a row of the home planet: a
